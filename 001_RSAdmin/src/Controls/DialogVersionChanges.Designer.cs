@@ -1,0 +1,6 @@
+namespace RS.Admin.Controls
+{
+    partial class DialogVersionChanges
+    {
+    }
+}
