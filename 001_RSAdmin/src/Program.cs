@@ -80,6 +80,7 @@ namespace RS.Admin
         [STAThread]
         static void Main()
         {
+            ServiceRedirect.Register(Properties.Settings.Default.ServiceAddress);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new MainForm());

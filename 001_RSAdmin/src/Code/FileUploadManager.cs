@@ -141,13 +141,13 @@ namespace RS.Admin.Code
             }
         }
 
-        private void Upload_OnProgressEvent(FileUpload upload, string fileName, long uploadedSize, bool uploadEnd, bool uploadedOK)
+        private void Upload_OnProgressEvent(FileUpload upload, string localFile, long uploadedSize, bool uploadEnd, bool uploadedOK)
         {
             if (uploadEnd)
             {
                 lock (padLock)
                 {
-                    fileUploads.Remove(fileName);
+                    fileUploads.Remove(localFile);
 
                     // A delayed stop takes effect only when the last running upload ends while
                     // files still wait. The waiting paths go to OnDelayedStop and the queue is
@@ -155,8 +155,8 @@ namespace RS.Admin.Code
                     if (delayedStop && fileUploads.Count == 0 && filesQueue.Count > 0)
                     {
                         List<string> resultList = new List<string>();
-                        foreach (KeyValuePair<FileUploadInfo, List<IEntityInfo>> kvp in filesQueue)
-                            resultList.Add(kvp.Key.File.FullName);
+                        foreach (KeyValuePair<FileUploadInfo, List<IEntityInfo>> queued in filesQueue)
+                            resultList.Add(queued.Key.File.FullName);
                         delayedStop = false;
 
                         fileUploads.Clear();

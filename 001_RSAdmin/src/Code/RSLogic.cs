@@ -1,10 +1,6 @@
 using System;
 using System.Net;
 using System.Text;
-using RS.Classes.UI;
-using RS.Classes._Config;
-using RS.Classes._Resources;
-using RS.Classes._Const;
 using System.Collections.Generic;
 
 namespace RS.Admin.Code

@@ -8,6 +8,7 @@ namespace RS.Admin.Controls
     using System.Text;
     using System.Windows.Forms;
     using Code;
+    using SELDANOR.Admin.Controls;
 
     public class ControlFilesUpload : ControlBase
     {
@@ -209,7 +210,7 @@ namespace RS.Admin.Controls
             GradientProgressBar progress = new GradientProgressBar();
             progress.Value = 0;
             progress.Maximum = (int)info.Length;
-            progress.BackgroundMode = FillMode.PBS_SOLID;
+            progress.BackgroundMode = FillMode.ThemeBody;
             progress.GradientMode = System.Drawing.Drawing2D.LinearGradientMode.Horizontal;
             progress.ShowPercentText = true;
             progress.TextColor = System.Drawing.Color.FromKnownColor(System.Drawing.KnownColor.ControlText);

@@ -1,3 +1,5 @@
+using MRG.Controls.UI;
+
 namespace RS.Admin.Controls
 {
     partial class DialogSelectTreeNodes
