@@ -124,29 +124,27 @@ namespace RS.Admin
 
         #region Selection details
 
+        /// <summary>
+        /// One file shows its details, the root the account figures, anything else the
+        /// multi-selection actions. The control is shown before it is set up, since the controls
+        /// read the visibility of their parts.
+        /// </summary>
         private void ControlTree_AfterSelectNode(object sender, SelectNodeEventArgs e)
         {
             List<IEntityInfo> entities = e.SelectedEntities;
             IEntityInfo single = entities.Count == 1 ? entities[0] : null;
-            Control shown = null;
-            if (single is Code.FileInfo)
-            {
+            bool showFile = single is Code.FileInfo;
+            bool showAccount = single is RootFolder;
+            bool showMultiSelect = entities.Count > 0 && !showFile && !showAccount;
+            controlFileInfo.Visible = showFile;
+            gbAccount.Visible = showAccount;
+            controlMultiSelect.Visible = showMultiSelect;
+            if (showFile)
                 controlFileInfo.SetupInfo(single);
-                shown = controlFileInfo;
-            }
-            else if (single is RootFolder)
-            {
+            else if (showAccount)
                 ShowAccountInfo();
-                shown = gbAccount;
-            }
-            else if (entities.Count > 0)
-            {
+            else if (showMultiSelect)
                 controlMultiSelect.SetupSelection(this, e.ParentNode, entities);
-                shown = controlMultiSelect;
-            }
-            controlFileInfo.Visible = shown == controlFileInfo;
-            gbAccount.Visible = shown == gbAccount;
-            controlMultiSelect.Visible = shown == controlMultiSelect;
         }
 
         private void ShowAccountInfo()

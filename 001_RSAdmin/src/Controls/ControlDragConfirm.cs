@@ -65,7 +65,6 @@ namespace RS.Admin.Controls
             this.gbAction.Name = "gbAction";
             this.gbAction.Size = new Size(327, 72);
             this.gbAction.TabIndex = 0;
-            this.gbAction.TabStop = false;
             this.gbAction.Text = "Dragged file link(s)";
             // 
             // rbCopy
@@ -75,7 +74,6 @@ namespace RS.Admin.Controls
             this.rbCopy.Location = new Point(16, 20);
             this.rbCopy.Name = "rbCopy";
             this.rbCopy.TabIndex = 0;
-            this.rbCopy.TabStop = true;
             this.rbCopy.Text = "Copy file link(s)";
             // 
             // rbMove

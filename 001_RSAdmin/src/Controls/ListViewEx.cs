@@ -27,8 +27,8 @@ namespace RS.Admin.Controls
         private bool busy;
 
         /// <summary>
-        /// An embedded control and the bounds last given to it. Bounds are set only when the cell
-        /// moves: an auto-sized TextBox keeps its height and would be resized on every pass.
+        /// A control and the bounds last given to it, set again only when the cell moves (an
+        /// auto-sized TextBox keeps its own height).
         /// </summary>
         private class EmbeddedCell
         {
@@ -37,7 +37,7 @@ namespace RS.Admin.Controls
         }
 
         /// <summary>
-        /// Drag data of a row reorder; other drags (such as file drops) are left to the caller.
+        /// Rows dragged for reordering; other drag data (file drops) is left to the caller.
         /// </summary>
         private class RowDragData : List<ListViewItem>
         {
@@ -46,8 +46,8 @@ namespace RS.Admin.Controls
 
         public ListViewEx()
         {
-            // Mono tells the ListView itself nothing of scrolling or item removal, so a short
-            // timer keeps the embedded controls in place there; it runs while there are any.
+            // Mono tells the ListView nothing of scrolling or item removal, so a timer keeps the
+            // controls in place while there are any.
             this.positionTimer.Interval = 100;
             this.positionTimer.Tick += new EventHandler(this.PositionTimer_Tick);
         }
@@ -143,7 +143,7 @@ namespace RS.Admin.Controls
                     Rectangle row = pair.Key.Bounds;
                     foreach (KeyValuePair<int, EmbeddedCell> cell in pair.Value)
                     {
-                        // Computed from column widths, as sub-item bounds are unreliable on Mono.
+                        // From column widths: sub-item bounds are unreliable on Mono.
                         Rectangle bounds = new Rectangle(row.Left, row.Top, this.Columns[cell.Key].Width, row.Height);
                         for (int i = 0; i < cell.Key; i++)
                         {
