@@ -171,6 +171,7 @@ namespace RS.Admin.Code
                 finally
                 {
                     request = null;
+                    UIContext.ClearStatusText();
                 }
                 OnProgress(localFile, 0, true, ok && !stopped);
             }

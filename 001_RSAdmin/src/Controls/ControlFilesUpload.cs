@@ -96,6 +96,7 @@ namespace RS.Admin.Controls
             this.foldersOwners.Clear();
             this.foldersOwners.Add(RSLogic.Ctx.RootFolder);
             this.UpdateFolderOwners();
+            this.chAppendLogs.Checked = Config.Instance.UploadsAppendLogs;
 
             if (Config.Instance.UploadsAppendLogs)
             {
