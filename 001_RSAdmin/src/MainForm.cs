@@ -25,10 +25,10 @@ namespace RS.Admin
             UIContext.mainUI = this;
             controlTree.AfterSelectNode += ControlTree_AfterSelectNode;
             controlFileInfo.SetupMainForm(this);
-            cmbAccountType.SelectedIndex = Config.Instance.IsPremium ? 0 : 1;
-            edUser.Text = Config.Instance.GetCurrentAccount().Username;
             chAutologon.Checked = Config.Instance.Autologon;
             chAutoRefresh.Checked = Config.Instance.AutoRefresh;
+            // Also shows the user name of that account.
+            cmbAccountType.SelectedIndex = Config.Instance.IsPremium ? 0 : 1;
         }
 
         protected override void OnShown(EventArgs e)

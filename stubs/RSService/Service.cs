@@ -433,20 +433,21 @@ namespace RSService
         {
             if (form.Get("reallydelete") == null)
                 return "Tick the confirmation box to delete the marked entries.";
+            var ids = form.Keys.Where(k => k.StartsWith("check_")).Select(k => k.Substring(6)).ToList();
+            // A marked sub-folder that still holds files refuses the whole post: nothing is deleted, so the
+            // client can empty it and send the same form again.
+            if (sub == null && ids.Any(id => int.TryParse(id, out int sid) && folder.FindSub(sid)?.Links.Count > 0))
+                return "You can only delete empty sub-folders.";
             int n = 0;
-            bool refused = false;
-            foreach (string key in form.Keys.Where(k => k.StartsWith("check_")).ToList())
+            foreach (string id in ids)
             {
-                string id = key.Substring(6);
                 var s = sub == null && int.TryParse(id, out int sid) ? folder.FindSub(sid) : null;
-                if (s != null && s.Links.Count > 0)
-                    refused = true;
-                else if (s != null)
+                if (s != null)
                     n += folder.SubFolders.Remove(s) ? 1 : 0;
                 else
                     n += (sub == null ? folder.Links : sub.Links).RemoveAll(l => l.File.Id == id);
             }
-            return refused ? "You can only delete empty sub-folders." : n + " entries deleted.";
+            return n + " entries deleted.";
         }
 
         private string NewEntry(Folder folder, SubFolder sub, Form form)

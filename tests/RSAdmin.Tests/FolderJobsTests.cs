@@ -36,6 +36,7 @@ namespace RSAdmin.Tests
             Assert.True(RSLogic.UpdateFolder(music));
             Assert.Equal(new[] { "mc", "Songs" }, new[] { state.Nick, state.Headline });
 
+            StandIn.LogIn(account);
             RSLogic.LoadProfile(false);
             FolderInfo folder = Root.Folders[music.Id];
             SubFolderInfo live = new SubFolderInfo("Live", "on stage", "1234");
@@ -76,6 +77,7 @@ namespace RSAdmin.Tests
             SubFolder concerts = service.AddSubFolder(music, "Concerts");
             FileLink songLink = service.AddLink(music, null, song, "old");
             FileLink liveLink = service.AddLink(music, concerts, live, "old");
+            StandIn.LogIn(account);
             StandIn.LogIn(account);
             RSLogic.LoadProfile(false);
             FolderInfo folder = Root.Folders[music.Id];
@@ -255,6 +257,7 @@ namespace RSAdmin.Tests
             StandIn.LogIn(account);
             RSLogic.LoadProfile(false);
             ControlSearch search = new ControlSearch();
+            search.CreateControl();
             search.Initialize();
             ListView list = StandIn.Field<ListView>(search, "lvFoundItems");
             Func<string[]> listed = () => list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();

@@ -1231,7 +1231,7 @@ namespace RS.Admin.Code
                     // A throwaway FolderInfo is used so that the real folder's Files and
                     // Subfolders stay as they are. The parse still updates the shared root folder
                     // file, so its Description can be compared next.
-                    FolderInfo folderInfo = new FolderInfo();
+                    FolderInfo folderInfo = new FolderInfo { Id = rootFolderId };
                     InternalParseFolderDetail(folderInfo, responseHtml, true, false);
 
                     ok = folderInfo.Files.Contains(file.Url) && Ctx.RootFolder.Files.ContainsKey(file.Url);
@@ -1292,6 +1292,7 @@ namespace RS.Admin.Code
 
                 // The subfolder is fetched again. If the server kept the new name and description,
                 // they read back equal to the saved copies.
+                subFolderInfo.Files.Clear();
                 ParseSubFolderDetail(subFolderInfo);
 
                 ok = bkpName == subFolderInfo.Name && bkpDesc == subFolderInfo.Description;
