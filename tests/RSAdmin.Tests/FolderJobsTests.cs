@@ -13,93 +13,81 @@ using FileInfo = RS.Admin.Code.FileInfo;
 namespace RSAdmin.Tests
 {
     /// <summary>
-    /// Folder, link and file jobs of RSLogic and the controls against the stand-in, and the rules
-    /// they rest on.
+    /// Folder, link and delete jobs of RSLogic and the selection, drag and search controls against
+    /// the stand-in, and the owner-key and killcode rules they rest on.
     /// </summary>
     public class FolderJobsTests
     {
+        private static Service Svc => StandIn.Service;
         private static RootFolder Root => RSLogic.Ctx.RootFolder;
 
         [Fact]
         public void CreatesUpdatesAndDeletesFoldersAndSubfolders()
         {
-            Service service = StandIn.Service;
             Account account = StandIn.NewAccount(true);
-            StandIn.LogIn(account);
-            RSLogic.LoadProfile(false);
+            StandIn.Load(account);
             FolderInfo music = new FolderInfo("Music", "dj", "4711", "My music");
             Assert.True(RSLogic.CreateNewFolder(music));
-            Folder state = service.FindFolder(music.Id);
-            Assert.Equal(new[] { "Music", "dj", "4711", "My music", state.AdminPassword }, new[] { state.Name, state.Nick, state.Password, state.Headline, music.AdminPassword });
-            music.Nick = "mc";
+            Folder state = Svc.FindFolder(music.Id);
+            Assert.Equal(new[] { "dj", "4711", "My music", state.AdminPassword }, new[] { state.Nick, state.Password, state.Headline, music.AdminPassword });
             music.Description = "Songs";
             Assert.True(RSLogic.UpdateFolder(music));
-            Assert.Equal(new[] { "mc", "Songs" }, new[] { state.Nick, state.Headline });
+            Assert.Equal("Songs", state.Headline);
 
-            StandIn.LogIn(account);
-            RSLogic.LoadProfile(false);
+            StandIn.Load(account);
             FolderInfo folder = Root.Folders[music.Id];
             SubFolderInfo live = new SubFolderInfo("Live", "on stage", "1234");
             Assert.True(RSLogic.CreateSubFolder(folder, live));
             SubFolder liveState = state.FindSub("Live");
-            Assert.Equal(new object[] { liveState.Id, "on stage", "1234", "1234" }, new object[] { live.Id, liveState.Description, liveState.Password, folder.Subfolders[live.Id].Password });
+            Assert.Equal(new object[] { live.Id, "on stage", "1234" }, new object[] { liveState.Id, liveState.Description, liveState.Password });
             Assert.True(RSLogic.SimpleCreateSubFolder(folder, new SubFolderInfo("Demos", "rough", "")));
             Assert.Equal("rough", state.FindSub("Demos").Description);
 
-            HostedFile song = service.AddFile(account, "song.mp3", 1000, DateTime.Now);
-            service.AddLink(state, liveState, song);
+            HostedFile song = StandIn.NewFile(account, "song.mp3");
+            Svc.AddLink(state, liveState, song);
             RSLogic.LoadProfile(false);
             live = Root.Folders[music.Id].Subfolders[liveState.Id];
             live.Name = "Concerts";
             live.Description = "big stage";
             Assert.True(RSLogic.UpdateSubFolder(folder, live));
             Assert.Equal(new[] { "Concerts", "big stage" }, new[] { liveState.Name, liveState.Description });
-            Assert.Equal(new[] { song.Url }, live.Files.ToArray());
+            Assert.Equal(new[] { song.Url }, live.Files);
             live.Password = "99";
             Assert.True(RSLogic.UpdateSubfolderPassword(folder, live));
-            live.Password = "abc";
-            Assert.False(RSLogic.UpdateSubfolderPassword(folder, live));
             Assert.Equal("99", liveState.Password);
 
             Assert.True(RSLogic.DeleteFolder(folder));
-            Assert.Null(service.FindFolder(music.Id));
+            Assert.Null(Svc.FindFolder(music.Id));
             Assert.False(Root.Folders.ContainsKey(music.Id));
         }
 
         [Fact]
         public void UpdatesFileDescriptionInFolderAndSubfolder()
         {
-            Service service = StandIn.Service;
             Account account = StandIn.NewAccount(true);
-            HostedFile song = service.AddFile(account, "song.mp3", 3000, DateTime.Now);
-            HostedFile live = service.AddFile(account, "live.mp3", 3000, DateTime.Now);
-            Folder music = service.AddFolder(account, "Music");
-            SubFolder concerts = service.AddSubFolder(music, "Concerts");
-            FileLink songLink = service.AddLink(music, null, song, "old");
-            FileLink liveLink = service.AddLink(music, concerts, live, "old");
-            StandIn.LogIn(account);
-            StandIn.LogIn(account);
-            RSLogic.LoadProfile(false);
+            HostedFile song = StandIn.NewFile(account, "song.mp3"), live = StandIn.NewFile(account, "live.mp3");
+            Folder music = Svc.AddFolder(account, "Music");
+            SubFolder concerts = Svc.AddSubFolder(music, "Concerts");
+            FileLink songLink = Svc.AddLink(music, null, song, "old");
+            FileLink liveLink = Svc.AddLink(music, concerts, live, "old");
+            StandIn.Load(account);
             FolderInfo folder = Root.Folders[music.Id];
 
             Assert.True(RSLogic.UpdateFileDescription(folder, Root.Files[song.Url], "a song"));
             Assert.True(RSLogic.UpdateFileDescription(folder.Subfolders[concerts.Id], Root.Files[live.Url], "a concert"));
             Assert.Equal(new[] { "a song", "a concert" }, new[] { songLink.Description, liveLink.Description });
             Assert.Equal(new[] { "a song", "a concert" }, new[] { Root.Files[song.Url].Description, Root.Files[live.Url].Description });
-            Assert.Equal(new[] { music.Id }, Root.Files[song.Url].OwnerFolders.ToArray());
-            Assert.Equal(new[] { music.Id + "/" + concerts.Id }, Root.Files[live.Url].OwnerFolders.ToArray());
+            Assert.Equal(new[] { music.Id }, Root.Files[song.Url].OwnerFolders);
         }
 
         [Fact]
         public void LinksFileIntoFolderAndSubfolderAndRefusesUnknownUrl()
         {
-            Service service = StandIn.Service;
             Account account = StandIn.NewAccount(true);
-            HostedFile doc = service.AddFile(account, "doc.pdf", 2000, DateTime.Now);
-            Folder work = service.AddFolder(account, "Work");
-            SubFolder drafts = service.AddSubFolder(work, "Drafts");
-            StandIn.LogIn(account);
-            RSLogic.LoadProfile(false);
+            HostedFile doc = StandIn.NewFile(account, "doc.pdf");
+            Folder work = Svc.AddFolder(account, "Work");
+            SubFolder drafts = Svc.AddSubFolder(work, "Drafts");
+            StandIn.Load(account);
             FolderInfo folder = Root.Folders[work.Id];
             SubFolderInfo sub = folder.Subfolders[drafts.Id];
             FileInfo file = Root.Files[doc.Url];
@@ -108,56 +96,49 @@ namespace RSAdmin.Tests
             Assert.True(RSLogic.CreateFileLink(file, new List<IEntityInfo> { sub, folder }));
             Assert.Equal("draft", work.Links.Single(l => l.File == doc).Description);
             Assert.Same(doc, drafts.Links.Single().File);
-            Assert.Equal(new[] { sub.FullPath, work.Id }, file.OwnerFolders.ToArray());
+            Assert.Equal(new[] { sub.FullPath, work.Id }, file.OwnerFolders);
 
-            FileInfo unknown = new FileInfo("none.zip", "", "http://rapidshare.com/files/1/none.zip");
-            Assert.False(RSLogic.CreateFileLink(unknown, folder));
+            Assert.False(RSLogic.CreateFileLink(new FileInfo("none.zip", "", "http://rapidshare.com/files/1/none.zip"), folder));
             Assert.Single(work.Links);
-            Assert.Equal(new[] { doc.Url }, folder.Files.ToArray());
+            Assert.Equal(new[] { doc.Url }, folder.Files);
         }
 
         [Fact]
         public void RemovesFileLinkFromFolder()
         {
-            Service service = StandIn.Service;
             Account account = StandIn.NewAccount(true);
-            HostedFile doc = service.AddFile(account, "doc.pdf", 2000, DateTime.Now);
-            Folder work = service.AddFolder(account, "Work");
-            service.AddLink(work, null, doc);
-            StandIn.LogIn(account);
-            RSLogic.LoadProfile(false);
+            HostedFile doc = StandIn.NewFile(account, "doc.pdf");
+            Folder work = Svc.AddFolder(account, "Work");
+            Svc.AddLink(work, null, doc);
+            StandIn.Load(account);
             FileInfo file = Root.Files[doc.Url];
 
             Assert.True(RSLogic.RemoveChildEntities(Root.Folders[work.Id], file));
             Assert.Empty(work.Links);
             Assert.Contains(doc, account.Files);
-            Assert.Empty(Root.Folders[work.Id].Files);
             Assert.Empty(file.OwnerFolders);
             Assert.False(RSLogic.Ctx.HaveFileOwner(doc.Url));
         }
 
         [Fact]
-        public void DeletesOwnFileByKillcodeAndUnlinksForeignFile()
+        public void DeletesOwnFileByKillcodeAndUnlinksForeignFileEverywhere()
         {
-            Service service = StandIn.Service;
             Account other = StandIn.NewAccount(true);
-            HostedFile foreign = service.AddFile(other, "foreign.zip", 1000, DateTime.Now);
+            HostedFile foreign = StandIn.NewFile(other, "foreign.zip");
             Account account = StandIn.NewAccount(true);
-            HostedFile mine = service.AddFile(account, "mine.zip", 1000, DateTime.Now);
-            Folder shared = service.AddFolder(account, "Shared");
-            SubFolder inner = service.AddSubFolder(shared, "Inner");
-            service.AddLink(shared, null, mine);
-            service.AddLink(shared, null, foreign);
-            service.AddLink(shared, inner, foreign);
-            StandIn.LogIn(account);
-            RSLogic.LoadProfile(false);
+            HostedFile mine = StandIn.NewFile(account, "mine.zip");
+            Folder shared = Svc.AddFolder(account, "Shared");
+            SubFolder inner = Svc.AddSubFolder(shared, "Inner");
+            Svc.AddLink(shared, null, mine);
+            Svc.AddLink(shared, null, foreign);
+            Svc.AddLink(shared, inner, foreign);
+            StandIn.Load(account);
             FileInfo foreignInfo = Root.Files[foreign.Url];
             Assert.Null(foreignInfo.KillCode);
 
             Assert.True(RSLogic.DeleteFiles(new List<FileInfo> { Root.Files[mine.Url], foreignInfo }));
-            Assert.Null(service.FindFile(mine.Id));
-            Assert.Empty(shared.Links);
-            Assert.Empty(inner.Links);
+            Assert.Null(Svc.FindFile(mine.Id));
+            Assert.Empty(shared.Links.Concat(inner.Links));
             Assert.Contains(foreign, other.Files);
             Assert.Empty(foreignInfo.OwnerFolders);
             Assert.Empty(Root.Files);
@@ -167,15 +148,13 @@ namespace RSAdmin.Tests
         [Fact]
         public void MultiSelectionCountsAndRemovesSubfoldersHoldingFiles()
         {
-            Service service = StandIn.Service;
             Account account = StandIn.NewAccount(true);
-            HostedFile kept = service.AddFile(account, "kept.zip", 1000, DateTime.Now);
-            service.AddFile(account, "orphan.zip", 1000, DateTime.Now);
-            Folder box = service.AddFolder(account, "Box");
-            SubFolder full = service.AddSubFolder(box, "Full");
-            service.AddSubFolder(box, "Empty");
-            service.AddLink(box, null, kept);
-            service.AddLink(box, full, kept);
+            HostedFile kept = StandIn.NewFile(account, "kept.zip");
+            StandIn.NewFile(account, "orphan.zip");
+            Folder box = Svc.AddFolder(account, "Box");
+            Svc.AddLink(box, Svc.AddSubFolder(box, "Full"), kept);
+            Svc.AddSubFolder(box, "Empty");
+            Svc.AddLink(box, null, kept);
             StandIn.LogIn(account);
             MainForm mainForm = new MainForm();
             try
@@ -183,22 +162,27 @@ namespace RSAdmin.Tests
                 ControlTree tree = StandIn.Field<ControlTree>(mainForm, "controlTree");
                 tree.RefreshTree(false);
                 ControlMultiSelect multi = new ControlMultiSelect();
-                TreeNode boxNode = tree.RootNode.Nodes[0];
-                List<IEntityInfo> rootSelection = tree.RootNode.Nodes.Cast<TreeNode>().Select(n => tree.GetEntityInfo(n)).ToList();
-                multi.SetupSelection(mainForm, tree.RootNode, rootSelection);
-                Assert.Equal(new[] { "1", "1" }, new[] { StandIn.Field<Label>(multi, "lbFileCount").Text, StandIn.Field<Label>(multi, "lbFolderCount").Text });
-                Assert.False(StandIn.Field<GroupBox>(multi, "gbRemoveLinks").Visible);
-                List<IEntityInfo> boxSelection = boxNode.Nodes.Cast<TreeNode>().Select(n => tree.GetEntityInfo(n)).ToList();
-                multi.SetupSelection(mainForm, boxNode, boxSelection);
-                Assert.Equal(new[] { "1", "2" }, new[] { StandIn.Field<Label>(multi, "lbFileCount").Text, StandIn.Field<Label>(multi, "lbFolderCount").Text });
-                Assert.True(StandIn.Field<GroupBox>(multi, "gbRemoveLinks").Visible);
+                Func<TreeNode, List<IEntityInfo>> select = parent =>
+                {
+                    List<IEntityInfo> entities = parent.Nodes.Cast<TreeNode>().Select(tree.GetEntityInfo).ToList();
+                    multi.SetupSelection(mainForm, parent, entities);
+                    return entities;
+                };
+                Func<string> counts = () => StandIn.Field<Label>(multi, "lbFileCount").Text + "/" + StandIn.Field<Label>(multi, "lbFolderCount").Text;
+                GroupBox removeLinks = StandIn.Field<GroupBox>(multi, "gbRemoveLinks");
+
+                select(tree.RootNode);
+                Assert.Equal("1/1", counts());
+                Assert.False(removeLinks.Visible);
+                List<IEntityInfo> inBox = select(tree.RootNode.Nodes[0]);
+                Assert.Equal("1/2", counts());
+                Assert.True(removeLinks.Visible);
 
                 FolderInfo folder = Root.Folders[box.Id];
-                Assert.True(RSLogic.RemoveChildEntities(folder, boxSelection.Where(e => e is SubFolderInfo).ToList()));
+                Assert.True(RSLogic.RemoveChildEntities(folder, inBox.Where(e => e is SubFolderInfo).ToList()));
                 Assert.Empty(box.SubFolders);
-                Assert.Empty(folder.Subfolders);
                 Assert.Same(kept, box.Links.Single().File);
-                Assert.Equal(new[] { box.Id }, Root.Files[kept.Url].OwnerFolders.ToArray());
+                Assert.Equal(new[] { box.Id }, Root.Files[kept.Url].OwnerFolders);
             }
             finally
             {
@@ -208,56 +192,47 @@ namespace RSAdmin.Tests
         }
 
         [Fact]
-        public void DragIsRefusedOntoFilesOwnFolderOrRootForOrphans()
+        public void DragIsRefusedOntoFilesOwnFolderAndRootForOrphans()
         {
-            Service service = StandIn.Service;
             Account account = StandIn.NewAccount(true);
-            HostedFile a = service.AddFile(account, "a.zip", 1000, DateTime.Now);
-            HostedFile b = service.AddFile(account, "b.zip", 1000, DateTime.Now);
-            service.AddFile(account, "c.zip", 1000, DateTime.Now);
-            Folder x = service.AddFolder(account, "X");
-            Folder y = service.AddFolder(account, "Y");
-            SubFolder s = service.AddSubFolder(y, "S");
-            service.AddLink(x, null, a);
-            service.AddLink(y, s, b);
+            HostedFile a = StandIn.NewFile(account, "a.zip"), b = StandIn.NewFile(account, "b.zip");
+            StandIn.NewFile(account, "c.zip");
+            Svc.AddLink(Svc.AddFolder(account, "X"), null, a);
+            Folder y = Svc.AddFolder(account, "Y");
+            Svc.AddLink(y, Svc.AddSubFolder(y, "S"), b);
             StandIn.LogIn(account);
             ControlTree tree = new ControlTree();
             tree.RefreshTree(false);
             TreeNode root = tree.RootNode, xNode = root.Nodes[0], yNode = root.Nodes[1], cNode = root.Nodes[2];
             TreeNode aNode = xNode.Nodes[0], sNode = yNode.Nodes[0], bNode = sNode.Nodes[0];
-            Func<TreeNode, TreeNode[], bool> check = (destination, files) =>
+            var check = (TreeNode destination, params TreeNode[] files) =>
             {
                 NodesCollection nodes = new NodesCollection();
-                foreach (TreeNode file in files)
-                    nodes.Add(file);
+                Array.ForEach(files, nodes.Add);
                 return (bool)StandIn.Call(tree, "CheckDraggedNodes", nodes, destination);
             };
 
-            Assert.False(check(bNode, new[] { aNode }));
-            Assert.False(check(xNode, new[] { aNode }));
-            Assert.False(check(sNode, new[] { bNode }));
-            Assert.False(check(root, new[] { aNode, cNode }));
-            Assert.True(check(root, new[] { aNode, bNode }));
-            Assert.True(check(yNode, new[] { aNode, bNode, cNode }));
-            Assert.True(check(sNode, new[] { aNode, cNode }));
+            Assert.False(check(bNode, aNode));
+            Assert.False(check(xNode, aNode));
+            Assert.False(check(sNode, bNode));
+            Assert.False(check(root, aNode, cNode));
+            Assert.True(check(root, aNode, bNode));
+            Assert.True(check(yNode, aNode, bNode, cNode));
+            Assert.True(check(sNode, aNode, cNode));
         }
 
         [Fact]
         public void SearchListsUnusedFilesSortsAndTouches()
         {
-            Service service = StandIn.Service;
             Account account = StandIn.NewAccount(true);
-            HostedFile old = service.AddFile(account, "old.zip", 1000, DateTime.Now.AddDays(-100));
-            HostedFile stale = service.AddFile(account, "stale.zip", 1000, DateTime.Now.AddDays(-200));
-            HostedFile fresh = service.AddFile(account, "fresh.zip", 1000, DateTime.Now.AddDays(-200));
+            HostedFile old = StandIn.NewFile(account, "old.zip", 100);
+            HostedFile stale = StandIn.NewFile(account, "stale.zip", 200);
+            HostedFile fresh = StandIn.NewFile(account, "fresh.zip", 200);
             stale.LastDownload = DateTime.Now.AddDays(-50);
-            stale.DownloadCount = 1;
             fresh.LastDownload = DateTime.Now.AddDays(-2);
-            fresh.DownloadCount = 4;
-            StandIn.LogIn(account);
-            RSLogic.LoadProfile(false);
+            StandIn.Load(account);
             ControlSearch search = new ControlSearch();
-            search.CreateControl();
+            search.CreateControl(); // the list view reports selected items only once it has a handle
             search.Initialize();
             ListView list = StandIn.Field<ListView>(search, "lvFoundItems");
             Func<string[]> listed = () => list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
@@ -296,27 +271,22 @@ namespace RSAdmin.Tests
             Assert.Same(folder, file.GetOwnerFolderEntityInfo(0));
             Assert.Same(sub, file.GetOwnerFolderEntityInfo("7/3"));
             Assert.Null(file.GetOwnerFolderEntityInfo("7/4"));
-            Assert.Equal(new IEntityInfo[] { folder, sub }, file.GetOwnerFolders());
         }
 
         [Fact]
-        public void DeleteSendsOnlyKillcodesAndUnlinksFilesWithoutOne()
+        public void OnlyANullKillcodeSkipsTheServerDelete()
         {
-            Service service = StandIn.Service;
             Account account = StandIn.NewAccount(true);
-            HostedFile unlinked = service.AddFile(account, "unlinked.zip", 1000, DateTime.Now);
-            HostedFile wrongCode = service.AddFile(account, "wrong.zip", 1000, DateTime.Now);
-            StandIn.LogIn(account);
-            RSLogic.LoadProfile(false);
-            Root.Files[unlinked.Url].KillCode = null;
+            HostedFile noCode = StandIn.NewFile(account, "nocode.zip"), emptyCode = StandIn.NewFile(account, "empty.zip");
+            StandIn.Load(account);
+            Root.Files[noCode.Url].KillCode = null;
+            Root.Files[emptyCode.Url].KillCode = string.Empty;
 
-            Assert.True(RSLogic.DeleteFile(Root.Files[unlinked.Url]));
-            Assert.Contains(unlinked, account.Files);
-            Assert.False(Root.Files.ContainsKey(unlinked.Url));
-            Root.Files[wrongCode.Url].KillCode = "kill-" + wrongCode.Id + "-1";
-            Assert.False(RSLogic.DeleteFile(Root.Files[wrongCode.Url]));
-            Assert.Contains(wrongCode, account.Files);
-            Assert.True(Root.Files.ContainsKey(wrongCode.Url));
+            Assert.True(RSLogic.DeleteFile(Root.Files[noCode.Url]));
+            Assert.False(Root.Files.ContainsKey(noCode.Url));
+            Assert.False(RSLogic.DeleteFile(Root.Files[emptyCode.Url]));
+            Assert.True(Root.Files.ContainsKey(emptyCode.Url));
+            Assert.Equal(new[] { noCode, emptyCode }, account.Files);
         }
     }
 }

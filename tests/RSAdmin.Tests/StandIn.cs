@@ -1,3 +1,4 @@
+using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -45,6 +46,19 @@ namespace RSAdmin.Tests
             Config.Instance = null;
             Config.Instance.AccountType = account.Premium ? AccountType.Premium : AccountType.Collector;
             Assert.True(RSLogic.Login(new LoginInfo(account.Login, account.Password, false, null, Config.Instance.AccountType)));
+        }
+
+        /// <summary>A 1000-byte file uploaded the given number of days ago.</summary>
+        internal static HostedFile NewFile(Account owner, string name, int daysAgo = 0)
+        {
+            return Service.AddFile(owner, name, 1000, DateTime.Now.AddDays(-daysAgo));
+        }
+
+        /// <summary>Logs the account in and loads its files and folders into RSLogic.Ctx.RootFolder.</summary>
+        internal static void Load(Account account)
+        {
+            LogIn(account);
+            RSLogic.LoadProfile(false);
         }
 
         internal static object Call(object target, string method, params object[] args)
