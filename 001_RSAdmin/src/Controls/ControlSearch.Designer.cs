@@ -102,7 +102,6 @@ namespace RS.Admin.Controls
             this.lvFoundItems.View = System.Windows.Forms.View.Details;
             this.lvFoundItems.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.lvFoundItems_MouseDoubleClick);
             this.lvFoundItems.SelectedIndexChanged += new System.EventHandler(this.lvFoundItems_SelectedIndexChanged);
-            this.lvFoundItems.SizeChanged += new System.EventHandler(this.lvFoundItems_SizeChanged);
             this.lvFoundItems.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.lvFoundItems_ColumnClick);
             // 
             // columnHeader1

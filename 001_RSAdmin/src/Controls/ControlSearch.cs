@@ -13,8 +13,10 @@ namespace RS.Admin.Controls
         {
             InitializeComponent();
             // The width left over for the other columns is taken once here; the resize handler
-            // keeps it fixed so only the file column grows or shrinks.
+            // keeps it fixed so only the file column grows or shrinks. It is attached only now,
+            // since the list may already be laid out while InitializeComponent runs.
             filenameSizeDelta = lvFoundItems.Width - lvFoundItems.Columns[0].Width;
+            lvFoundItems.SizeChanged += new System.EventHandler(this.lvFoundItems_SizeChanged);
         }
 
         internal void Initialize()
