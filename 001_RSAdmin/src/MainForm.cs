@@ -228,6 +228,8 @@ namespace RS.Admin
         public void SelectTabPage(int index)
         {
             tabMain.SelectedIndex = index;
+            // The details may have been set up while their tab was hidden, which hides their parts.
+            RebindCurrentEntityControl();
         }
 
         internal void RefreshAllFiles()
