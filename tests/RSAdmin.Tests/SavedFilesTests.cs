@@ -1,5 +1,6 @@
 using System.IO;
 using System.Reflection;
+using RS.Admin;
 using RS.Admin.Code;
 using Xunit;
 using FileInfo = RS.Admin.Code.FileInfo;
@@ -45,6 +46,20 @@ namespace RSAdmin.Tests
             Config.Instance = null;
             Assert.Equal(new Config().ProgramVersion, Config.Instance.ProgramVersion);
             Assert.Equal(AccountType.Premium, Config.Instance.AccountType);
+        }
+
+        [Fact]
+        public void MainWindowStartsOnADefaultConfigWithoutAConfigFile()
+        {
+            File.Delete(Config.ConfigFileName);
+            ResetConfig();
+            using (MainForm form = new MainForm())
+            {
+                Assert.Same(form, UIContext.mainUI);
+                Assert.True(Config.Instance.IsPremium);
+                Assert.True(Config.Instance.DragDefaultCopy);
+                UIContext.mainUI = null;
+            }
         }
 
         [Fact]
