@@ -52,6 +52,24 @@ namespace RSAdmin.Tests
         }
 
         [Fact]
+        public void DroppedFilesAreListedOnceAndWrongNamesNormalized()
+        {
+            string good = NewLocalFile("good.bin", 10).FullName;
+            string wrong = NewLocalFile("wrong name (1).bin", 10).FullName;
+            using (ControlFilesUpload control = new ControlFilesUpload())
+            {
+                DataObject drop = new DataObject(DataFormats.FileDrop, new[] { good, wrong, good });
+                StandIn.Call(control, "lvFiles_DragDrop", null, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                ListViewEx list = StandIn.Field<ListViewEx>(control, "lvFiles");
+                Assert.Equal(new[] { good, wrong }, list.Items.Cast<ListViewItem>().Select(item => item.Text));
+                Assert.True(StandIn.Field<Button>(control, "btnNormalizeFileNames").Enabled);
+                StandIn.Call(control, "FixAllFileNames");
+                Assert.Equal("wrong_name__1_.bin", ((Panel)list.GetEmbeddedControl(list.Items[1], 5)).Controls[1].Text);
+                Assert.False(StandIn.Field<Button>(control, "btnNormalizeFileNames").Enabled);
+            }
+        }
+
+        [Fact]
         public void ManagerUploadsOneAtATimeAndLinksIntoOwnerFolders()
         {
             Account account = StandIn.NewAccount(true);
