@@ -36,11 +36,6 @@ namespace RS.Admin.Controls
             if (result == DialogResult.OK)
             {
                 UIContext.mainUI.Close();
-                // A main window that refused to close must not shut the computer down later.
-                if (UIContext.mainUI.Visible)
-                {
-                    UIContext.shutdownPC = false;
-                }
             }
         }
 
