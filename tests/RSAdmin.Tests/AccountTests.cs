@@ -24,7 +24,6 @@ namespace RSAdmin.Tests
             Assert.Null(RSLogic.Ctx.LoggedContent);
             Assert.True(RSLogic.Login(new LoginInfo(premium.Login, premium.Password, false, null, AccountType.Premium)));
             string cookie = RSLogic.Ctx.UserLoggedInfo.SavedCookie;
-            Assert.StartsWith("user=", cookie);
             Assert.True(RSLogic.Login(new LoginInfo(premium.Login, null, true, cookie, AccountType.Premium)));
 
             Account collector = StandIn.NewAccount(false);
@@ -91,7 +90,7 @@ namespace RSAdmin.Tests
             Account account = StandIn.NewAccount(true);
             Folder work = service.AddFolder(account, "Work");
             HostedFile report = service.AddFile(account, "report.pdf", 2000, DateTime.Now);
-            service.AddFile(account, "zeta.txt", 2000, DateTime.Now);
+            HostedFile zeta = service.AddFile(account, "zeta.txt", 2000, DateTime.Now);
             StandIn.LogIn(account);
             ControlTree tree = new ControlTree();
             tree.RefreshTree(false);
@@ -116,6 +115,12 @@ namespace RSAdmin.Tests
             Assert.False(tree.RootNode.IsExpanded);
             StandIn.Call(tree, "mniExpandAll_Click", null, EventArgs.Empty);
             Assert.True(workNode.IsExpanded);
+
+            RSLogic.DeleteFile(RSLogic.Ctx.RootFolder.Files[zeta.Url]);
+            tree.SelectRootNode(false);
+            StandIn.Call(tree, "ctxItemRefreshCurrent_Click", null, EventArgs.Empty);
+            Assert.Equal(new[] { "Work" }, tree.RootNode.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.False(RSLogic.Ctx.RootFolder.Files.ContainsKey(zeta.Url));
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Threading;
 using System.Windows.Forms;
+using RS.Admin;
 using RS.Admin.Code;
 using RS.Admin.Controls;
 using RSService;
@@ -210,6 +211,7 @@ namespace RSAdmin.Tests
                 {
                     control.Initialize();
                     FileUploadManager.Instance.OnDelayedStop -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), control, "FileUploads_OnOnDelayedStop");
+                    Assert.Equal(append, StandIn.Field<CheckBox>(control, "chAppendLogs").Checked);
                     return StandIn.Field<TextBox>(control, "edResult").Text;
                 }
             };
@@ -218,6 +220,100 @@ namespace RSAdmin.Tests
             Assert.DoesNotContain("one.bin", shown(false));
             Assert.True(FileUploadLog.ClearLog());
             Assert.False(File.Exists(Config.UploadLogFileName));
+        }
+
+        /// <summary>Pumps the window messages until done holds (30 s at most).</summary>
+        private static void PumpUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 3000 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.True(done());
+        }
+
+        /// <summary>Shows the main window of a logged-in account with its upload tab set up as the login does.</summary>
+        private static MainForm ShowMainWindow()
+        {
+            StandIn.Load(StandIn.NewAccount(true));
+            UIContext.newVersionUpgrade = false;
+            MainForm mainForm = new MainForm();
+            mainForm.Show();
+            mainForm.SelectTabPage(2);
+            StandIn.Field<ControlFilesUpload>(mainForm, "controlFilesUpload").Initialize();
+            return mainForm;
+        }
+
+        private static void CloseMainWindow(MainForm mainForm)
+        {
+            ControlFilesUpload control = StandIn.Field<ControlFilesUpload>(mainForm, "controlFilesUpload");
+            FileUploadManager.Instance.OnDelayedStop -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), control, "FileUploads_OnOnDelayedStop");
+            mainForm.Dispose();
+            UIContext.mainUI = null;
+            UIContext.ClosingApplication = false;
+            UIContext.shutdownPC = false;
+        }
+
+        /// <summary>Drops the files on the upload tab, starts the upload and returns every listed file's state once the run ended.</summary>
+        private static string[] RunUploadTab(ControlFilesUpload control, params System.IO.FileInfo[] files)
+        {
+            DataObject drop = new DataObject(DataFormats.FileDrop, files.Select(f => f.FullName).ToArray());
+            StandIn.Call(control, "lvFiles_DragDrop", null, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+            StandIn.Call(control, "StartUpload");
+            PumpUntil(() => !StandIn.Field<bool>(control, "uploadRunning"));
+            return StandIn.Field<ListViewEx>(control, "lvFiles").Items.Cast<ListViewItem>().Select(item => item.SubItems[2].Text).ToArray();
+        }
+
+        [Fact]
+        public void StopAfterCurrentFinishAppliesToOneRunOnly()
+        {
+            MainForm mainForm = ShowMainWindow();
+            try
+            {
+                ControlFilesUpload control = StandIn.Field<ControlFilesUpload>(mainForm, "controlFilesUpload");
+                StandIn.Field<ToolStripMenuItem>(control, "mniStopUploadDelay").Checked = true;
+                FileUploadManager.Instance.DelayedStop = true;
+                Assert.Equal(new[] { "Completed" }, RunUploadTab(control, NewLocalFile("last.bin", 1000)));
+                Assert.False(StandIn.Field<ToolStripMenuItem>(control, "mniStopUploadDelay").Checked);
+
+                Assert.Equal(new[] { "Completed", "Completed", "Completed" }, RunUploadTab(control, NewLocalFile("next1.bin", 1000), NewLocalFile("next2.bin", 1000)));
+            }
+            finally
+            {
+                CloseMainWindow(mainForm);
+            }
+        }
+
+        [Fact]
+        public void UploadTabClearsTheLogAndShutsThePcDownAfterTheRun()
+        {
+            FileUploadLog.AppendLog(new[] { "File: old.bin", Environment.NewLine });
+            MainForm mainForm = ShowMainWindow();
+            System.Windows.Forms.Timer countdown = new System.Windows.Forms.Timer();
+            countdown.Interval = 100;
+            countdown.Tick += (sender, e) =>
+            {
+                DialogShutdown dialog = Application.OpenForms.OfType<DialogShutdown>().FirstOrDefault();
+                for (int i = 0; dialog != null && i < Consts.SHUTDOWN_DEFAULT_TIMEOUT; i++)
+                    StandIn.Call(dialog, "timer_Tick", null, EventArgs.Empty);
+            };
+            try
+            {
+                ControlFilesUpload control = StandIn.Field<ControlFilesUpload>(mainForm, "controlFilesUpload");
+                StandIn.Field<CheckBox>(control, "chAppendLogs").Checked = false;
+                StandIn.Field<ToolStripMenuItem>(control, "mniShutdownPC").Checked = true;
+                countdown.Start();
+                Assert.Equal(new[] { "Completed" }, RunUploadTab(control, NewLocalFile("one.bin", 1000)));
+                Assert.Contains(string.Format("Log file '{0}' was cleared because option 'Append logs' is unchecked.", Config.UploadLogFileName), StandIn.Field<TextBox>(control, "edResult").Text);
+                PumpUntil(() => mainForm.IsDisposed);
+                Assert.True(UIContext.shutdownPC);
+            }
+            finally
+            {
+                countdown.Dispose();
+                CloseMainWindow(mainForm);
+            }
         }
 
         [Fact]

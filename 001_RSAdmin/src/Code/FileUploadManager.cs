@@ -151,7 +151,8 @@ namespace RS.Admin.Code
 
                     // A delayed stop takes effect only when the last running upload ends while
                     // files still wait. The waiting paths go to OnDelayedStop and the queue is
-                    // dropped. With an empty queue the flag stays set.
+                    // dropped. With an empty queue the flag stays set until ControlFilesUpload
+                    // resets it at the end of the run.
                     if (delayedStop && fileUploads.Count == 0 && filesQueue.Count > 0)
                     {
                         List<string> resultList = new List<string>();

@@ -1231,7 +1231,8 @@ namespace RS.Admin.Code
                     // A throwaway FolderInfo is used so that the real folder's Files and
                     // Subfolders stay as they are. The parse still updates the shared root folder
                     // file, so its Description can be compared next.
-                    FolderInfo folderInfo = new FolderInfo { Id = rootFolderId };
+                    FolderInfo folderInfo = new FolderInfo();
+                    folderInfo.Id = rootFolderId;
                     InternalParseFolderDetail(folderInfo, responseHtml, true, false);
 
                     ok = folderInfo.Files.Contains(file.Url) && Ctx.RootFolder.Files.ContainsKey(file.Url);
@@ -2529,6 +2530,10 @@ namespace RS.Admin.Code
             }
             Ctx.isOffline = offlineTree;
 
+            // An online load reads the account page afresh, so it shows what the service holds now.
+            if (!offlineTree)
+                RefreshStaticInfo();
+
             // Structure is parsed in offline mode too, but only the upload info part, as isOffline
             // makes InternalParseStructure stop after the upload form.
             ParseStructure();
@@ -2538,7 +2543,6 @@ namespace RS.Admin.Code
                 ParseFolders();
                 ParseFiles();
                 ParseNextPages();
-                InternalParseStaticInfo(Ctx.loggedContent);
                 // The tree is saved only after an online load, so the offline file always holds
                 // the last full server state.
                 Ctx.rootFolder.SaveToFile();
@@ -2546,7 +2550,8 @@ namespace RS.Admin.Code
         }
 
         /// <summary>
-        /// Make simple request and only parse static informations (it's located into footer of html response)
+        /// Make simple request and only parse static informations (it's located into footer of html response);
+        /// the page is kept as the logged-in page that LoadProfile parses.
         /// </summary>
         public static void RefreshStaticInfo()
         {
@@ -2557,6 +2562,7 @@ namespace RS.Admin.Code
             {
                 //-just extract html-content from response
                 string responseHtml = HtmlUtil.GetStringFromWebResponse(htmlResponse, true);
+                Ctx.loggedContent = responseHtml;
 
                 InternalParseStaticInfo(responseHtml);
             }

@@ -445,6 +445,7 @@ namespace RS.Admin.Controls
             if (!this.uploadRunning)
             {
                 this.mniStopUploadDelay.Checked = false;
+                FileUploadManager.Instance.DelayedStop = false;
             }
             string state = string.Empty;
             if (this.uploadQueue.Count > 0)
@@ -500,7 +501,7 @@ namespace RS.Admin.Controls
             if (!this.chAppendLogs.Checked)
             {
                 if (FileUploadLog.ClearLog())
-                    this.MakeSimpleLog("Log file '{0}' was cleared because option 'Append logs' is checked.", true, false);
+                    this.MakeSimpleLog(string.Format("Log file '{0}' was cleared because option 'Append logs' is unchecked.", Config.UploadLogFileName), true, false);
             }
             string[] logmsg = new string[] { string.Format("Starting new uploads log at: {0}", DateTime.Now), new string('=', separatorLineLen) };
             MakeSimpleLog(logmsg, true, true);
