@@ -312,15 +312,15 @@ namespace RS.Admin
         private System.Windows.Forms.TabControl tabMain;
         private System.Windows.Forms.TabPage tabTree;
         private System.Windows.Forms.SplitContainer splitTree;
-        internal RS.Admin.Controls.ControlTree controlTree;
+        private RS.Admin.Controls.ControlTree controlTree;
         private RS.Admin.Controls.ControlFileInfo controlFileInfo;
         private RS.Admin.Controls.ControlMultiSelect controlMultiSelect;
         private System.Windows.Forms.GroupBox gbAccount;
         private System.Windows.Forms.Label lbAccountInfo;
         private System.Windows.Forms.TabPage tabSearch;
-        internal RS.Admin.Controls.ControlSearch controlSearch;
+        private RS.Admin.Controls.ControlSearch controlSearch;
         private System.Windows.Forms.TabPage tabUpload;
-        internal RS.Admin.Controls.ControlFilesUpload controlFilesUpload;
+        private RS.Admin.Controls.ControlFilesUpload controlFilesUpload;
         private System.Windows.Forms.StatusStrip statusStrip;
         private System.Windows.Forms.ToolStripStatusLabel lbStatus;
         private System.Windows.Forms.ToolStripStatusLabel lbUploadsStatus;

@@ -1,10 +1,10 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using RS.Admin.Code;
+
 namespace RS.Admin.Controls
 {
-    using System;
-    using System.Drawing;
-    using System.Windows.Forms;
-    using Code;
-
     /// <summary>
     /// Asks whether dragged file links are copied or moved, and whether to ask again; hosted by
     /// DialogDragConfirm. OK saves the choice to Config.

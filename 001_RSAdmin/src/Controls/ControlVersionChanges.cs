@@ -1,8 +1,8 @@
+using System.Windows.Forms;
+using SELDANOR.Admin.Controls;
+
 namespace RS.Admin.Controls
 {
-    using System.Windows.Forms;
-    using SELDANOR.Admin.Controls;
-
     /// <summary>
     /// Shows what changed in this version, from the RTF embedded in this assembly; hosted by
     /// DialogVersionChanges.

@@ -1,10 +1,10 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using RS.Admin.Code;
+
 namespace RS.Admin.Controls
 {
-    using System;
-    using System.Drawing;
-    using System.Windows.Forms;
-    using Code;
-
     /// <summary>
     /// Counts down Consts.SHUTDOWN_DEFAULT_TIMEOUT seconds before the computer is shut down after
     /// uploads; Cancel stops the countdown.

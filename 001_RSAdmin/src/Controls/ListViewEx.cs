@@ -1,10 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
 namespace RS.Admin.Controls
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Drawing;
-    using System.Windows.Forms;
-
     /// <summary>
     /// Details ListView that hosts controls in cells and lets rows be reordered by dragging.
     /// </summary>

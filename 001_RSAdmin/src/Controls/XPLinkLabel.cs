@@ -1,9 +1,9 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
 namespace RS.Admin.Controls
 {
-    using System;
-    using System.Drawing;
-    using System.Windows.Forms;
-
     /// <summary>
     /// Label used as a link: while the mouse is over it and it is enabled, it shows a hand cursor,
     /// an underlined font and ColorHover instead of ColorNormal.
@@ -57,16 +57,6 @@ namespace RS.Admin.Controls
         {
             base.OnMouseLeave(e);
             this.SetHover(false);
-        }
-
-        protected override void OnEnabledChanged(EventArgs e)
-        {
-            // Disabled under the mouse (itself or through its parent) drops the hover look.
-            if (!this.Enabled)
-            {
-                this.SetHover(false);
-            }
-            base.OnEnabledChanged(e);
         }
 
         private void SetHover(bool value)
