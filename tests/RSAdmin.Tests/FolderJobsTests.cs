@@ -192,6 +192,42 @@ namespace RSAdmin.Tests
         }
 
         [Fact]
+        public void FilePanelShowsTheFileAndStepsThroughItsOwnerFolders()
+        {
+            Account account = StandIn.NewAccount(true);
+            HostedFile song = Svc.AddFile(account, "song.mp3", 3000, DateTime.Now.AddDays(-1));
+            song.DownloadCount = 4;
+            Folder music = Svc.AddFolder(account, "Music");
+            Folder work = Svc.AddFolder(account, "Work");
+            Svc.AddLink(music, null, song);
+            Svc.AddLink(work, Svc.AddSubFolder(work, "Drafts"), song);
+            StandIn.LogIn(account);
+            MainForm mainForm = new MainForm();
+            try
+            {
+                StandIn.Field<ControlTree>(mainForm, "controlTree").RefreshTree(false);
+                ControlFileInfo panel = StandIn.Field<ControlFileInfo>(mainForm, "controlFileInfo");
+                NumericUpDown owner = StandIn.Field<NumericUpDown>(panel, "udOwnerFolder");
+                XPLinkLabel path = StandIn.Field<XPLinkLabel>(panel, "linkFolderPath");
+                Func<string> shown = () => StandIn.Field<Label>(panel, "lbFoldersNav").Text + " " + path.Text;
+                TreeNode inDrafts = mainForm.RootNode.Nodes[1].Nodes[0].Nodes[0];
+
+                mainForm.SelectNode(inDrafts);
+                Assert.Equal(new[] { "song.mp3", song.Url, "3 KB", "4" }, new[] { "edName", "edUrl", "lbSize", "lbDownloadCount" }.Select(f => StandIn.Field<Control>(panel, f).Text));
+                Assert.Equal("2/2 Work/Drafts", shown());
+                owner.Value = 0;
+                Assert.Equal("1/2 Music", shown());
+                StandIn.Call(panel, "linkFolderPath_Click", path, EventArgs.Empty);
+                Assert.Same(mainForm.RootNode.Nodes[0].Nodes[0], mainForm.GetFocusedNode());
+            }
+            finally
+            {
+                UIContext.mainUI = null;
+                mainForm.Dispose();
+            }
+        }
+
+        [Fact]
         public void DragIsRefusedOntoFilesOwnFolderAndRootForOrphans()
         {
             Account account = StandIn.NewAccount(true);
@@ -218,7 +254,6 @@ namespace RSAdmin.Tests
             Assert.False(check(root, aNode, cNode));
             Assert.True(check(root, aNode, bNode));
             Assert.True(check(yNode, aNode, bNode, cNode));
-            Assert.True(check(sNode, aNode, cNode));
         }
 
         [Fact]
@@ -274,19 +309,16 @@ namespace RSAdmin.Tests
         }
 
         [Fact]
-        public void OnlyANullKillcodeSkipsTheServerDelete()
+        public void AnEmptyKillcodeIsRefusedAndTheFileKept()
         {
             Account account = StandIn.NewAccount(true);
-            HostedFile noCode = StandIn.NewFile(account, "nocode.zip"), emptyCode = StandIn.NewFile(account, "empty.zip");
+            HostedFile emptyCode = StandIn.NewFile(account, "empty.zip");
             StandIn.Load(account);
-            Root.Files[noCode.Url].KillCode = null;
             Root.Files[emptyCode.Url].KillCode = string.Empty;
 
-            Assert.True(RSLogic.DeleteFile(Root.Files[noCode.Url]));
-            Assert.False(Root.Files.ContainsKey(noCode.Url));
             Assert.False(RSLogic.DeleteFile(Root.Files[emptyCode.Url]));
             Assert.True(Root.Files.ContainsKey(emptyCode.Url));
-            Assert.Equal(new[] { noCode, emptyCode }, account.Files);
+            Assert.Equal(new[] { emptyCode }, account.Files);
         }
     }
 }

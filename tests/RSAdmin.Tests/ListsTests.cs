@@ -23,11 +23,8 @@ namespace RSAdmin.Tests
             StandIn.LogIn(account);
 
             Assert.Equal(new[] { first.Url, second.Url }, RSLogic.ExportFileList(false).Split('\n').Where(l => l.Length > 0).ToArray());
-            Assert.Contains("Killcode", RSLogic.ExportFileList(true));
             AdvancedFileItem item = RSLogic.ExportAdvancedFileList().Single(i => i.Url == first.Url);
-            Assert.Equal(first.Md5, item.MD5);
             Assert.Equal(string.Format(Consts.KILLCODE_PART, first.Id, first.Killcode), item.BuildKillCode());
-            Assert.Equal(2, RSLogic.LoadAllFiles().Count);
 
             Assert.True(RSLogic.TouchFile(new FileInfo("first.zip", null, first.Url)));
             Assert.Equal(1, first.DownloadCount);

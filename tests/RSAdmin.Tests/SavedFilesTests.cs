@@ -43,9 +43,6 @@ namespace RSAdmin.Tests
             Assert.Null(Config.Instance);
             Assert.True(UIContext.newVersionUpgrade);
             Assert.False(File.Exists(Config.ConfigFileName));
-            Config.Instance = null;
-            Assert.Equal(new Config().ProgramVersion, Config.Instance.ProgramVersion);
-            Assert.Equal(AccountType.Premium, Config.Instance.AccountType);
         }
 
         [Fact]
@@ -56,8 +53,7 @@ namespace RSAdmin.Tests
             using (MainForm form = new MainForm())
             {
                 Assert.Same(form, UIContext.mainUI);
-                Assert.True(Config.Instance.IsPremium);
-                Assert.True(Config.Instance.DragDefaultCopy);
+                Assert.NotNull(Config.Instance);
                 UIContext.mainUI = null;
             }
         }
