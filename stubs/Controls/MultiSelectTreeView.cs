@@ -8,6 +8,9 @@ using System.Windows.Forms;
 
 namespace CodersLab.Windows.Controls
 {
+    /// <summary>
+    /// How many nodes the tree lets the user select: one, any, or any under one parent.
+    /// </summary>
     public enum TreeViewSelectionMode
     {
         SingleSelect,
@@ -15,7 +18,10 @@ namespace CodersLab.Windows.Controls
         MultiSelectSameParent
     }
 
-    // As a TreeView's SelectedNodes, each change repaints the nodes and raises SelectionsChanged.
+    /// <summary>
+    /// A list of nodes; as a TreeView's SelectedNodes, each change repaints the nodes and raises
+    /// SelectionsChanged.
+    /// </summary>
     public class NodesCollection : IEnumerable
     {
         private readonly List<TreeNode> nodes = new List<TreeNode>();
@@ -48,18 +54,23 @@ namespace CodersLab.Windows.Controls
         }
     }
 
-    // Click selects one node, Ctrl+click toggles one, Shift+click/Shift+arrow selects the visible
-    // run from the anchor. The base selection is always cancelled (no second highlight), so the
-    // arrow keys are handled here.
+    /// <summary>
+    /// Click selects one node, Ctrl+click toggles one, Shift+click/Shift+arrow selects the visible
+    /// run from the anchor. The base selection is always cancelled (no second highlight), so the
+    /// arrow keys are handled here.
+    /// </summary>
     public class TreeView : System.Windows.Forms.TreeView
     {
         private readonly NodesCollection selectedNodes = new NodesCollection();
-        private Color selectionBackColor = SystemColors.Highlight;
         private TreeNode anchorNode;   // start of Shift ranges
         private TreeNode focusNode;    // last node chosen; arrow keys move from here
         private TreeNode pendingNode;  // pressed inside the selection; chosen alone on mouse up unless dragged
-        private bool batching, batchChanged;
+        private bool batching;
+        private bool batchChanged;
 
+        /// <summary>
+        /// Raised once for each change of SelectedNodes.
+        /// </summary>
         public event EventHandler SelectionsChanged;
 
         public TreeView()
@@ -71,19 +82,14 @@ namespace CodersLab.Windows.Controls
 
         public NodesCollection SelectedNodes { get { return selectedNodes; } }
 
-        public Color SelectionBackColor
-        {
-            get { return selectionBackColor; }
-            set
-            {
-                selectionBackColor = value;
-                foreach (TreeNode node in selectedNodes) node.BackColor = value;
-            }
-        }
+        /// <summary>
+        /// Back colour given to nodes as they are selected (the designer sets it first).
+        /// </summary>
+        public Color SelectionBackColor { get; set; }
 
-        protected virtual void OnSelectionsChanged(EventArgs e)
+        private void OnSelectionsChanged()
         {
-            if (SelectionsChanged != null) SelectionsChanged(this, e);
+            if (SelectionsChanged != null) SelectionsChanged(this, EventArgs.Empty);
         }
 
         // Called by SelectedNodes after a change. Deselected nodes get the tree's colours back
@@ -92,12 +98,12 @@ namespace CodersLab.Windows.Controls
         {
             foreach (TreeNode node in nodes)
             {
-                node.BackColor = selected ? selectionBackColor : Color.Empty;
+                node.BackColor = selected ? SelectionBackColor : Color.Empty;
                 node.ForeColor = selected ? SystemColors.HighlightText : Color.Empty;
             }
             if (selected && !batching) anchorNode = focusNode = nodes[0]; // a node added from code
             if (batching) batchChanged = true;
-            else OnSelectionsChanged(EventArgs.Empty);
+            else OnSelectionsChanged();
         }
 
         // Makes the selection exactly these nodes, with one SelectionsChanged (none if unchanged).
@@ -113,7 +119,7 @@ namespace CodersLab.Windows.Controls
             if (batchChanged)
             {
                 batchChanged = false;
-                OnSelectionsChanged(EventArgs.Empty);
+                OnSelectionsChanged();
             }
         }
 

@@ -4,21 +4,26 @@ using System.Drawing;
 
 namespace Steepvalley.Windows.Forms.ThemedControls
 {
+    /// <summary>
+    /// Theme names; the callers only use the default.
+    /// </summary>
     public enum ThemeStyle
     {
-        NormalColor,
-        HomeStead,
-        Metallic,
-        Classic
+        NormalColor
     }
 
+    /// <summary>
+    /// A control coloured by a theme.
+    /// </summary>
     public interface IThemed
     {
         ThemeStyle Theme { get; set; }
         TaskBoxFormat ThemeFormat { get; set; }
     }
 
-    // Body colour and left-to-right header gradient; plain properties for ExpandableObjectConverter.
+    /// <summary>
+    /// Body colour and left-to-right header gradient; plain properties for ExpandableObjectConverter.
+    /// </summary>
     public class TaskBoxFormat
     {
         public Color BodyColor { get; set; }
@@ -26,30 +31,20 @@ namespace Steepvalley.Windows.Forms.ThemedControls
         public Color RightHeaderColor { get; set; }
     }
 
+    /// <summary>
+    /// Hands out theme colours.
+    /// </summary>
     public static class Theming
     {
-        // A new instance each call, so callers may change it.
+        /// <summary>
+        /// The NormalColor (blue) colours, a new instance each call so callers may change it.
+        /// </summary>
         public static TaskBoxFormat GetTaskBoxThemeGeneric(ThemeStyle style)
         {
-            switch (style)
-            {
-                case ThemeStyle.HomeStead:
-                    return Format(Color.FromArgb(246, 246, 236), Color.FromArgb(255, 252, 236), Color.FromArgb(186, 201, 133));
-                case ThemeStyle.Metallic:
-                    return Format(Color.FromArgb(240, 241, 245), Color.FromArgb(255, 255, 255), Color.FromArgb(196, 200, 212));
-                case ThemeStyle.Classic:
-                    return Format(SystemColors.Window, SystemColors.ActiveCaption, SystemColors.GradientActiveCaption);
-                default:
-                    return Format(Color.FromArgb(214, 223, 247), Color.FromArgb(255, 255, 255), Color.FromArgb(142, 179, 231));
-            }
-        }
-
-        private static TaskBoxFormat Format(Color body, Color left, Color right)
-        {
             TaskBoxFormat format = new TaskBoxFormat();
-            format.BodyColor = body;
-            format.LeftHeaderColor = left;
-            format.RightHeaderColor = right;
+            format.BodyColor = Color.FromArgb(214, 223, 247);
+            format.LeftHeaderColor = Color.FromArgb(255, 255, 255);
+            format.RightHeaderColor = Color.FromArgb(142, 179, 231);
             return format;
         }
     }
