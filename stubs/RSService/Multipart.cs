@@ -7,24 +7,31 @@ using System.Text.RegularExpressions;
 
 namespace RSService
 {
-    /// <summary>Splits a multipart/form-data body held in one buffer into its parts.</summary>
+    /// <summary>
+    /// Splits a multipart/form-data body held in one buffer into its parts.
+    /// </summary>
     public static class Multipart
     {
+        /// <summary>
+        /// One part: field name, file name (null for a plain field), where its data lies in the body,
+        /// and the value of a plain field as text.
+        /// </summary>
         public class Part
         {
             public string Name;
-            /// <summary>Null for a plain field.</summary>
             public string FileName;
             public int Offset;
             public int Length;
-            /// <summary>The value of a plain field.</summary>
             public string Text;
         }
 
+        /// <summary>
+        /// The parts of the first length bytes of body, with the boundary named in contentType.
+        /// </summary>
         public static List<Part> Parse(byte[] body, int length, string contentType)
         {
-            var parts = new List<Part>();
-            var m = Regex.Match(contentType ?? "", "boundary=\"?([^\";]+)\"?", RegexOptions.IgnoreCase);
+            List<Part> parts = new List<Part>();
+            Match m = Regex.Match(contentType ?? "", "boundary=\"?([^\";]+)\"?", RegexOptions.IgnoreCase);
             if (!m.Success)
                 return parts;
             byte[] delim = Encoding.ASCII.GetBytes("\r\n--" + m.Groups[1].Value);
@@ -46,15 +53,13 @@ namespace RSService
                 int next = IndexOf(body, length, delim, 0, dataStart);
                 if (next < 0)
                     break;
-                var name = Regex.Match(headers, "\\bname=\"([^\"]*)\"", RegexOptions.IgnoreCase);
-                var file = Regex.Match(headers, "\\bfilename=\"([^\"]*)\"", RegexOptions.IgnoreCase);
-                var part = new Part
-                {
-                    Name = name.Success ? name.Groups[1].Value : "",
-                    FileName = file.Success ? file.Groups[1].Value : null,
-                    Offset = dataStart,
-                    Length = next - dataStart
-                };
+                Match name = Regex.Match(headers, "\\bname=\"([^\"]*)\"", RegexOptions.IgnoreCase);
+                Match file = Regex.Match(headers, "\\bfilename=\"([^\"]*)\"", RegexOptions.IgnoreCase);
+                Part part = new Part();
+                part.Name = name.Success ? name.Groups[1].Value : "";
+                part.FileName = file.Success ? file.Groups[1].Value : null;
+                part.Offset = dataStart;
+                part.Length = next - dataStart;
                 if (part.FileName == null)
                     part.Text = Encoding.UTF8.GetString(body, dataStart, part.Length);
                 parts.Add(part);
@@ -63,7 +68,9 @@ namespace RSService
             return parts;
         }
 
-        /// <summary>Index of needle (from its byte skip on) in hay[from..length), or -1.</summary>
+        /// <summary>
+        /// Index of needle (from its byte skip on) in hay[from..length), or -1.
+        /// </summary>
         private static int IndexOf(byte[] hay, int length, byte[] needle, int skip, int from)
         {
             int count = needle.Length - skip;

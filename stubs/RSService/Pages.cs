@@ -20,13 +20,27 @@ using System.Text;
 
 namespace RSService
 {
+    /// <summary>
+    /// Renders the pages and lists in the shape the client's parsers read, and only what they read.
+    /// </summary>
     public static class Pages
     {
         public const int PageSize = 500;
         private static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+        /// <summary>
+        /// Upload networks offered on the account page; each gets its own upload URL.
+        /// </summary>
+        private static readonly string[] Networks = { "Main", "Backup", "Archive" };
 
-        public static string E(string s) => (s ?? "").Replace("\"", "&quot;").Replace("<", "&lt;").Replace(">", "&gt;");
-        public static string Date(DateTime t) => t.ToString("yyyy-MM-dd HH:mm:ss", Inv);
+        private static string E(string s)
+        {
+            return (s ?? "").Replace("\"", "&quot;").Replace("<", "&lt;").Replace(">", "&gt;");
+        }
+
+        private static string Date(DateTime t)
+        {
+            return t.ToString("yyyy-MM-dd HH:mm:ss", Inv);
+        }
 
         private static StringBuilder Head(string title)
         {
@@ -34,43 +48,36 @@ namespace RSService
                 .Append(E(title)).Append("</h2>\n");
         }
 
-        private static string End(StringBuilder sb) => sb.Append("</body>\n</html>\n").ToString();
-
-        public static string Simple(string title, string text) => End(Head(title).Append("<p>").Append(E(text)).Append("</p>\n"));
-
-        /// <summary>Bad credentials or no valid session: a login form and no tables.</summary>
-        public static string LoginFailed(bool premium)
+        private static string End(StringBuilder sb)
         {
-            var sb = Head(premium ? "Premium zone" : "Collector's zone");
-            sb.Append("<p>Please log in. Wrong login or password, or the session has expired.</p>\n")
-              .Append("<form method=\"post\" action=\"").Append(premium ? "premiumzone.cgi" : "collectorszone.cgi").Append("\">\n")
-              .Append("Login: <input type=\"text\" name=\"").Append(premium ? "login" : "username").Append("\"><br>\n")
-              .Append("Password: <input type=\"password\" name=\"password\"><br>\n")
-              .Append("<input type=\"submit\" value=\"Log in\">\n</form>\n");
-            return End(sb);
+            return sb.Append("</body>\n</html>\n").ToString();
         }
 
-        /// <summary>The zone page: upload form, account figures, folder table (premium), one page of the files table.</summary>
-        public static string Account(Service svc, Account a, int skip, string message)
+        /// <summary>
+        /// A page with a title and one paragraph.
+        /// </summary>
+        public static string Simple(string title, string text)
         {
-            var sb = Head(a.Premium ? "Premium zone" : "Collector's zone");
-            sb.Append("<p>Logged in as <b>").Append(E(a.Login)).Append("</b></p>\n");
-            if (message != null)
-                sb.Append("<p><i>").Append(E(message)).Append("</i></p>\n");
+            return End(Head(title).Append("<p>").Append(E(text)).Append("</p>\n"));
+        }
 
+        /// <summary>
+        /// The zone page: upload form, account figures, folder table (premium), one page of the files table.
+        /// </summary>
+        public static string Account(Service svc, Account a, int skip)
+        {
+            StringBuilder sb = Head(a.Premium ? "Premium zone" : "Collector's zone");
             // Upload: Multi-Upload link, one "mirror" radio per network and no other input up to the files div;
             // after the div the login input comes first, then the password input, then the form ends.
-            string[] nets = svc.Networks;
             sb.Append("<form name=\"ul\" method=\"post\" action=\"").Append(svc.UploadUrl(1)).Append("\" enctype=\"multipart/form-data\">\n")
               .Append("<a href=\"#\" onclick=\"switchfiles()\">Multi-Upload</a><br>\n");
-            for (int i = 0; i < nets.Length; i++)
+            for (int i = 0; i < Networks.Length; i++)
                 sb.Append("<input type=\"radio\" name=\"mirror\"").Append(i == 0 ? " checked" : "")
                   .Append(" onclick=\"document.ul.action='").Append(svc.UploadUrl(i + 1))
-                  .Append("';document.ul.u.value='Upload via ").Append(E(nets[i])).Append("'\"> ").Append(E(nets[i])).Append("<br>\n");
-            sb.Append("<div id=\"files\">File: <input type=\"file\" name=\"filecontent\"></div>\n")
+                  .Append("';document.ul.u.value='Upload via ").Append(Networks[i]).Append("'\"> ").Append(Networks[i]).Append("<br>\n");
+            sb.Append("<div id=\"files\"></div>\n")
               .Append("<input type=\"hidden\" name=\"").Append(a.Premium ? "login" : "freeaccountid").Append("\" value=\"").Append(E(a.Login)).Append("\">\n")
-              .Append("<input type=\"hidden\" name=\"password\" value=\"").Append(E(a.Password)).Append("\">\n")
-              .Append("<input type=\"submit\" name=\"u\" value=\"Upload via ").Append(E(nets.FirstOrDefault())).Append("\">\n</form>\n");
+              .Append("<input type=\"hidden\" name=\"password\" value=\"").Append(E(a.Password)).Append("\">\n</form>\n");
 
             // Account figures, each value alone between its fixed texts.
             DateTime now = DateTime.Now;
@@ -88,116 +95,90 @@ namespace RSService
 
             if (a.Premium)
             {
-                sb.Append("<h3>Folders</h3>\n<table border=\"1\">\n")
+                sb.Append("<table border=\"1\">\n")
                   .Append("<tr><td>Folder-ID</td><td>Link</td><td>Name</td><td>Headline</td><td>Admin</td></tr>\n");
-                foreach (var f in a.Folders)
+                foreach (Folder f in a.Folders)
                     sb.Append("<tr><td><u>").Append(f.Id).Append("</u></td><td><a href=\"").Append(f.Url).Append("\">").Append(f.Url)
                       .Append("</a></td><td>").Append(E(f.Name)).Append("</td><td>").Append(E(f.Headline)).Append("</td><td>")
-                      .Append("<form method=\"post\" action=\"folderadmin.cgi\"><input type=\"hidden\" name=\"adminpassword\" value=\"")
-                      .Append(E(f.AdminPassword)).Append("\"><input type=\"hidden\" name=\"login\" value=\"").Append(f.Id)
-                      .Append("\"><input type=\"submit\" value=\"Admin\"></form></td></tr>\n");
-                sb.Append("</table>\n<form method=\"post\" action=\"premiumzone.cgi\">New folder: <input type=\"text\" name=\"newfoldername\"> ")
-                  .Append("<input type=\"submit\" name=\"newfolder\" value=\"Create new folder\"></form>\n");
+                      .Append("<input type=\"hidden\" name=\"adminpassword\" value=\"").Append(E(f.AdminPassword)).Append("\"></td></tr>\n");
+                sb.Append("</table>\n");
             }
 
-            var files = a.Files.Skip(skip).Take(PageSize).ToList();
-            sb.Append("<h3>Files</h3>\n<form method=\"post\" action=\"").Append(a.Premium ? "premiumzone.cgi" : "collectorszone.cgi")
-              .Append("\">\n<table border=\"1\">\n<tr><td>RapidShare URL (Share as much as you want)</td>")
+            sb.Append("<table border=\"1\">\n<tr><td>RapidShare URL (Share as much as you want)</td>")
               .Append(a.Premium ? "<td>Filename</td>" : "").Append("<td>Size</td><td>Downloads</td><td>Last download</td><td>Delete</td></tr>\n");
-            foreach (var f in files)
+            foreach (HostedFile f in a.Files.Skip(skip).Take(PageSize))
                 sb.Append("<tr><td><a href=\"").Append(f.Url).Append("\">").Append(f.Name).Append("</a></td>")
                   .Append(a.Premium ? "<td>" + f.Name + "</td>" : "")
                   .Append("<td>").Append(f.SizeKB).Append(" KB</td><td>").Append(f.DownloadCount).Append("</td><td>")
                   .Append(f.LastDownload.HasValue ? Date(f.LastDownload.Value) : "*" + Date(f.Uploaded))
                   .Append("</td><td><input type=\"checkbox\" name=\"kill-").Append(f.Id).Append('-').Append(f.Killcode).Append("\"></td></tr>\n");
-            sb.Append("</table>\n<p>").Append(files.Count == 0 ? "No files on this page" : "Files " + (skip + 1) + " to " + (skip + files.Count))
-              .Append(" (").Append(a.Files.Count).Append(" in all). * = uploaded, never downloaded.");
-            if (skip > 0)
-                sb.Append(" <a href=\"?skip=").Append(Math.Max(0, skip - PageSize)).Append("\">Previous page</a>");
-            if (skip + PageSize < a.Files.Count)
-                sb.Append(" <a href=\"?skip=").Append(skip + PageSize).Append("\">Next page</a>");
-            sb.Append("</p>\n<input type=\"submit\" name=\"killfiles\" value=\"Delete\"> the ticked files.\n</form>\n");
-            return End(sb);
+            return End(sb.Append("</table>\n"));
         }
 
-        /// <summary>?export=1: file URLs, one per line.</summary>
-        public static string Export(List<HostedFile> files) => string.Concat(files.Select(f => f.Url + "\n"));
+        /// <summary>
+        /// ?export=1: file URLs, one per line.
+        /// </summary>
+        public static string Export(List<HostedFile> files)
+        {
+            return string.Concat(files.Select(f => f.Url + "\n"));
+        }
 
-        /// <summary>?export2=1: header labels at fixed offsets, each line cut at the same offsets.</summary>
+        /// <summary>
+        /// ?export2=1: header labels at fixed offsets, each line cut at the same offsets.
+        /// </summary>
         public static string Export2(List<HostedFile> files)
         {
-            var sb = new StringBuilder("Size".PadRight(12) + "MD5".PadRight(34) + "Killcode".PadRight(20) + "Filename\n");
-            foreach (var f in files)
+            StringBuilder sb = new StringBuilder("Size".PadRight(12) + "MD5".PadRight(34) + "Killcode".PadRight(20) + "Filename\n");
+            foreach (HostedFile f in files)
                 sb.Append(f.Size.ToString(Inv).PadRight(12)).Append(f.Md5.PadRight(34)).Append(f.Killcode.PadRight(20)).Append(f.Url).Append('\n');
             return sb.ToString();
         }
 
-        public static string Uploaded(HostedFile f)
+        /// <summary>
+        /// Folder admin page (sub == null) or sub-folder admin page: tables 0 and 1 hold the folder's
+        /// inputs, table 2 a header row, the child rows, and last the row with the "reallydelete" box.
+        /// </summary>
+        public static string Folder(Folder f, SubFolder sub, string message)
         {
-            var sb = Head("Upload complete");
-            sb.Append("<p>Your file: <a href=\"").Append(f.Url).Append("\">").Append(f.Url).Append("</a></p>\n")
-              .Append("<p>Size: ").Append(f.SizeKB).Append(" KB (").Append(f.Size).Append(" bytes), MD5: ").Append(f.Md5)
-              .Append(", killcode: ").Append(f.Killcode).Append("</p>\n");
-            return End(sb);
-        }
-
-        /// <summary>Folder admin page (sub == null) or sub-folder admin page: tables 0 and 1 hold the folder's
-        /// inputs, table 2 a header row, the child rows, and last the row with the "reallydelete" box.</summary>
-        public static string Folder(Service svc, Folder f, SubFolder sub, string message)
-        {
-            var sb = Head(sub == null ? "Folder admin" : "Sub-folder admin");
-            sb.Append("<p>Folder <a href=\"").Append(f.Url).Append("\">").Append(f.Url).Append("</a>");
-            if (sub != null)
-                sb.Append(", sub-folder <b>").Append(E(sub.Name)).Append("</b>");
-            sb.Append("</p>\n");
+            StringBuilder sb = Head(sub == null ? "Folder admin" : "Sub-folder admin");
             if (message != null)
-                sb.Append("<p><i>").Append(E(message)).Append("</i></p>\n");
-            sb.Append("<form method=\"post\" action=\"folderadmin.cgi\">\n")
-              .Append("<input type=\"hidden\" name=\"login\" value=\"").Append(f.Id).Append("\">\n")
-              .Append("<input type=\"hidden\" name=\"adminpassword\" value=\"").Append(E(f.AdminPassword)).Append("\">\n")
-              .Append("<input type=\"hidden\" name=\"subfolder\" value=\"").Append(sub == null ? 0 : sub.Id).Append("\">\n");
-
+                sb.Append("<p>").Append(E(message)).Append("</p>\n");
             sb.Append("<table border=\"1\">\n")
               .Append("<tr><td>Nick</td><td><input type=\"text\" name=\"nick\" value=\"").Append(E(f.Nick)).Append("\"></td></tr>\n")
               .Append("<tr><td>Folder password</td><td><input type=\"text\" name=\"folderpassword\" value=\"").Append(E(f.Password)).Append("\"></td></tr>\n");
             if (sub != null)
                 sb.Append("<tr><td>Sub-folder password (digits)</td><td><input type=\"text\" name=\"subfolderpassword\" value=\"").Append(E(sub.Password))
-                  .Append("\"> <input type=\"submit\" name=\"savesubfolderpassword\" value=\"Save\"></td></tr>\n");
+                  .Append("\"></td></tr>\n");
             sb.Append("</table>\n<table border=\"1\">\n")
               .Append("<tr><td>Folder name</td><td><input type=\"text\" name=\"foldername\" value=\"").Append(E(f.Name)).Append("\"></td></tr>\n")
-              .Append("<tr><td>Headline</td><td><input type=\"text\" name=\"folderheadline\" value=\"").Append(E(f.Headline)).Append("\"></td></tr>\n")
-              .Append("<tr><td></td><td><input type=\"submit\" name=\"save\" value=\"Save\"></td></tr>\n</table>\n");
+              .Append("<tr><td>Headline</td><td><input type=\"text\" name=\"folderheadline\" value=\"").Append(E(f.Headline)).Append("\"></td></tr>\n</table>\n");
 
             sb.Append("<table border=\"1\">\n<tr><td>Mark</td><td>Entry</td><td>Added</td><td>Size / status</td></tr>\n");
             if (sub == null)
             {
-                foreach (var s in f.SubFolders)
+                foreach (SubFolder s in f.SubFolders)
                     sb.Append("<tr><td><input type=\"checkbox\" name=\"check_").Append(s.Id).Append("\"></td>")
                       .Append("<td><input type=\"submit\" name=\"browse\" value=\"").Append(E(s.Name)).Append(" ID=").Append(s.Id).Append("\"><br>")
                       .Append(Desc(s.Description)).Append("</td><td>").Append(SplitDate(s.Created)).Append("</td><td>")
                       .Append(s.Links.Count).Append(s.Links.Count == 1 ? " file<br>" : " files<br>").Append(s.SizeKB).Append(" KB<br><font color=\"green\">")
                       .Append(s.Password.Length > 0 ? "Password " + s.Password : "OK").Append("</font></td></tr>\n");
             }
-            foreach (var l in sub == null ? f.Links : sub.Links)
+            foreach (FileLink l in sub == null ? f.Links : sub.Links)
                 sb.Append("<tr><td><input type=\"checkbox\" name=\"check_").Append(l.File.Id).Append("\"></td>")
                   .Append("<td><a href=\"").Append(l.File.Url).Append("\">").Append(l.File.Name).Append("</a><br>").Append(Desc(l.Description))
                   .Append("</td><td>").Append(SplitDate(l.File.Uploaded)).Append("</td><td>").Append(l.File.SizeKB)
                   .Append(" KB<br><font color=\"green\">OK</font></td></tr>\n");
-            sb.Append("<tr><td colspan=\"4\"><input type=\"checkbox\" name=\"reallydelete\"> Really delete. ")
-              .Append("<input type=\"submit\" name=\"delete\" value=\"Delete marked entries\"></td></tr>\n</table>\n");
-
-            sb.Append("<p>Add <input type=\"radio\" name=\"createtype\" value=\"file\" checked> file (URL) ");
-            if (sub == null)
-                sb.Append("<input type=\"radio\" name=\"createtype\" value=\"folder\"> sub-folder (name) ");
-            sb.Append("<input type=\"text\" name=\"nameorurl\"> description <input type=\"text\" name=\"description\"> ")
-              .Append("<input type=\"submit\" name=\"newentry\" value=\"Add sub-folder or file\"></p>\n");
-            if (sub == null)
-                sb.Append("<p><input type=\"checkbox\" name=\"del1\"> <input type=\"submit\" name=\"delall\" value=\"Delete whole folder /users/")
-                  .Append(f.Id).Append("\"> <input type=\"checkbox\" name=\"del2\"> (tick both boxes)</p>\n");
-            return End(sb.Append("</form>\n"));
+            return End(sb.Append("<tr><td colspan=\"4\"><input type=\"checkbox\" name=\"reallydelete\"></td></tr>\n</table>\n"));
         }
 
-        private static string Desc(string d) => string.IsNullOrWhiteSpace(d) ? "-" : E(d.Trim());
-        private static string SplitDate(DateTime t) => t.ToString("yyyy-MM-dd", Inv) + "<br>" + t.ToString("HH:mm:ss", Inv);
+        private static string Desc(string d)
+        {
+            return string.IsNullOrWhiteSpace(d) ? "-" : E(d.Trim());
+        }
+
+        private static string SplitDate(DateTime t)
+        {
+            return t.ToString("yyyy-MM-dd", Inv) + "<br>" + t.ToString("HH:mm:ss", Inv);
+        }
     }
 }

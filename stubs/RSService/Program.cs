@@ -6,19 +6,26 @@ using System.Threading;
 
 namespace RSService
 {
+    /// <summary>
+    /// Starts the service on a port, with accounts and seed files from the command line.
+    /// </summary>
     public static class Program
     {
         private const string Usage = "usage: RSService.exe <port> [--premium login:password] [--collector login:password] [--seed FILE]";
 
+        /// <summary>
+        /// Runs until killed; returns 2 on a bad command line, 1 on a bad seed file.
+        /// </summary>
         public static int Main(string[] args)
         {
-            if (args.Length < 1 || !int.TryParse(args[0], out int port) || args.Length % 2 != 1)
+            int port;
+            if (args.Length < 1 || !int.TryParse(args[0], out port) || args.Length % 2 != 1)
             {
                 Console.Error.WriteLine(Usage);
                 return 2;
             }
-            var svc = new Service(port);
-            var seeds = new List<string>();
+            Service svc = new Service(port);
+            List<string> seeds = new List<string>();
             for (int i = 1; i < args.Length; i += 2)
             {
                 string value = args[i + 1];
@@ -35,7 +42,8 @@ namespace RSService
             }
             try
             {
-                seeds.ForEach(s => Seed.Load(svc, s));
+                foreach (string seed in seeds)
+                    Seed.Load(svc, seed);
             }
             catch (Exception ex)
             {

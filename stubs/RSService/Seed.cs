@@ -21,15 +21,21 @@ using System.Text;
 
 namespace RSService
 {
+    /// <summary>
+    /// Loads seed files into a service.
+    /// </summary>
     public static class Seed
     {
+        /// <summary>
+        /// Applies every directive of the file; a bad line throws a FormatException naming it.
+        /// </summary>
         public static void Load(Service svc, string path)
         {
             int lineNo = 0;
             foreach (string line in File.ReadAllLines(path))
             {
                 lineNo++;
-                var f = Split(line);
+                List<string> f = Split(line);
                 if (f.Count == 0 || f[0].StartsWith("#"))
                     continue;
                 try
@@ -41,18 +47,40 @@ namespace RSService
                     throw new FormatException(path + ":" + lineNo + ": " + ex.Message);
                 }
             }
-            // Work out the MD5 of the filler files in the background so the first export does not wait.
-            var files = svc.AllFiles.ToList();
-            new System.Threading.Thread(() => files.ForEach(x => _ = x.Md5)) { IsBackground = true }.Start();
+        }
+
+        private static string Arg(List<string> f, int i)
+        {
+            return i < f.Count && f[i] != "-" ? f[i] : "";
+        }
+
+        private static long Num(List<string> f, int i, long def)
+        {
+            return i < f.Count && f[i] != "-" ? long.Parse(f[i]) : def;
+        }
+
+        /// <summary>
+        /// The item looked up, or an error "no " + what when it is null.
+        /// </summary>
+        private static T Found<T>(T item, string what) where T : class
+        {
+            if (item == null)
+                throw new ArgumentException("no " + what);
+            return item;
+        }
+
+        private static Account Acc(Service svc, string login)
+        {
+            return Found(svc.FindAccount(true, login) ?? svc.FindAccount(false, login), "account " + login);
+        }
+
+        private static Folder Fold(Service svc, string name)
+        {
+            return Found(svc.AllFolders.FirstOrDefault(x => x.Name == name), "folder " + name);
         }
 
         private static void Apply(Service svc, List<string> f)
         {
-            string Arg(int i) => i < f.Count && f[i] != "-" ? f[i] : "";
-            long Num(int i, long def) => i < f.Count && f[i] != "-" ? long.Parse(f[i]) : def;
-            Account Acc(string login) => svc.FindAccount(true, login) ?? svc.FindAccount(false, login)
-                ?? throw new ArgumentException("no account " + login);
-            Folder Fold(string name) => svc.AllFolders.FirstOrDefault(x => x.Name == name) ?? throw new ArgumentException("no folder " + name);
             if (f.Count < 3)
                 throw new ArgumentException("too few fields");
             DateTime now = DateTime.Now;
@@ -63,47 +91,51 @@ namespace RSService
                     svc.AddAccount(f[0] == "premium", f[1], f[2]);
                     break;
                 case "xxl":
-                    var a = Acc(f[1]);
-                    a.XxlLimitGB = (int)Num(2, 25);
-                    a.XxlDeleteDays = (int)Num(3, 90);
+                    Account a = Acc(svc, f[1]);
+                    a.XxlLimitGB = (int)Num(f, 2, 25);
+                    a.XxlDeleteDays = (int)Num(f, 3, 90);
                     break;
                 case "file":
-                    long downloads = Num(4, 0), lastAgo = Num(5, 0);
-                    long upAgo = Num(6, Math.Max(30, lastAgo + 1));
-                    var file = svc.AddFile(Acc(f[1]), f[2], Num(3, 0) * 1000, now.AddDays(-upAgo).AddMinutes(-17 * f[2].Length));
+                    long downloads = Num(f, 4, 0);
+                    long lastAgo = Num(f, 5, 0);
+                    long upAgo = Num(f, 6, Math.Max(30, lastAgo + 1));
+                    HostedFile file = svc.AddFile(Acc(svc, f[1]), f[2], Num(f, 3, 0) * 1000, now.AddDays(-upAgo).AddMinutes(-17 * f[2].Length));
                     file.DownloadCount = (int)downloads;
                     if (downloads > 0)
                         file.LastDownload = now.AddDays(-lastAgo).AddMinutes(-3 * f[2].Length);
                     break;
                 case "folder":
-                    var owner = Acc(f[1]);
+                    Account owner = Acc(svc, f[1]);
                     if (!owner.Premium)
                         throw new ArgumentException("folders belong to premium accounts");
-                    svc.AddFolder(owner, f[2], Arg(3), Arg(4), Arg(5));
+                    svc.AddFolder(owner, f[2], Arg(f, 3), Arg(f, 4), Arg(f, 5));
                     break;
                 case "subfolder":
-                    if (Arg(3).Any(c => c < '0' || c > '9'))
+                    if (Arg(f, 3).Any(c => c < '0' || c > '9'))
                         throw new ArgumentException("sub-folder passwords are digits");
-                    svc.AddSubFolder(Fold(f[1]), f[2], Arg(4), Arg(3));
+                    svc.AddSubFolder(Fold(svc, f[1]), f[2], Arg(f, 4), Arg(f, 3));
                     break;
                 case "link":
-                    string[] p = f[1].Split(new[] { '/' }, 2);
-                    var folder = Fold(p[0]);
-                    var sub = p.Length > 1 ? folder.FindSub(p[1]) ?? throw new ArgumentException("no sub-folder " + f[1]) : null;
-                    var target = svc.AllFiles.FirstOrDefault(x => x.Name == Service.CleanName(f[2])) ?? throw new ArgumentException("no file " + f[2]);
-                    svc.AddLink(folder, sub, target, Arg(3));
+                    string[] p = f[1].Split(new char[] { '/' }, 2);
+                    Folder folder = Fold(svc, p[0]);
+                    SubFolder sub = p.Length > 1 ? Found(folder.FindSub(p[1]), "sub-folder " + f[1]) : null;
+                    HostedFile target = Found(svc.AllFiles.FirstOrDefault(x => x.Name == f[2]), "file " + f[2]);
+                    svc.AddLink(folder, sub, target, Arg(f, 3));
                     break;
                 default:
                     throw new ArgumentException("unknown directive " + f[0]);
             }
         }
 
-        /// <summary>Blank-separated fields; "double quoted" fields may hold blanks.</summary>
+        /// <summary>
+        /// Blank-separated fields; "double quoted" fields may hold blanks.
+        /// </summary>
         private static List<string> Split(string line)
         {
-            var fields = new List<string>();
-            var cur = new StringBuilder();
-            bool quoted = false, any = false;
+            List<string> fields = new List<string>();
+            StringBuilder cur = new StringBuilder();
+            bool quoted = false;
+            bool any = false;
             foreach (char c in line.Trim())
             {
                 if (c == '"')

@@ -7,174 +7,228 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace RSService
 {
+    /// <summary>
+    /// The in-memory state and the HTTP server that renders it.
+    /// </summary>
     public class Service
     {
         private readonly HttpListener listener = new HttpListener();
         private readonly Random rng = new Random();
         private readonly HashSet<string> usedIds = new HashSet<string>();
+        private readonly object syncRoot = new object();
+        private readonly List<Account> accounts = new List<Account>();
+        private readonly string baseUrl;
 
+        /// <summary>
+        /// A service for http://127.0.0.1:port/; Start makes it listen.
+        /// </summary>
         public Service(int port)
         {
-            Port = port;
-            BaseUrl = "http://127.0.0.1:" + port + "/";
+            baseUrl = "http://127.0.0.1:" + port + "/";
         }
 
-        public int Port { get; }
-        public string BaseUrl { get; }
-        /// <summary>Lock this while reading or changing the state from outside.</summary>
-        public object SyncRoot { get; } = new object();
-        public List<Account> Accounts { get; } = new List<Account>();
-        /// <summary>Upload networks offered on the account page; each gets its own upload URL.</summary>
-        public string[] Networks { get; set; } = { "Main", "Backup", "Archive" };
-        public long MaxUploadBytes { get; set; } = 100000000;
+        /// <summary>
+        /// The address the service listens on, ending in '/'.
+        /// </summary>
+        public string BaseUrl
+        {
+            get { return baseUrl; }
+        }
 
-        public string UploadUrl(int network) => BaseUrl + "cgi-bin/upload.cgi?net=" + network;
-        public IEnumerable<HostedFile> AllFiles => Accounts.SelectMany(a => a.Files);
-        public IEnumerable<Folder> AllFolders => Accounts.SelectMany(a => a.Folders);
+        /// <summary>
+        /// Lock this while reading or changing the state from outside.
+        /// </summary>
+        public object SyncRoot
+        {
+            get { return syncRoot; }
+        }
+
+        public List<Account> Accounts
+        {
+            get { return accounts; }
+        }
+
+        public IEnumerable<HostedFile> AllFiles
+        {
+            get { return accounts.SelectMany(a => a.Files); }
+        }
+
+        public IEnumerable<Folder> AllFolders
+        {
+            get { return accounts.SelectMany(a => a.Folders); }
+        }
+
+        /// <summary>
+        /// The upload URL of a network, counted from 1.
+        /// </summary>
+        public string UploadUrl(int network)
+        {
+            return baseUrl + "cgi-bin/upload.cgi?net=" + network;
+        }
 
         // ---- state API (also used by the seed loader and by tests) ----
 
-        /// <summary>Adds an account, or returns the one with that login and type (setting its password).</summary>
+        /// <summary>
+        /// Adds an account, or returns the one with that login and type (setting its password).
+        /// </summary>
         public Account AddAccount(bool premium, string login, string password)
         {
-            lock (SyncRoot)
+            lock (syncRoot)
             {
-                var a = FindAccount(premium, login);
+                Account a = FindAccount(premium, login);
                 if (a == null)
                 {
-                    a = new Account { Premium = premium, Login = login, ValidUntil = DateTime.Today.AddYears(1) };
-                    Accounts.Add(a);
+                    a = new Account();
+                    a.Premium = premium;
+                    a.Login = login;
+                    a.ValidUntil = DateTime.Today.AddYears(1);
+                    a.XxlLimitGB = 25;
+                    a.XxlDeleteDays = 90;
+                    accounts.Add(a);
                 }
                 a.Password = password;
                 return a;
             }
         }
 
+        /// <summary>
+        /// The account with that login and type, or null.
+        /// </summary>
         public Account FindAccount(bool premium, string login)
         {
-            lock (SyncRoot)
-                return Accounts.FirstOrDefault(a => a.Premium == premium && a.Login == login);
+            lock (syncRoot)
+                return accounts.FirstOrDefault(a => a.Premium == premium && a.Login == login);
         }
 
-        /// <summary>Stores a file with the given bytes, uploaded now.</summary>
-        public HostedFile AddFile(Account owner, string name, byte[] content) => AddFile(owner, name, content.LongLength, DateTime.Now, content);
+        /// <summary>
+        /// Stores a file with the given bytes, uploaded now.
+        /// </summary>
+        public HostedFile AddFile(Account owner, string name, byte[] content)
+        {
+            return AddFile(owner, name, content.LongLength, DateTime.Now, content);
+        }
 
-        /// <summary>Stores a file; without content it holds generated filler bytes of the given size.</summary>
+        /// <summary>
+        /// Stores a file; without content it holds generated filler bytes of the given size.
+        /// </summary>
         public HostedFile AddFile(Account owner, string name, long size, DateTime uploaded, byte[] content = null)
         {
-            lock (SyncRoot)
+            lock (syncRoot)
             {
-                var f = new HostedFile
-                {
-                    Owner = owner, Id = NewId(100000000, 999999999), Name = CleanName(name), Size = size, Content = content,
-                    Killcode = NewId(100000000, 999999999) + NewId(1000000, 9999999), Uploaded = uploaded
-                };
+                HostedFile f = new HostedFile();
+                f.Owner = owner;
+                f.Id = NewId(100000000, 999999999);
+                f.Name = name;
+                f.Size = size;
+                f.Content = content;
+                f.Killcode = NewId(100000000, 999999999) + NewId(1000000, 9999999);
+                f.Uploaded = uploaded;
                 owner.Files.Add(f);
                 return f;
             }
         }
 
+        /// <summary>
+        /// The file with that ID, or null.
+        /// </summary>
         public HostedFile FindFile(string id)
         {
-            lock (SyncRoot)
+            lock (syncRoot)
                 return AllFiles.FirstOrDefault(f => f.Id == id);
         }
 
-        /// <summary>Finds a file by any URL holding ".../files/ID/...".</summary>
-        public HostedFile FindFileByUrl(string url)
-        {
-            int i = url == null ? -1 : url.IndexOf("/files/", StringComparison.OrdinalIgnoreCase);
-            if (i < 0)
-                return null;
-            string rest = url.Substring(i + 7);
-            int slash = rest.IndexOf('/');
-            return FindFile((slash < 0 ? rest : rest.Substring(0, slash)).Trim());
-        }
-
-        /// <summary>Deletes a file of its account and every link to it.</summary>
+        /// <summary>
+        /// Deletes a file of its account and every link to it.
+        /// </summary>
         public void RemoveFile(HostedFile file)
         {
-            lock (SyncRoot)
+            lock (syncRoot)
             {
                 file.Owner.Files.Remove(file);
-                foreach (var folder in AllFolders)
+                foreach (Folder folder in AllFolders)
                 {
                     folder.Links.RemoveAll(l => l.File == file);
-                    foreach (var sub in folder.SubFolders)
+                    foreach (SubFolder sub in folder.SubFolders)
                         sub.Links.RemoveAll(l => l.File == file);
                 }
             }
         }
 
+        /// <summary>
+        /// Adds a folder to a premium account, with a new ID and admin password.
+        /// </summary>
         public Folder AddFolder(Account owner, string name, string headline = "", string password = "", string nick = "")
         {
-            lock (SyncRoot)
+            lock (syncRoot)
             {
-                var f = new Folder
-                {
-                    Owner = owner, Id = NewId(1000000, 9999999), AdminPassword = NewPassword(), Name = name,
-                    Headline = headline ?? "", Password = password ?? "", Nick = nick ?? "", Created = DateTime.Now
-                };
+                Folder f = new Folder();
+                f.Owner = owner;
+                f.Id = NewId(1000000, 9999999);
+                f.AdminPassword = NewPassword();
+                f.Name = name;
+                f.Headline = headline;
+                f.Password = password;
+                f.Nick = nick;
                 owner.Folders.Add(f);
                 return f;
             }
         }
 
+        /// <summary>
+        /// The folder with that ID, or null.
+        /// </summary>
         public Folder FindFolder(string id)
         {
-            lock (SyncRoot)
+            lock (syncRoot)
                 return AllFolders.FirstOrDefault(f => f.Id == id);
         }
 
+        /// <summary>
+        /// Adds a sub-folder, numbered one past the highest of the folder.
+        /// </summary>
         public SubFolder AddSubFolder(Folder folder, string name, string description = "", string password = "")
         {
-            lock (SyncRoot)
+            lock (syncRoot)
             {
-                var s = new SubFolder
-                {
-                    Id = folder.SubFolders.Count == 0 ? 1 : folder.SubFolders.Max(x => x.Id) + 1,
-                    Name = name, Description = description ?? "", Password = password ?? "", Created = DateTime.Now
-                };
+                SubFolder s = new SubFolder();
+                s.Id = folder.SubFolders.Count == 0 ? 1 : folder.SubFolders.Max(x => x.Id) + 1;
+                s.Name = name;
+                s.Description = description;
+                s.Password = password;
+                s.Created = DateTime.Now;
                 folder.SubFolders.Add(s);
                 return s;
             }
         }
 
-        /// <summary>Links a file into a folder (sub == null) or one of its sub-folders; no duplicates.</summary>
+        /// <summary>
+        /// Links a file into a folder (sub == null) or one of its sub-folders; no duplicates.
+        /// </summary>
         public FileLink AddLink(Folder folder, SubFolder sub, HostedFile file, string description = "")
         {
-            lock (SyncRoot)
+            lock (syncRoot)
             {
-                var links = sub == null ? folder.Links : sub.Links;
-                var link = links.FirstOrDefault(l => l.File == file);
+                List<FileLink> links = sub == null ? folder.Links : sub.Links;
+                FileLink link = links.FirstOrDefault(l => l.File == file);
                 if (link == null)
                 {
-                    link = new FileLink { File = file, Description = description ?? "", Added = DateTime.Now };
+                    link = new FileLink();
+                    link.File = file;
+                    link.Description = description;
                     links.Add(link);
                 }
                 return link;
             }
         }
 
-        /// <summary>Counts one download of the file, by the given account if any.</summary>
-        public void CountDownload(HostedFile file, Account by)
-        {
-            lock (SyncRoot)
-            {
-                file.DownloadCount++;
-                file.LastDownload = DateTime.Now;
-                if (by != null)
-                    by.Downloads.Add(new KeyValuePair<DateTime, long>(DateTime.Now, file.Size));
-            }
-        }
-
         private string NewId(int min, int max)
         {
-            lock (SyncRoot)
+            lock (syncRoot)
             {
                 string id;
                 do
@@ -186,56 +240,54 @@ namespace RSService
 
         private string NewPassword()
         {
-            lock (SyncRoot)
+            lock (syncRoot)
             {
                 const string chars = "abcdefghijkmnpqrstuvwxyz23456789";
-                var sb = new StringBuilder();
+                StringBuilder sb = new StringBuilder();
                 for (int i = 0; i < 8; i++)
                     sb.Append(chars[rng.Next(chars.Length)]);
                 return sb.ToString();
             }
         }
 
-        /// <summary>The names the client's normalizer makes: letters, digits, '.', '-' and '_' (others become '_'),
-        /// at most 100 characters, cut before the extension.</summary>
-        public static string CleanName(string name)
+        /// <summary>
+        /// The account with that login, type and password, or null.
+        /// </summary>
+        private Account LogIn(bool premium, string login, string password)
         {
-            name = (name ?? "").Replace('\\', '/');
-            var sb = new StringBuilder();
-            foreach (char c in name.Substring(name.LastIndexOf('/') + 1))
-                sb.Append(c < 128 && char.IsLetterOrDigit(c) || c == '.' || c == '-' || c == '_' ? c : '_');
-            string s = sb.Length == 0 ? "file" : sb.ToString();
-            if (s.Length > 100)
-            {
-                string ext = Path.GetExtension(s);
-                ext = ext.Length >= 100 ? "" : ext;
-                s = s.Substring(0, 100 - ext.Length) + ext;
-            }
-            return s;
+            Account a = FindAccount(premium, login);
+            return a != null && a.Password == password ? a : null;
         }
 
         // ---- HTTP ----
 
+        /// <summary>
+        /// Starts listening; each request is answered on a pool thread.
+        /// </summary>
         public void Start()
         {
-            listener.Prefixes.Add(BaseUrl);
+            listener.Prefixes.Add(baseUrl);
             listener.Start();
-            var thread = new Thread(() =>
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext ctx = null;
-                    if (!Quiet(() => ctx = listener.GetContext()))
-                        break;
-                    ThreadPool.QueueUserWorkItem(_ => Handle(ctx));
-                }
-            }) { IsBackground = true, Name = "RSService" };
+            Thread thread = new Thread(Listen);
+            thread.IsBackground = true;
+            thread.Name = "RSService";
             thread.Start();
         }
 
-        public void Stop() => Quiet(() => listener.Close());
+        private void Listen()
+        {
+            while (listener.IsListening)
+            {
+                HttpListenerContext ctx = null;
+                if (!Quiet(() => ctx = listener.GetContext()))
+                    break;
+                ThreadPool.QueueUserWorkItem(Handle, ctx);
+            }
+        }
 
-        /// <summary>Runs an action whose failure (a closed listener or connection) only needs noting.</summary>
+        /// <summary>
+        /// Runs an action whose failure (a closed listener or connection) only needs noting.
+        /// </summary>
         private static bool Quiet(Action action)
         {
             try
@@ -249,18 +301,20 @@ namespace RSService
             }
         }
 
-        private void Handle(HttpListenerContext ctx)
+        private void Handle(object state)
         {
+            HttpListenerContext ctx = (HttpListenerContext)state;
             try
             {
                 string raw = ctx.Request.RawUrl;
                 int q = raw.IndexOf('?');
                 string path = q < 0 ? raw : raw.Substring(0, q);
-                var form = Form.Parse(q < 0 ? "" : raw.Substring(q + 1));
+                Form form = new Form();
+                form.Add(q < 0 ? "" : raw.Substring(q + 1));
                 string type = ctx.Request.ContentType ?? "";
                 if (ctx.Request.HttpMethod == "POST" && !type.StartsWith("multipart/", StringComparison.OrdinalIgnoreCase))
                 {
-                    using (var r = new StreamReader(ctx.Request.InputStream, Encoding.UTF8))
+                    using (StreamReader r = new StreamReader(ctx.Request.InputStream, Encoding.UTF8))
                         form.Add(r.ReadToEnd());
                 }
 
@@ -293,7 +347,9 @@ namespace RSService
             ctx.Response.OutputStream.Write(data, 0, data.Length);
         }
 
-        /// <summary>The account whose session cookie the request carries ("user=TOKEN", any extras ignored).</summary>
+        /// <summary>
+        /// The account whose session cookie the request carries ("user=TOKEN", any extras ignored).
+        /// </summary>
         private Account FromCookie(HttpListenerRequest req, bool? premium)
         {
             string header = req.Headers["Cookie"] ?? "";
@@ -303,29 +359,31 @@ namespace RSService
                 if (!p.StartsWith("user="))
                     continue;
                 string token = p.Substring(5).Trim();
-                var a = Accounts.FirstOrDefault(x => x.Token == token && (premium == null || x.Premium == premium));
+                Account a = accounts.FirstOrDefault(x => x.Token == token && (premium == null || x.Premium == premium));
                 if (a != null)
                     return a;
             }
             return null;
         }
 
-        /// <summary>premiumzone.cgi / collectorszone.cgi: login, account page, paging, exports, new folder, kill files.</summary>
+        /// <summary>
+        /// premiumzone.cgi / collectorszone.cgi: login, account page, paging, exports, new folder, kill files.
+        /// </summary>
         private void Zone(HttpListenerContext ctx, bool premium, Form form)
         {
             Account acc;
-            string html = null, message = null;
+            string html = null;
             List<HostedFile> export = null;
-            lock (SyncRoot)
+            lock (syncRoot)
             {
                 string user = form.Get(premium ? "login" : "username");
                 if (user != null && form.Has("password"))
-                    acc = Accounts.FirstOrDefault(a => a.Premium == premium && a.Login == user && a.Password == form.Get("password"));
+                    acc = LogIn(premium, user, form.Get("password"));
                 else
                     acc = FromCookie(ctx.Request, premium);
                 if (acc == null)
                 {
-                    Send(ctx, 200, "text/html", Pages.LoginFailed(premium));
+                    Send(ctx, 200, "text/html", Pages.Simple("Login failed", "Wrong login or password, or the session has expired."));
                     return;
                 }
                 if (form.Has("export") || form.Has("export2"))
@@ -335,12 +393,14 @@ namespace RSService
                     if (premium && form.Has("newfolder"))
                     {
                         string name = (form.Get("newfoldername") ?? "").Trim();
-                        message = name.Length == 0 ? "Please enter a folder name." : "Folder " + AddFolder(acc, name).Url + " created.";
+                        if (name.Length > 0)
+                            AddFolder(acc, name);
                     }
                     else if (form.Has("killfiles"))
-                        message = KillFiles(acc, form);
-                    int.TryParse(form.Get("skip"), out int skip);
-                    html = Pages.Account(this, acc, Math.Max(0, skip), message);
+                        KillFiles(acc, form);
+                    int skip;
+                    int.TryParse(form.Get("skip"), out skip);
+                    html = Pages.Account(this, acc, Math.Max(0, skip));
                 }
             }
             if (export != null)
@@ -353,43 +413,39 @@ namespace RSService
             Send(ctx, 200, "text/html", html);
         }
 
-        /// <summary>Deletes the account's files named by "kill-ID-KILLCODE=on" fields when id and killcode match.</summary>
-        private string KillFiles(Account acc, Form form)
+        /// <summary>
+        /// Deletes the account's files named by "kill-ID-KILLCODE=on" fields when id and killcode match.
+        /// </summary>
+        private void KillFiles(Account acc, Form form)
         {
-            int n = 0;
-            foreach (string key in form.Keys.Where(k => k.StartsWith("kill-")).ToList())
+            foreach (string code in form.Suffixes("kill-"))
             {
-                string rest = key.Substring(5);
-                int dash = rest.IndexOf('-');
-                if (dash < 0)
-                    continue;
-                var file = acc.Files.FirstOrDefault(f => f.Id == rest.Substring(0, dash) && f.Killcode == rest.Substring(dash + 1));
+                HostedFile file = acc.Files.FirstOrDefault(f => f.Id + "-" + f.Killcode == code);
                 if (file != null)
-                {
                     RemoveFile(file);
-                    n++;
-                }
             }
-            return n + " file(s) deleted.";
         }
 
-        /// <summary>folderadmin.cgi: which action a post is follows from its fields.</summary>
+        /// <summary>
+        /// folderadmin.cgi: which action a post is follows from its fields.
+        /// </summary>
         private string FolderAdmin(Form form)
         {
-            lock (SyncRoot)
+            lock (syncRoot)
             {
-                var folder = FindFolder(form.Get("login") ?? "");
+                Folder folder = FindFolder(form.Get("login") ?? "");
                 if (folder == null || folder.AdminPassword != form.Get("adminpassword"))
                     return Pages.Simple("Folder admin", "Wrong folder ID or admin password.");
 
-                int.TryParse(form.Get("subfolder"), out int subId);
+                int subId;
+                int.TryParse(form.Get("subfolder"), out subId);
                 string browse = form.Get("browse");
                 int at = browse == null ? -1 : browse.LastIndexOf("ID=");
                 if (subId == 0 && at >= 0)
                     int.TryParse(browse.Substring(at + 3), out subId);
-                var sub = subId > 0 ? folder.FindSub(subId) : null;
+                SubFolder sub = subId > 0 ? folder.FindSub(subId) : null;
                 if (subId > 0 && sub == null)
-                    return Pages.Folder(this, folder, null, "Sub-folder " + subId + " does not exist.");
+                    return Pages.Folder(folder, null, "Sub-folder " + subId + " does not exist.");
 
                 string msg = null;
                 if (form.Has("del1") && form.Has("delall") && form.Has("del2"))
@@ -425,23 +481,36 @@ namespace RSService
                     msg = "Folder saved.";
                     sub = null;
                 }
-                return Pages.Folder(this, folder, sub, msg);
+                return Pages.Folder(folder, sub, msg);
             }
+        }
+
+        /// <summary>
+        /// The sub-folder whose number is the given text, or null.
+        /// </summary>
+        private static SubFolder SubById(Folder folder, string id)
+        {
+            int number;
+            return int.TryParse(id, out number) ? folder.FindSub(number) : null;
         }
 
         private string DeleteEntries(Folder folder, SubFolder sub, Form form)
         {
             if (form.Get("reallydelete") == null)
                 return "Tick the confirmation box to delete the marked entries.";
-            var ids = form.Keys.Where(k => k.StartsWith("check_")).Select(k => k.Substring(6)).ToList();
+            List<string> ids = form.Suffixes("check_");
             // A marked sub-folder that still holds files refuses the whole post: nothing is deleted, so the
             // client can empty it and send the same form again.
-            if (sub == null && ids.Any(id => int.TryParse(id, out int sid) && folder.FindSub(sid)?.Links.Count > 0))
-                return "You can only delete empty sub-folders.";
+            foreach (string id in ids)
+            {
+                SubFolder s = sub == null ? SubById(folder, id) : null;
+                if (s != null && s.Links.Count > 0)
+                    return "You can only delete empty sub-folders.";
+            }
             int n = 0;
             foreach (string id in ids)
             {
-                var s = sub == null && int.TryParse(id, out int sid) ? folder.FindSub(sid) : null;
+                SubFolder s = sub == null ? SubById(folder, id) : null;
                 if (s != null)
                     n += folder.SubFolders.Remove(s) ? 1 : 0;
                 else
@@ -462,29 +531,33 @@ namespace RSService
                     return "Please enter a name for the sub-folder.";
                 return "Sub-folder " + AddSubFolder(folder, nameOrUrl, description).Name + " created.";
             }
-            var file = FindFileByUrl(nameOrUrl);
+            // Any URL holding ".../files/ID/..." names a file.
+            Match id = Regex.Match(nameOrUrl, "/files/([^/]*)", RegexOptions.IgnoreCase);
+            HostedFile file = id.Success ? FindFile(id.Groups[1].Value.Trim()) : null;
             if (file == null)
                 return "File not found.";
-            var links = sub == null ? folder.Links : sub.Links;
+            List<FileLink> links = sub == null ? folder.Links : sub.Links;
             if (links.Any(l => l.File == file))
                 return "This file is already listed here.";
             AddLink(folder, sub, file, description);
             return "File added.";
         }
 
-        /// <summary>edit_filename_ID / edit_description_ID: sub-folder name and description, or a link's description.</summary>
+        /// <summary>
+        /// edit_filename_ID / edit_description_ID: sub-folder name and description, or a link's description.
+        /// </summary>
         private string SaveEdit(Folder folder, SubFolder sub, Form form)
         {
             int n = 0;
-            foreach (var pair in form.Pairs.ToList())
+            List<FileLink> links = sub == null ? folder.Links : sub.Links;
+            foreach (KeyValuePair<string, string> pair in form.Pairs)
             {
                 bool isName = pair.Key.StartsWith("edit_filename_");
                 if (!isName && !pair.Key.StartsWith("edit_description_"))
                     continue;
                 string id = pair.Key.Substring(isName ? 14 : 17);
-                var links = sub == null ? folder.Links : sub.Links;
-                var link = links.FirstOrDefault(l => l.File.Id == id);
-                var s = sub == null && int.TryParse(id, out int sid) ? folder.FindSub(sid) : null;
+                FileLink link = links.FirstOrDefault(l => l.File.Id == id);
+                SubFolder s = sub == null ? SubById(folder, id) : null;
                 if (s != null && (isName || link == null || form.Has("edit_filename_" + id)))
                 {
                     if (!isName)
@@ -502,37 +575,25 @@ namespace RSService
             return n + " change(s) saved.";
         }
 
-        /// <summary>upload.cgi: multipart form with mirror, login/freeaccountid, password and the file in "filecontent".</summary>
+        /// <summary>
+        /// upload.cgi: multipart form with mirror, login/freeaccountid, password and the file in "filecontent".
+        /// </summary>
         private void Upload(HttpListenerContext ctx)
         {
-            long expected = ctx.Request.ContentLength64;
-            var body = new MemoryStream(expected > 0 && expected <= MaxUploadBytes + 1000000 ? (int)expected : 0);
-            var buf = new byte[1 << 16];
-            int n;
-            bool tooBig = false;
-            while ((n = ctx.Request.InputStream.Read(buf, 0, buf.Length)) > 0)
-            {
-                if (body.Length + n > MaxUploadBytes + 1000000)
-                {
-                    tooBig = true;
-                    break;
-                }
-                body.Write(buf, 0, n);
-            }
-            var parts = tooBig ? new List<Multipart.Part>() : Multipart.Parse(body.GetBuffer(), (int)body.Length, ctx.Request.ContentType);
-            var fields = parts.Where(p => p.FileName == null).GroupBy(p => p.Name).ToDictionary(g => g.Key, g => g.First().Text);
-            var filePart = parts.FirstOrDefault(p => p.Name == "filecontent" && p.FileName != null);
+            MemoryStream body = new MemoryStream();
+            ctx.Request.InputStream.CopyTo(body);
+            List<Multipart.Part> parts = Multipart.Parse(body.GetBuffer(), (int)body.Length, ctx.Request.ContentType);
+            Dictionary<string, string> fields = parts.Where(p => p.FileName == null).GroupBy(p => p.Name).ToDictionary(g => g.Key, g => g.First().Text);
+            Multipart.Part filePart = parts.FirstOrDefault(p => p.Name == "filecontent" && p.FileName != null);
 
             bool premium = fields.ContainsKey("login");
-            fields.TryGetValue(premium ? "login" : "freeaccountid", out string login);
-            fields.TryGetValue("password", out string password);
-            Account acc;
-            lock (SyncRoot)
-                acc = Accounts.FirstOrDefault(a => a.Premium == premium && a.Login == login && a.Password == password);
+            string login;
+            string password;
+            fields.TryGetValue(premium ? "login" : "freeaccountid", out login);
+            fields.TryGetValue("password", out password);
+            Account acc = LogIn(premium, login, password);
 
-            tooBig |= filePart != null && filePart.Length > MaxUploadBytes;
-            string error = tooBig ? "the file is larger than " + MaxUploadBytes + " bytes"
-                : acc == null ? "wrong login or password"
+            string error = acc == null ? "wrong login or password"
                 : filePart == null || filePart.FileName.Trim().Length == 0 ? "no file was sent"
                 : null;
             if (error != null)
@@ -540,53 +601,60 @@ namespace RSService
                 Send(ctx, 200, "text/html", Pages.Simple("Upload failed", "Upload failed: " + error + "."));
                 return;
             }
-            var content = new byte[filePart.Length];
+            byte[] content = new byte[filePart.Length];
             Buffer.BlockCopy(body.GetBuffer(), filePart.Offset, content, 0, filePart.Length);
-            body = null;
-            var file = AddFile(acc, filePart.FileName, content);
-            _ = file.Md5;
-            Send(ctx, 200, "text/html", Pages.Uploaded(file));
+            Send(ctx, 200, "text/html", Pages.Simple("Upload complete", "Your file: " + AddFile(acc, filePart.FileName, content).Url));
         }
 
-        /// <summary>GET /files/ID/NAME: the bytes, counted as one download (HEAD only answers headers).</summary>
+        /// <summary>
+        /// GET /files/ID/NAME: the bytes, counted as one download.
+        /// </summary>
         private void Download(HttpListenerContext ctx, string path)
         {
-            string[] seg = path.Split('/');
-            var file = seg.Length >= 3 ? FindFile(seg[2]) : null;
+            HostedFile file = FindFile(path.Split('/')[2]);
             if (file == null)
             {
                 Send(ctx, 404, "text/html", Pages.Simple("Not found", "This file does not exist or was deleted."));
                 return;
             }
-            bool head = ctx.Request.HttpMethod == "HEAD";
-            if (!head)
+            lock (syncRoot)
             {
-                lock (SyncRoot)
-                    CountDownload(file, FromCookie(ctx.Request, null));
+                Account by = FromCookie(ctx.Request, null);
+                file.DownloadCount++;
+                file.LastDownload = DateTime.Now;
+                if (by != null)
+                    by.Downloads.Add(new KeyValuePair<DateTime, long>(DateTime.Now, file.Size));
             }
-            ctx.Response.StatusCode = 200;
             ctx.Response.ContentType = "application/octet-stream";
             ctx.Response.ContentLength64 = file.Size;
-            ctx.Response.AddHeader("Content-Disposition", "attachment; filename=\"" + file.Name + "\"");
-            if (!head)
-                Quiet(() => file.WriteTo(ctx.Response.OutputStream)); // the client may read a few bytes and hang up
+            Quiet(() => file.WriteTo(ctx.Response.OutputStream)); // the client may read a few bytes and hang up
         }
     }
 
-    /// <summary>Form fields in order. Values are decoded leniently: '+' is a space, valid %xx a byte, the rest as is
-    /// (the client posts its values without URL-encoding them).</summary>
+    /// <summary>
+    /// Form fields in order. Values are decoded leniently: '+' is a space, valid %xx a byte, the rest as is
+    /// (the client posts its values without URL-encoding them).
+    /// </summary>
     public class Form
     {
-        public List<KeyValuePair<string, string>> Pairs { get; } = new List<KeyValuePair<string, string>>();
-        public IEnumerable<string> Keys => Pairs.Select(p => p.Key);
+        private readonly List<KeyValuePair<string, string>> pairs = new List<KeyValuePair<string, string>>();
 
-        public static Form Parse(string s)
+        public List<KeyValuePair<string, string>> Pairs
         {
-            var f = new Form();
-            f.Add(s);
-            return f;
+            get { return pairs; }
         }
 
+        /// <summary>
+        /// The names that start with prefix, without it.
+        /// </summary>
+        public List<string> Suffixes(string prefix)
+        {
+            return pairs.Where(p => p.Key.StartsWith(prefix)).Select(p => p.Key.Substring(prefix.Length)).ToList();
+        }
+
+        /// <summary>
+        /// Adds the fields of a query string or urlencoded body.
+        /// </summary>
         public void Add(string s)
         {
             foreach (string item in (s ?? "").Split('&'))
@@ -594,16 +662,29 @@ namespace RSService
                 if (item.Length == 0)
                     continue;
                 int eq = item.IndexOf('=');
-                Pairs.Add(new KeyValuePair<string, string>(Decode(eq < 0 ? item : item.Substring(0, eq)), eq < 0 ? "" : Decode(item.Substring(eq + 1))));
+                pairs.Add(new KeyValuePair<string, string>(Decode(eq < 0 ? item : item.Substring(0, eq)), eq < 0 ? "" : Decode(item.Substring(eq + 1))));
             }
         }
 
-        public bool Has(string name) => Pairs.Any(p => p.Key == name);
-        public string Get(string name) => Pairs.Where(p => p.Key == name).Select(p => p.Value).FirstOrDefault();
-
-        public static string Decode(string s)
+        /// <summary>
+        /// Whether a field has that name.
+        /// </summary>
+        public bool Has(string name)
         {
-            var bytes = new List<byte>();
+            return pairs.Any(p => p.Key == name);
+        }
+
+        /// <summary>
+        /// The value of the first field with that name, or null.
+        /// </summary>
+        public string Get(string name)
+        {
+            return pairs.Where(p => p.Key == name).Select(p => p.Value).FirstOrDefault();
+        }
+
+        private static string Decode(string s)
+        {
+            List<byte> bytes = new List<byte>();
             for (int i = 0; i < s.Length; i++)
             {
                 char c = s[i];

@@ -9,36 +9,98 @@ using System.Text;
 
 namespace RSService
 {
-    /// <summary>A premium or collector account with its files and (premium only) folders.</summary>
+    /// <summary>
+    /// A premium or collector account with its files and (premium only) folders.
+    /// </summary>
     public class Account
     {
+        private readonly List<HostedFile> files = new List<HostedFile>();
+        private readonly List<Folder> folders = new List<Folder>();
+        private readonly List<KeyValuePair<DateTime, long>> downloads = new List<KeyValuePair<DateTime, long>>();
+
         public bool Premium { get; set; }
         public string Login { get; set; }
         public string Password { get; set; }
         public DateTime ValidUntil { get; set; }
-        /// <summary>Above this many GB (10^9 bytes) stored, the page shows the XXL notice.</summary>
-        public int XxlLimitGB { get; set; } = 25;
-        public int XxlDeleteDays { get; set; } = 90;
-        /// <summary>In upload order; the files table pages through this list.</summary>
-        public List<HostedFile> Files { get; } = new List<HostedFile>();
-        public List<Folder> Folders { get; } = new List<Folder>();
-        /// <summary>Downloads made with this account's session cookie: time and bytes.</summary>
-        public List<KeyValuePair<DateTime, long>> Downloads { get; } = new List<KeyValuePair<DateTime, long>>();
 
-        /// <summary>Session cookie value; derived from the credentials so a saved cookie survives restarts.</summary>
-        public string Token => HostedFile.Hex(MD5.Create().ComputeHash(
-            Encoding.UTF8.GetBytes((Premium ? "premium:" : "collector:") + Login + ":" + Password)));
-        public long UsedBytes => Files.Sum(f => f.Size);
-        /// <summary>One point per download of one of the account's files.</summary>
-        public int Points => Files.Sum(f => f.DownloadCount);
-        public bool OverXxlLimit => UsedBytes > XxlLimitGB * 1000000000L;
-        public long DownloadedBytesSince(DateTime since) => Downloads.Where(d => d.Key >= since).Sum(d => d.Value);
+        /// <summary>
+        /// Above this many GB (10^9 bytes) stored, the page shows the XXL notice.
+        /// </summary>
+        public int XxlLimitGB { get; set; }
+
+        /// <summary>
+        /// Days named in the XXL notice.
+        /// </summary>
+        public int XxlDeleteDays { get; set; }
+
+        /// <summary>
+        /// In upload order; the files table pages through this list.
+        /// </summary>
+        public List<HostedFile> Files
+        {
+            get { return files; }
+        }
+
+        public List<Folder> Folders
+        {
+            get { return folders; }
+        }
+
+        /// <summary>
+        /// Downloads made with this account's session cookie: time and bytes.
+        /// </summary>
+        public List<KeyValuePair<DateTime, long>> Downloads
+        {
+            get { return downloads; }
+        }
+
+        /// <summary>
+        /// Session cookie value; derived from the credentials so a saved cookie survives restarts.
+        /// </summary>
+        public string Token
+        {
+            get
+            {
+                return HostedFile.Hex(MD5.Create().ComputeHash(
+                    Encoding.UTF8.GetBytes((Premium ? "premium:" : "collector:") + Login + ":" + Password)));
+            }
+        }
+
+        public long UsedBytes
+        {
+            get { return files.Sum(f => f.Size); }
+        }
+
+        /// <summary>
+        /// One point per download of one of the account's files.
+        /// </summary>
+        public int Points
+        {
+            get { return files.Sum(f => f.DownloadCount); }
+        }
+
+        /// <summary>
+        /// Whether the page shows the XXL notice.
+        /// </summary>
+        public bool OverXxlLimit
+        {
+            get { return UsedBytes > XxlLimitGB * 1000000000L; }
+        }
+
+        /// <summary>
+        /// Bytes downloaded with this account since the given time.
+        /// </summary>
+        public long DownloadedBytesSince(DateTime since)
+        {
+            return downloads.Where(d => d.Key >= since).Sum(d => d.Value);
+        }
     }
 
-    /// <summary>A stored file. Content null means generated filler of Size bytes.</summary>
+    /// <summary>
+    /// A stored file. Content null means generated filler of Size bytes.
+    /// </summary>
     public class HostedFile
     {
-        public const string UrlPrefix = "http://rapidshare.com/files/";
         private string md5;
 
         public Account Owner { get; set; }
@@ -48,15 +110,29 @@ namespace RSService
         public string Killcode { get; set; }
         public DateTime Uploaded { get; set; }
         public int DownloadCount { get; set; }
-        /// <summary>Null while never downloaded.</summary>
+
+        /// <summary>
+        /// Null while never downloaded.
+        /// </summary>
         public DateTime? LastDownload { get; set; }
         public byte[] Content { get; set; }
 
-        public string Url => UrlPrefix + Id + "/" + Name;
-        /// <summary>Kilobytes as every list shows them: ceil(bytes / 1000).</summary>
-        public int SizeKB => (int)((Size + 999) / 1000);
+        public string Url
+        {
+            get { return "http://rapidshare.com/files/" + Id + "/" + Name; }
+        }
 
-        /// <summary>MD5 of the content (or filler) as lower-case hex, computed once on first use.</summary>
+        /// <summary>
+        /// Kilobytes as every list shows them: ceil(bytes / 1000).
+        /// </summary>
+        public int SizeKB
+        {
+            get { return (int)((Size + 999) / 1000); }
+        }
+
+        /// <summary>
+        /// MD5 of the content (or filler) as lower-case hex, computed once on first use.
+        /// </summary>
         public string Md5
         {
             get
@@ -65,21 +141,12 @@ namespace RSService
                 {
                     if (md5 == null)
                     {
-                        using (var h = MD5.Create())
+                        MD5 h = MD5.Create();
+                        using (CryptoStream hashing = new CryptoStream(Stream.Null, h, CryptoStreamMode.Write))
                         {
-                            if (Content != null)
-                                md5 = Hex(h.ComputeHash(Content));
-                            else
-                            {
-                                var buf = new byte[1 << 16];
-                                for (long pos = 0; pos < Size; pos += buf.Length)
-                                {
-                                    int n = Fill(pos, buf);
-                                    h.TransformBlock(buf, 0, n, null, 0);
-                                }
-                                h.TransformFinalBlock(buf, 0, 0);
-                                md5 = Hex(h.Hash);
-                            }
+                            WriteTo(hashing);
+                            hashing.FlushFinalBlock();
+                            md5 = Hex(h.Hash);
                         }
                     }
                     return md5;
@@ -87,7 +154,9 @@ namespace RSService
             }
         }
 
-        /// <summary>Fills buf with the bytes at offset pos; returns how many are valid.</summary>
+        /// <summary>
+        /// Fills buf with the bytes at offset pos; returns how many are valid.
+        /// </summary>
         public int Fill(long pos, byte[] buf)
         {
             int n = (int)Math.Min(buf.Length, Size - pos);
@@ -102,45 +171,75 @@ namespace RSService
             return n;
         }
 
+        /// <summary>
+        /// Writes all the bytes to output.
+        /// </summary>
         public void WriteTo(Stream output)
         {
-            var buf = new byte[1 << 16];
+            byte[] buf = new byte[1 << 16];
             for (long pos = 0; pos < Size; pos += buf.Length)
                 output.Write(buf, 0, Fill(pos, buf));
         }
 
+        /// <summary>
+        /// The bytes as lower-case hex.
+        /// </summary>
         public static string Hex(byte[] bytes)
         {
-            var sb = new StringBuilder(bytes.Length * 2);
+            StringBuilder sb = new StringBuilder(bytes.Length * 2);
             foreach (byte b in bytes)
                 sb.Append(b.ToString("x2"));
             return sb.ToString();
         }
     }
 
-    /// <summary>A file entry in a folder or sub-folder; the same file may be linked in many places.</summary>
+    /// <summary>
+    /// A file entry in a folder or sub-folder; the same file may be linked in many places.
+    /// </summary>
     public class FileLink
     {
         public HostedFile File { get; set; }
         public string Description { get; set; }
-        public DateTime Added { get; set; }
     }
 
+    /// <summary>
+    /// A sub-folder of a folder.
+    /// </summary>
     public class SubFolder
     {
+        private readonly List<FileLink> links = new List<FileLink>();
+
+        /// <summary>
+        /// Number within its folder, from 1.
+        /// </summary>
         public int Id { get; set; }
         public string Name { get; set; }
         public string Description { get; set; }
-        /// <summary>Digits only, or empty for none.</summary>
+
+        /// <summary>
+        /// Digits only, or empty for none.
+        /// </summary>
         public string Password { get; set; }
         public DateTime Created { get; set; }
-        public List<FileLink> Links { get; } = new List<FileLink>();
-        public int SizeKB => Links.Sum(l => l.File.SizeKB);
+
+        public List<FileLink> Links
+        {
+            get { return links; }
+        }
+
+        public int SizeKB
+        {
+            get { return links.Sum(l => l.File.SizeKB); }
+        }
     }
 
+    /// <summary>
+    /// A folder of a premium account.
+    /// </summary>
     public class Folder
     {
-        public const string UrlPrefix = "http://rapidshare.com/users/";
+        private readonly List<FileLink> links = new List<FileLink>();
+        private readonly List<SubFolder> subFolders = new List<SubFolder>();
 
         public Account Owner { get; set; }
         public string Id { get; set; }
@@ -149,12 +248,36 @@ namespace RSService
         public string Password { get; set; }
         public string Name { get; set; }
         public string Headline { get; set; }
-        public DateTime Created { get; set; }
-        public List<FileLink> Links { get; } = new List<FileLink>();
-        public List<SubFolder> SubFolders { get; } = new List<SubFolder>();
 
-        public string Url => UrlPrefix + Id;
-        public SubFolder FindSub(int id) => SubFolders.FirstOrDefault(s => s.Id == id);
-        public SubFolder FindSub(string name) => SubFolders.FirstOrDefault(s => s.Name == name);
+        public List<FileLink> Links
+        {
+            get { return links; }
+        }
+
+        public List<SubFolder> SubFolders
+        {
+            get { return subFolders; }
+        }
+
+        public string Url
+        {
+            get { return "http://rapidshare.com/users/" + Id; }
+        }
+
+        /// <summary>
+        /// The sub-folder with this ID, or null.
+        /// </summary>
+        public SubFolder FindSub(int id)
+        {
+            return subFolders.FirstOrDefault(s => s.Id == id);
+        }
+
+        /// <summary>
+        /// The first sub-folder with this name, or null.
+        /// </summary>
+        public SubFolder FindSub(string name)
+        {
+            return subFolders.FirstOrDefault(s => s.Name == name);
+        }
     }
 }
