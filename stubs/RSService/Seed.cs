@@ -105,14 +105,9 @@ namespace RSService
                         file.LastDownload = now.AddDays(-lastAgo).AddMinutes(-3 * f[2].Length);
                     break;
                 case "folder":
-                    Account owner = Acc(svc, f[1]);
-                    if (!owner.Premium)
-                        throw new ArgumentException("folders belong to premium accounts");
-                    svc.AddFolder(owner, f[2], Arg(f, 3), Arg(f, 4), Arg(f, 5));
+                    svc.AddFolder(Acc(svc, f[1]), f[2], Arg(f, 3), Arg(f, 4), Arg(f, 5));
                     break;
                 case "subfolder":
-                    if (Arg(f, 3).Any(c => c < '0' || c > '9'))
-                        throw new ArgumentException("sub-folder passwords are digits");
                     svc.AddSubFolder(Fold(svc, f[1]), f[2], Arg(f, 4), Arg(f, 3));
                     break;
                 case "link":

@@ -40,19 +40,6 @@ namespace RSService
             get { return baseUrl; }
         }
 
-        /// <summary>
-        /// Lock this while reading or changing the state from outside.
-        /// </summary>
-        public object SyncRoot
-        {
-            get { return syncRoot; }
-        }
-
-        public List<Account> Accounts
-        {
-            get { return accounts; }
-        }
-
         public IEnumerable<HostedFile> AllFiles
         {
             get { return accounts.SelectMany(a => a.Files); }
@@ -457,19 +444,8 @@ namespace RSService
                     msg = DeleteEntries(folder, sub, form);
                 else if (form.Has("newentry"))
                     msg = NewEntry(folder, sub, form);
-                else if (form.Has("savesubfolderpassword"))
-                {
-                    string pw = (form.Get("subfolderpassword") ?? "").Trim();
-                    if (sub == null)
-                        msg = "Open a sub-folder to set its password.";
-                    else if (!pw.All(c => c >= '0' && c <= '9'))
-                        msg = "The sub-folder password must be a number.";
-                    else
-                    {
-                        sub.Password = pw;
-                        msg = "Sub-folder password saved.";
-                    }
-                }
+                else if (form.Has("savesubfolderpassword") && sub != null)
+                    sub.Password = (form.Get("subfolderpassword") ?? "").Trim();
                 else if (form.Has("saveedit"))
                     msg = SaveEdit(folder, sub, form);
                 else if (form.Has("save"))
@@ -524,21 +500,12 @@ namespace RSService
             string nameOrUrl = (form.Get("nameorurl") ?? "").Trim();
             string description = form.Get("description") ?? "";
             if (form.Get("createtype") == "folder")
-            {
-                if (sub != null)
-                    return "Sub-folders can only be created at the top of a folder.";
-                if (nameOrUrl.Length == 0)
-                    return "Please enter a name for the sub-folder.";
                 return "Sub-folder " + AddSubFolder(folder, nameOrUrl, description).Name + " created.";
-            }
             // Any URL holding ".../files/ID/..." names a file.
             Match id = Regex.Match(nameOrUrl, "/files/([^/]*)", RegexOptions.IgnoreCase);
             HostedFile file = id.Success ? FindFile(id.Groups[1].Value.Trim()) : null;
             if (file == null)
                 return "File not found.";
-            List<FileLink> links = sub == null ? folder.Links : sub.Links;
-            if (links.Any(l => l.File == file))
-                return "This file is already listed here.";
             AddLink(folder, sub, file, description);
             return "File added.";
         }

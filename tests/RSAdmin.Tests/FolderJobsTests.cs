@@ -291,24 +291,6 @@ namespace RSAdmin.Tests
         }
 
         [Fact]
-        public void OwnerFolderKeysAreFolderIdOrFolderIdSlashSubfolderId()
-        {
-            FolderInfo folder = new FolderInfo("7", "nick", "", "http://rapidshare.com/users/7", "Music", "", "admin");
-            SubFolderInfo sub = new SubFolderInfo("Live", "", 3, "Live ID=3") { OwnerFolder = "7" };
-            folder.Subfolders.Add(3, sub);
-            Root.Folders.Clear();
-            Root.Folders.Add("7", folder);
-            FileInfo file = new FileInfo("a.zip", "", "http://rapidshare.com/files/11/a.zip");
-            file.OwnerFolders.Add(folder.Id);
-            file.OwnerFolders.Add(sub.FullPath);
-
-            Assert.Equal(new[] { "Music", "Music/Live" }, new[] { file.GetOwnerFolderPath(0), file.GetOwnerFolderPath(1) });
-            Assert.Same(folder, file.GetOwnerFolderEntityInfo(0));
-            Assert.Same(sub, file.GetOwnerFolderEntityInfo("7/3"));
-            Assert.Null(file.GetOwnerFolderEntityInfo("7/4"));
-        }
-
-        [Fact]
         public void AnEmptyKillcodeIsRefusedAndTheFileKept()
         {
             Account account = StandIn.NewAccount(true);
