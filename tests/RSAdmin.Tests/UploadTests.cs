@@ -255,14 +255,25 @@ namespace RSAdmin.Tests
             UIContext.shutdownPC = false;
         }
 
-        /// <summary>Drops the files on the upload tab, starts the upload and returns every listed file's state once the run ended.</summary>
-        private static string[] RunUploadTab(ControlFilesUpload control, params System.IO.FileInfo[] files)
+        /// <summary>Every listed file's state on the upload tab.</summary>
+        private static string[] States(ControlFilesUpload control)
+        {
+            return StandIn.Field<ListViewEx>(control, "lvFiles").Items.Cast<ListViewItem>().Select(item => item.SubItems[2].Text).ToArray();
+        }
+
+        /// <summary>Drops the files on the upload tab, starts the upload, runs whileRunning once a file is uploading and returns every listed file's state once the run ended.</summary>
+        private static string[] RunUploadTab(ControlFilesUpload control, Action whileRunning, params System.IO.FileInfo[] files)
         {
             DataObject drop = new DataObject(DataFormats.FileDrop, files.Select(f => f.FullName).ToArray());
             StandIn.Call(control, "lvFiles_DragDrop", null, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
             StandIn.Call(control, "StartUpload");
+            if (whileRunning != null)
+            {
+                PumpUntil(() => States(control).Contains("Running"));
+                whileRunning();
+            }
             PumpUntil(() => !StandIn.Field<bool>(control, "uploadRunning"));
-            return StandIn.Field<ListViewEx>(control, "lvFiles").Items.Cast<ListViewItem>().Select(item => item.SubItems[2].Text).ToArray();
+            return States(control);
         }
 
         [Fact]
@@ -272,12 +283,20 @@ namespace RSAdmin.Tests
             try
             {
                 ControlFilesUpload control = StandIn.Field<ControlFilesUpload>(mainForm, "controlFilesUpload");
-                StandIn.Field<ToolStripMenuItem>(control, "mniStopUploadDelay").Checked = true;
-                FileUploadManager.Instance.DelayedStop = true;
-                Assert.Equal(new[] { "Completed" }, RunUploadTab(control, NewLocalFile("last.bin", 1000)));
-                Assert.False(StandIn.Field<ToolStripMenuItem>(control, "mniStopUploadDelay").Checked);
+                ToolStripMenuItem stopAfter = StandIn.Field<ToolStripMenuItem>(control, "mniStopUploadDelay");
+                Action tickStopAfter = () =>
+                {
+                    stopAfter.Checked = true;
+                    StandIn.Call(control, "mniStopUploadDelay_Click", stopAfter, EventArgs.Empty);
+                    StandIn.Field<ContextMenuStrip>(control, "mnuUpload").Close();
+                };
+                StandIn.Field<ComboBox>(control, "cmbSendBufferSize").SelectedIndex = 0;
+                Assert.Equal(new[] { "Completed", "Stopped" }, RunUploadTab(control, tickStopAfter, NewLocalFile("first.bin", 300000), NewLocalFile("second.bin", 300000)));
+                Assert.False(stopAfter.Checked);
 
-                Assert.Equal(new[] { "Completed", "Completed", "Completed" }, RunUploadTab(control, NewLocalFile("next1.bin", 1000), NewLocalFile("next2.bin", 1000)));
+                // The stopped file is uploaded by the next Start, and a tick during a run's last file does not carry into the next run.
+                Assert.Equal(new[] { "Completed", "Completed" }, RunUploadTab(control, tickStopAfter));
+                Assert.Equal(new[] { "Completed", "Completed", "Completed", "Completed" }, RunUploadTab(control, null, NewLocalFile("next1.bin", 1000), NewLocalFile("next2.bin", 1000)));
             }
             finally
             {
@@ -304,7 +323,7 @@ namespace RSAdmin.Tests
                 StandIn.Field<CheckBox>(control, "chAppendLogs").Checked = false;
                 StandIn.Field<ToolStripMenuItem>(control, "mniShutdownPC").Checked = true;
                 countdown.Start();
-                Assert.Equal(new[] { "Completed" }, RunUploadTab(control, NewLocalFile("one.bin", 1000)));
+                Assert.Equal(new[] { "Completed" }, RunUploadTab(control, null, NewLocalFile("one.bin", 1000)));
                 Assert.Contains(string.Format("Log file '{0}' was cleared because option 'Append logs' is unchecked.", Config.UploadLogFileName), StandIn.Field<TextBox>(control, "edResult").Text);
                 PumpUntil(() => mainForm.IsDisposed);
                 Assert.True(UIContext.shutdownPC);

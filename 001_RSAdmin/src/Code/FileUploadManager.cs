@@ -43,9 +43,10 @@ namespace RS.Admin.Code
             int maxThreads, string destinationUrl, int sendBufferSize, UploadFileProgressEvent progressEvent)
         {
             // Each call starts a fresh batch, discarding anything queued or tracked from an
-            // earlier call.
+            // earlier call, and any delayed stop still set from it.
             filesQueue.Clear();
             fileUploads.Clear();
+            delayedStop = false;
 
             int i = 0;
             foreach (KeyValuePair<FileUploadInfo, List<IEntityInfo>> kvp in files)
@@ -151,8 +152,8 @@ namespace RS.Admin.Code
 
                     // A delayed stop takes effect only when the last running upload ends while
                     // files still wait. The waiting paths go to OnDelayedStop and the queue is
-                    // dropped. With an empty queue the flag stays set until ControlFilesUpload
-                    // resets it at the end of the run.
+                    // dropped. With an empty queue the flag stays set until UploadFiles starts
+                    // the next batch.
                     if (delayedStop && fileUploads.Count == 0 && filesQueue.Count > 0)
                     {
                         List<string> resultList = new List<string>();

@@ -445,7 +445,6 @@ namespace RS.Admin.Controls
             if (!this.uploadRunning)
             {
                 this.mniStopUploadDelay.Checked = false;
-                FileUploadManager.Instance.DelayedStop = false;
             }
             string state = string.Empty;
             if (this.uploadQueue.Count > 0)
