@@ -147,10 +147,15 @@ namespace SELDANOR.Admin.Controls
       
         /// <summary>
         /// Disposes the current brush and builds one for the current mode. Gradient brushes are
-        /// bound to ClientRectangle, so they must be rebuilt after every resize.
+        /// bound to ClientRectangle, so they must be rebuilt after every resize. An empty client
+        /// area (e.g. a minimized form) keeps the current brush until the next resize.
         /// </summary>
         private void CreateBrush()
         {
+            if (this.ClientRectangle.Width == 0 || this.ClientRectangle.Height == 0)
+            {
+                return;
+            }
             if (brush != null)
             {
                 brush.Dispose();

@@ -428,8 +428,9 @@ namespace SELDANOR.Admin.Controls
                 decimal maxDec = Maximum;
                 string txt = "100 %";
                 // Math.Round on decimal rounds half to even: Value 33, Maximum 200 gives 16.5,
-                // which shows as "16%". A full bar always shows "100 %" with its space.
-                if (Value < Maximum)
+                // which shows as "16%". A full bar, or one with Maximum 0, always shows "100 %"
+                // with its space.
+                if (Value < Maximum && Maximum > 0)
                     txt = Math.Round((valDec / maxDec) * 100).ToString() + '%';
                 txt = txt.PadLeft(4, ' ');
                 SizeF szTxt = e.Graphics.MeasureString(txt, this.Font);
@@ -443,6 +444,19 @@ namespace SELDANOR.Admin.Controls
             e.Graphics.SmoothingMode = oldMode;
             if (this._border.Width >= 1f)
                 e.Graphics.DrawRectangle(this._border, 0, 0, Width - 1, Height - 1);
+        }
+
+        /// <inheritdoc/>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                brush.Dispose();
+                brushText.Dispose();
+                brushBack.Dispose();
+                _border.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         /// <inheritdoc/>

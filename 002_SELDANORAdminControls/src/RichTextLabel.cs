@@ -124,8 +124,14 @@ namespace SELDANOR.Admin.Controls
 					if (stm == null)
 						throw new System.ArgumentException("RTF resource \'" + value + "\' doesn't exist.");
 					_RtfResourceName = value;
-					RichTextBox1.LoadFile(stm, RichTextBoxStreamType.RichText);
-					stm.Close();
+					try
+					{
+						RichTextBox1.LoadFile(stm, RichTextBoxStreamType.RichText);
+					}
+					finally
+					{
+						stm.Close();
+					}
 
 					// Runs after loading because the markers are searched in the loaded RTF
 					// source.

@@ -13,7 +13,7 @@ namespace SELDANOR.Admin.Controls
         /// Field order and packing follow the Win32 PAINTSTRUCT that BeginPaint and EndPaint fill
         /// in.
         /// </summary>
-        [StructLayout(LayoutKind.Sequential, Pack = 4)]
+        [StructLayout(LayoutKind.Sequential)]
         public struct PAINTSTRUCT
         {
             public IntPtr hdc;
@@ -35,6 +35,10 @@ namespace SELDANOR.Admin.Controls
             // Recreates the buffer so it matches the new size.
             if (levent.AffectedProperty == "Bounds")
             {
+                if (backBufferImage != null)
+                {
+                    backBufferImage.Dispose();
+                }
                 backBufferImage = new Bitmap(this.Width, this.Height);
             }
         }

@@ -600,7 +600,7 @@ namespace RSService
 
     /// <summary>
     /// Form fields in order. Values are decoded leniently: '+' is a space, valid %xx a byte, the rest as is
-    /// (the client posts its values without URL-encoding them).
+    /// (the client URL-encodes only some of its values).
     /// </summary>
     public class Form
     {

@@ -30,6 +30,10 @@ namespace RSAdmin.Tests
             Config.Instance.AccountType = AccountType.Collector;
             Assert.True(RSLogic.Login(new LoginInfo(collector.Login, collector.Password, false, null, AccountType.Collector)));
             Assert.False(RSLogic.Login(new LoginInfo(collector.Login, null, true, cookie, AccountType.Collector)));
+
+            Account symbols = StandIn.Service.AddAccount(true, "symbols", "p&ss+1%=");
+            Config.Instance.AccountType = AccountType.Premium;
+            Assert.True(RSLogic.Login(new LoginInfo(symbols.Login, symbols.Password, false, null, AccountType.Premium)));
         }
 
         [Fact]

@@ -73,10 +73,10 @@ namespace RSAdmin.Tests
             StandIn.Load(account);
             FolderInfo folder = Root.Folders[music.Id];
 
-            Assert.True(RSLogic.UpdateFileDescription(folder, Root.Files[song.Url], "a song"));
+            Assert.True(RSLogic.UpdateFileDescription(folder, Root.Files[song.Url], "a song & more = 1+1%"));
             Assert.True(RSLogic.UpdateFileDescription(folder.Subfolders[concerts.Id], Root.Files[live.Url], "a concert"));
-            Assert.Equal(new[] { "a song", "a concert" }, new[] { songLink.Description, liveLink.Description });
-            Assert.Equal(new[] { "a song", "a concert" }, new[] { Root.Files[song.Url].Description, Root.Files[live.Url].Description });
+            Assert.Equal(new[] { "a song & more = 1+1%", "a concert" }, new[] { songLink.Description, liveLink.Description });
+            Assert.Equal(new[] { "a song & more = 1+1%", "a concert" }, new[] { Root.Files[song.Url].Description, Root.Files[live.Url].Description });
             Assert.Equal(new[] { music.Id }, Root.Files[song.Url].OwnerFolders);
         }
 
@@ -91,10 +91,10 @@ namespace RSAdmin.Tests
             FolderInfo folder = Root.Folders[work.Id];
             SubFolderInfo sub = folder.Subfolders[drafts.Id];
             FileInfo file = Root.Files[doc.Url];
-            file.Description = "draft";
+            file.Description = "draft & notes";
 
             Assert.True(RSLogic.CreateFileLink(file, new List<IEntityInfo> { sub, folder }));
-            Assert.Equal("draft", work.Links.Single(l => l.File == doc).Description);
+            Assert.Equal("draft & notes", work.Links.Single(l => l.File == doc).Description);
             Assert.Same(doc, drafts.Links.Single().File);
             Assert.Equal(new[] { sub.FullPath, work.Id }, file.OwnerFolders);
 
@@ -288,6 +288,10 @@ namespace RSAdmin.Tests
             StandIn.Call(search, "btnTouchFiles_Click", null, EventArgs.Empty);
             Assert.Equal(1, old.DownloadCount);
             Assert.Equal(Enumerable.Reverse(byUrl).Where(u => u != old.Url), listed());
+
+            RSLogic.Ctx.Profile.UnusedDeletedAfterDays = 10;
+            search.Initialize();
+            Assert.Equal(1, StandIn.Field<NumericUpDown>(search, "edLastDays").Value);
         }
 
         [Fact]

@@ -74,6 +74,22 @@ namespace RSAdmin.Tests
             Assert.Equal(new[] { 17, 12, 1, 60 }, new[] { info.Points, info.DownloadedLast5DaysMB, info.XXLStorageLimit, info.UnusedDeletedAfterDays });
             Assert.Equal(1500.25m, info.UsedDiskSpace);
             Assert.True(info.IsXXLStorage);
+
+            RSLogic.InternalParseStaticInfo("<p>A page without the figures</p>");
+            Assert.Equal(new[] { 17, 12 }, new[] { info.Points, info.DownloadedLast5DaysMB });
+        }
+
+        [Fact]
+        public void CancelledHtmlLoopEndsWithTheWholePageOnce()
+        {
+            string html = "<p>a</p><b>b</b> tail";
+            string last = null;
+            HtmlUtil.LoopHtml(html, (sender, e) =>
+            {
+                e.Cancel = e.Element == "</p>";
+                last = e.CurrentParsedHtml;
+            });
+            Assert.Equal(html, last);
         }
     }
 }

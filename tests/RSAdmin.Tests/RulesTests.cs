@@ -1,3 +1,6 @@
+using System;
+using System.Drawing;
+using System.Runtime.InteropServices;
 using RS.Admin.Code;
 using SELDANOR.Admin.Controls;
 using Xunit;
@@ -5,7 +8,8 @@ using Xunit;
 namespace RSAdmin.Tests
 {
     /// <summary>
-    /// Rules the jobs rest on: Util's file names, sizes and numbers, and the progress bar's bounds.
+    /// Rules the jobs rest on: Util's file names, sizes and numbers, the progress bar's bounds,
+    /// and the control library's sizes.
     /// </summary>
     public class RulesTests
     {
@@ -45,6 +49,17 @@ namespace RSAdmin.Tests
             Assert.Equal(0, bar.Maximum);
             bar.Step = 10;
             Assert.Equal(0, bar.Step);
+        }
+
+        [Fact]
+        public void GradientPanelTakesAnEmptyClientAreaAndCheckBoxMatchesTheNativePaintStruct()
+        {
+            GradientPanel panel = new GradientPanel();
+            panel.BackgroundMode = FillMode.CombinedColors;
+            panel.Size = new Size(120, 0);
+            panel.BackgroundMode = FillMode.ThemeGradient;
+            panel.Size = new Size(120, 40);
+            Assert.Equal(IntPtr.Size == 8 ? 72 : 64, Marshal.SizeOf(typeof(ThemedCheckBox.PAINTSTRUCT)));
         }
     }
 }

@@ -92,9 +92,12 @@ namespace RS.Admin.Code
 
         public void Stop()
         {
-            foreach (KeyValuePair<string, FileUpload> kvp in fileUploads)
+            lock (padLock)
             {
-                kvp.Value.Stop();
+                foreach (KeyValuePair<string, FileUpload> kvp in fileUploads)
+                {
+                    kvp.Value.Stop();
+                }
             }
         }
 

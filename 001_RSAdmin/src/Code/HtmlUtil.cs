@@ -326,6 +326,9 @@ namespace RS.Admin.Code
 				string strTemp = html.Substring(lastIndex, match.Index - lastIndex);
 				htmlBuilder.Append(strTemp);
 				htmlBuilder.Append(match.Value);
+				// Advanced before the handler runs, so a cancel leaves only the text after this tag
+				// to be appended once.
+				lastIndex = match.Index + match.Value.Length;
 
 				if (iterateEvent != null)
 				{
@@ -342,11 +345,6 @@ namespace RS.Admin.Code
 						break;
 					}
 				}
-
-				// When cancelled this is skipped, so the text after the last tag seen is appended
-				// from the old lastIndex and the current tag appears twice in the final
-				// CurrentParsedHtml.
-				lastIndex = match.Index + match.Value.Length;
 			}
 			// After the loop there is always one last call with Element, RegexMatch and
 			// ContentHtml set to null; handlers must accept it as the end signal.

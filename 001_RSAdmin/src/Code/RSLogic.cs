@@ -92,7 +92,7 @@ namespace RS.Admin.Code
 
         /// <summary>
         /// Premium and collector logins use different field names for the user. Values are inserted
-        /// without URL encoding.
+        /// URL-encoded.
         /// </summary>
         private static string GetLoginPost(AccountType accountType)
         {
@@ -127,7 +127,7 @@ namespace RS.Admin.Code
             else
             {
                 //-get authentication cookie using the user credentials to access the users profile
-                string loginPost = string.Format(GetLoginPost(loginInfo.AccountType), loginInfo.Login, loginInfo.Password);
+                string loginPost = string.Format(GetLoginPost(loginInfo.AccountType), Uri.EscapeDataString(loginInfo.Login), Uri.EscapeDataString(loginInfo.Password));
                 HttpWebRequest request;
                 HttpWebResponse postResponse = HtmlUtil.HttpPostRequestData(GetLoginUrl(loginInfo.AccountType), loginPost, out request);
                 Ctx.loggedOk = postResponse.StatusCode == HttpStatusCode.OK;
@@ -145,6 +145,10 @@ namespace RS.Admin.Code
                         // reset.
                         Ctx.userLoggedInfo.SavedCookie = saveCookie;
                     }
+                }
+                else
+                {
+                    HtmlUtil.CloseResponse(postResponse);
                 }
             }
 
@@ -986,7 +990,7 @@ namespace RS.Admin.Code
                 //-create http request
                 HttpWebRequest request;
                 string postData = string.Format("login={0}&adminpassword={1}&subfolder={2}&nick={3}&folderpassword={4}&foldername={5}&folderheadline={6}&subfolderpassword={7}&createtype=file&nameorurl={8}&description={9}&newentry=Add+sub-folder+or+RapidShare-file",
-                    rootFolderId, rootFolderAdminPassword, subfolderId, rootFolderNick, rootFolderPassword, rootFolderName, rootFolderDescription, subfolderPassword, file.Url, file.Description);
+                    rootFolderId, rootFolderAdminPassword, subfolderId, rootFolderNick, rootFolderPassword, rootFolderName, rootFolderDescription, subfolderPassword, file.Url, Uri.EscapeDataString(file.Description ?? string.Empty));
                 HttpWebResponse htmlResponse = HtmlUtil.HttpPostRequestData(RS_FOLDER_CHANGES_URI, postData, out request);
                 if (htmlResponse.StatusCode == HttpStatusCode.OK)
                 {
@@ -1218,7 +1222,7 @@ namespace RS.Admin.Code
             //-create http request
             HttpWebRequest request;
             string postData = string.Format("login={0}&adminpassword={1}&subfolder={2}&nick={3}&folderpassword={4}&foldername={5}&folderheadline={6}&subfolderpassword={7}&edit_description_{8}={9}&saveedit=Save+changes",
-                rootFolderId, rootFolderAdminPassword, subfolderId, rootFolderNick, rootFolderPassword, rootFolderName, rootFolderDescription, subfolderPassword, file.GetFileID(), newDescription);
+                rootFolderId, rootFolderAdminPassword, subfolderId, rootFolderNick, rootFolderPassword, rootFolderName, rootFolderDescription, subfolderPassword, file.GetFileID(), Uri.EscapeDataString(newDescription));
             HttpWebResponse htmlResponse = HtmlUtil.HttpPostRequestData(RS_FOLDER_CHANGES_URI, postData, out request);
             ok = htmlResponse.StatusCode == HttpStatusCode.OK;
             if (ok)
@@ -1399,8 +1403,9 @@ namespace RS.Admin.Code
                     // The file counts as handled only when every owner link was removed. A file
                     // with no owners at the start also passes. This result gates the killcode step
                     // below, so one failure here means no killcode request is sent.
-                    ok = file.OwnerFolders.Count == 0; // if all owner removed => ok
-                    if (ok)
+                    bool removed = file.OwnerFolders.Count == 0; // if all owner removed => ok
+                    ok &= removed;
+                    if (removed)
                     {
                         // file was not deleted on RS (will be reported on offline tree as dead link)
                         if (Ctx.rootFolder.ContainFile(file.Url))
@@ -2307,6 +2312,10 @@ namespace RS.Admin.Code
                     {
                         responseHtml = HtmlUtil.GetStringFromWebResponse(currResponse, true);
                     }
+                    else
+                    {
+                        HtmlUtil.CloseResponse(currResponse);
+                    }
                 }
                 else
                 {
@@ -2583,9 +2592,9 @@ namespace RS.Admin.Code
             if (Config.Instance.IsPremium)
             {
                 startTextIdx = content.IndexOf(RS_STATIC_DATA_PREMIUM_START_TEXT);
-                // If the start text is missing, startTextIdx is -1 and the search runs from the
-                // start. The positive gap check then decides whether a value is present.
-                lastTextIdx = content.IndexOf(RS_STATIC_DATA_PREMIUM_END_TEXT, startTextIdx);
+                // If the start text is missing, startTextIdx and lastTextIdx are -1 and the
+                // positive gap check skips the value.
+                lastTextIdx = startTextIdx < 0 ? -1 : content.IndexOf(RS_STATIC_DATA_PREMIUM_END_TEXT, startTextIdx);
                 if (lastTextIdx - startTextIdx > 0)
                 {
                     int index = startTextIdx + RS_STATIC_DATA_PREMIUM_START_TEXT.Length;
@@ -2604,7 +2613,7 @@ namespace RS.Admin.Code
 
                 // Premium account past-dl-5days
                 startTextIdx = content.IndexOf(RS_STATIC_DATA_DL_LAST_5DAYS_START_TEXT);
-                lastTextIdx = content.IndexOf(RS_STATIC_DATA_DL_LAST_5DAYS_END_TEXT, startTextIdx);
+                lastTextIdx = startTextIdx < 0 ? -1 : content.IndexOf(RS_STATIC_DATA_DL_LAST_5DAYS_END_TEXT, startTextIdx);
                 if (lastTextIdx - startTextIdx > 0)
                 {
                     int index = startTextIdx + RS_STATIC_DATA_DL_LAST_5DAYS_START_TEXT.Length;
@@ -2625,7 +2634,7 @@ namespace RS.Admin.Code
 
             // Points
             startTextIdx = content.IndexOf(RS_STATIC_DATA_POINTS_START_TEXT);
-            lastTextIdx = content.IndexOf(RS_STATIC_DATA_POINTS_END_TEXT, startTextIdx);
+            lastTextIdx = startTextIdx < 0 ? -1 : content.IndexOf(RS_STATIC_DATA_POINTS_END_TEXT, startTextIdx);
             if (lastTextIdx - startTextIdx > 0)
             {
                 int index = startTextIdx + RS_STATIC_DATA_POINTS_START_TEXT.Length;
@@ -2639,7 +2648,7 @@ namespace RS.Admin.Code
 
             // Used-disk-space
             startTextIdx = content.IndexOf(RS_STATIC_DATA_USED_DISK_SPACE_START_TEXT);
-            lastTextIdx = content.IndexOf(RS_STATIC_DATA_USED_DISK_SPACE_END_TEXT, startTextIdx);
+            lastTextIdx = startTextIdx < 0 ? -1 : content.IndexOf(RS_STATIC_DATA_USED_DISK_SPACE_END_TEXT, startTextIdx);
             if (lastTextIdx - startTextIdx > 0)
             {
                 int index = startTextIdx + RS_STATIC_DATA_USED_DISK_SPACE_START_TEXT.Length;
@@ -2676,7 +2685,7 @@ namespace RS.Admin.Code
             if (Ctx.rootFolder.StaticInfo.XXLStorageLimit > 0)
             {
                 startTextIdx = content.IndexOf(RS_STATIC_DATA_XXL_UNUSED_DELETED_AFTER_DAYS_START_TEXT);
-                lastTextIdx = content.IndexOf(RS_STATIC_DATA_XXL_UNUSED_DELETED_AFTER_DAYS_END_TEXT, startTextIdx);
+                lastTextIdx = startTextIdx < 0 ? -1 : content.IndexOf(RS_STATIC_DATA_XXL_UNUSED_DELETED_AFTER_DAYS_END_TEXT, startTextIdx);
                 if (lastTextIdx - startTextIdx > 0)
                 {
                     int index = startTextIdx + RS_STATIC_DATA_XXL_UNUSED_DELETED_AFTER_DAYS_START_TEXT.Length;

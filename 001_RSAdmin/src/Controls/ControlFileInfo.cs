@@ -162,17 +162,19 @@ namespace RS.Admin.Controls
             UIContext.DisableUI();
             try
             {
-                DialogSelectTreeNodes selectFolders = new DialogSelectTreeNodes();
-                if (selectFolders.ShowDialog() == DialogResult.OK)
+                using (DialogSelectTreeNodes selectFolders = new DialogSelectTreeNodes())
                 {
-                    List<IEntityInfo> folders = selectFolders.GetSelectedEntities();
-                    if (folders.Count > 0)
+                    if (selectFolders.ShowDialog() == DialogResult.OK)
                     {
-                        RSLogic.CreateFileLink(currentFile, folders);
-                        // Rebuilding the tree replaces its nodes, so the selection is reset to the
-                        // root afterwards.
-                        mainForm.PopulateTree();
-                        mainForm.SelectRootNode(true);
+                        List<IEntityInfo> folders = selectFolders.GetSelectedEntities();
+                        if (folders.Count > 0)
+                        {
+                            RSLogic.CreateFileLink(currentFile, folders);
+                            // Rebuilding the tree replaces its nodes, so the selection is reset to
+                            // the root afterwards.
+                            mainForm.PopulateTree();
+                            mainForm.SelectRootNode(true);
+                        }
                     }
                 }
             }
@@ -283,7 +285,7 @@ namespace RS.Admin.Controls
                     TreeNode parentNode = mainForm.GetFocusedNode().Parent;
                     IEntityInfo parentEntity = mainForm.GetEntityInfo(parentNode);
                     // A folder parent is refreshed in place. Any other parent needs the whole tree
-                    // rebuilt.
+                    // rebuilt, and its node is then found again in the new tree.
                     if (parentEntity is FolderInfo)
                     {
                         mainForm.PopulateFolder(parentNode, parentEntity as FolderInfo, true);
@@ -291,6 +293,7 @@ namespace RS.Admin.Controls
                     else
                     {
                         mainForm.PopulateTree();
+                        parentNode = mainForm.FindAndSelectEntityInfo(parentEntity, false, true);
                     }
                     mainForm.SelectNode(parentNode);
                 }

@@ -29,9 +29,8 @@ namespace RS.Admin.Controls
                 // A profile value of 0 falls back to 90 days; with a profile value of 30 the box
                 // allows up to 30 and starts at 20.
                 this.edLastDays.Maximum = RSLogic.Ctx.Profile.UnusedDeletedAfterDays == 0 ? 90 : RSLogic.Ctx.Profile.UnusedDeletedAfterDays;
-                // This assumes the maximum is above 10 so the start value stays at or above the
-                // designer minimum of 1.
-                this.edLastDays.Value = edLastDays.Maximum - 10;
+                // A maximum of 10 or less starts at the designer minimum of 1.
+                this.edLastDays.Value = Math.Max(edLastDays.Minimum, edLastDays.Maximum - 10);
                 // Column 2 (days) is the initial sort column, so marking it descending lists the
                 // longest-unused files first.
                 lvFoundItems.Columns[2].Tag = SortOrder.Descending;
@@ -210,14 +209,13 @@ namespace RS.Admin.Controls
             RebindList();
             foreach (string name in fileSelections)
             {
-                // Lookup is by text prefix, so a URL that starts another URL can match the longer
-                // one first.
-                ListViewItem item = lvFoundItems.FindItemWithText(name);
+                // Lookup is by the whole text, so a URL that starts another URL finds only itself.
+                ListViewItem item = lvFoundItems.FindItemWithText(name, false, 0, false);
                 item.Selected = true;
             }
             if (!Util.IsNullOrEmpty(nameInFocus))
             {
-                ListViewItem item = lvFoundItems.FindItemWithText(nameInFocus);
+                ListViewItem item = lvFoundItems.FindItemWithText(nameInFocus, false, 0, false);
                 if (item != null)
                 {
                     lvFoundItems.FocusedItem = item;
@@ -278,8 +276,8 @@ namespace RS.Admin.Controls
                 return;
             if (edNavigateFile.Text == string.Empty)
                 return;
-            // The search resumes after the focused item and wraps to the top at the end, but does
-            // not wrap past that, so a match earlier in the list is missed until focus moves.
+            // The search resumes after the focused item and wraps to the top, ending where it
+            // started.
             int startIndex = 0;
             if (lvFoundItems.FocusedItem != null)
             {
@@ -289,8 +287,9 @@ namespace RS.Admin.Controls
                     startIndex = 0;
             }
             ListViewItem foundItem = null;
-            for (int i = startIndex; i < lvFoundItems.Items.Count; i++)
+            for (int n = 0; n < lvFoundItems.Items.Count; n++)
             {
+                int i = (startIndex + n) % lvFoundItems.Items.Count;
                 FileInfo file = lvFoundItems.Items[i].Tag as FileInfo;
                 string filename = file.Name;
                 // The match is against the file name, not the URL shown in the list.

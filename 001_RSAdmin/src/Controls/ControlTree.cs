@@ -652,7 +652,11 @@ namespace RS.Admin.Controls
                     ClearDragHighligh();
                     highLightedRect = destinationNode.Bounds;
                     g = Graphics.FromHwnd(Tree.Handle);
-                    g.FillRectangle(new SolidBrush(Color.FromArgb(64, Color.FromKnownColor(KnownColor.Highlight))), highLightedRect);
+                    using (SolidBrush highlightBrush = new SolidBrush(Color.FromArgb(64, Color.FromKnownColor(KnownColor.Highlight))))
+                    {
+                        g.FillRectangle(highlightBrush, highLightedRect);
+                    }
+                    g.Dispose();
                 }
 
                 // The half of the tree nearest the bottom scrolls down one node, and the half

@@ -17,8 +17,10 @@ namespace RS.Admin.Controls
         /// </summary>
         public static bool ShowDialog(bool copyAction)
         {
-            DialogDragConfirm dlg = new DialogDragConfirm(copyAction);
-            return dlg.ShowDialog() == DialogResult.OK;
+            using (DialogDragConfirm dlg = new DialogDragConfirm(copyAction))
+            {
+                return dlg.ShowDialog() == DialogResult.OK;
+            }
         }
 
         public DialogDragConfirm(bool copyAction)
