@@ -198,9 +198,14 @@ namespace RS.Admin.Code
 				int input_index = html.IndexOf("<input", StringComparison.CurrentCultureIgnoreCase);
 				int start_index =
 					html.IndexOf("value=\"", input_index, StringComparison.CurrentCultureIgnoreCase) + "value=\"".Length;
-				// Values holding an escaped quote are cut at the first quote.
-				endIndex = html.IndexOf("\"", start_index);
-				resultString = html.Substring(start_index, endIndex - start_index);
+				// A tag without a value attribute has no value to read.
+				result = start_index >= "value=\"".Length;
+				if (result)
+				{
+					// Values holding an escaped quote are cut at the first quote.
+					endIndex = html.IndexOf("\"", start_index);
+					resultString = html.Substring(start_index, endIndex - start_index);
+				}
 			}
 			return result;
 		}
