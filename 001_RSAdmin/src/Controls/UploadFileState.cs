@@ -1,5 +1,3 @@
-using System.Drawing.Design;
-
 namespace RS.Admin.Controls
 {
 	/// <summary>
