@@ -31,7 +31,7 @@ namespace RS.Admin.Code
                 // Appends a backslash only when the folder does not already end in one, so the
                 // path never gets a doubled separator.
                 if(configFileName == null)                
-                    configFileName = string.Format("{0}{1}{2}", ProgramDir, ProgramDir[ProgramDir.Length - 1] != '\\' ? "\\" : string.Empty, "RSadmin.cfg");
+                    configFileName = string.Format("{0}{1}{2}", ProgramDir, ProgramDir[ProgramDir.Length - 1] != '\\' ? "\\" : string.Empty, Consts.CONFIG_FILENAME);
                 
                 return configFileName;
             }            
@@ -43,7 +43,7 @@ namespace RS.Admin.Code
             get
             {
                 if (treeFileName == null)
-                    treeFileName = string.Format("{0}{1}{2}", ProgramDir, ProgramDir[ProgramDir.Length - 1] != '\\' ? "\\" : string.Empty, "RSadmin.tree");
+                    treeFileName = string.Format("{0}{1}{2}", ProgramDir, ProgramDir[ProgramDir.Length - 1] != '\\' ? "\\" : string.Empty, Consts.OFFLINETREE_FILENAME);
                 
                 return treeFileName;
             }
@@ -55,7 +55,7 @@ namespace RS.Admin.Code
             get
             {
                 if(uploadLogFileName==null)
-                    uploadLogFileName = string.Format("{0}{1}{2}", ProgramDir, ProgramDir[ProgramDir.Length - 1] != '\\' ? "\\" : string.Empty, "uploads.log");
+                    uploadLogFileName = string.Format("{0}{1}{2}", ProgramDir, ProgramDir[ProgramDir.Length - 1] != '\\' ? "\\" : string.Empty, Consts.UPLOADSLOG_FILENAME);
 
                 return uploadLogFileName;
             }
@@ -237,7 +237,7 @@ namespace RS.Admin.Code
                     XmlDocument doc = new XmlDocument();
                     doc.LoadXml(configXmlString);
 
-                    XmlNode versionNode = doc.SelectSingleNode("//Config/ProgramVersion");
+                    XmlNode versionNode = doc.SelectSingleNode(Consts.CONFIGFILE_VERSION_XPATH);
                     // A file without a ProgramVersion element is treated as coming from a
                     // different version.
                     bool versionEqual = versionNode != null;

@@ -197,7 +197,7 @@ namespace RS.Admin.Code
                 return string.Empty;
 
             int endPos = Url.LastIndexOf('/') - 1;
-            int startPos = Url.IndexOf("http://rapidshare.com/files/") + "http://rapidshare.com/files/".Length;
+            int startPos = Url.IndexOf(Consts.RAPIDSHARE_FILE_LINK) + Consts.RAPIDSHARE_FILE_LINK.Length;
 
             return Url.Substring(startPos, endPos - startPos + 1);
         }
@@ -214,7 +214,7 @@ namespace RS.Admin.Code
         public string KillUrl
         {
             // Built on every read. A null killCode yields a URL ending in "?killcode=".
-            get{ return url + "?killcode=" + killCode; }
+            get{ return url + Consts.QS_KILLCODE + killCode; }
         }
 
         private string url;

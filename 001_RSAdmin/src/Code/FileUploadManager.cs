@@ -66,12 +66,12 @@ namespace RS.Admin.Code
 
                     fileUploads.Add(file.FullName, upload);
 
-                    upload.AddFormValue("mirror", "on");
+                    upload.AddFormValue(Consts.UPLOAD_MIRROR, "on");
 
                     // Premium accounts send the login as "login", others as "freeaccountid". The
                     // password and the saved cookie are sent in both cases.
-                    upload.AddFormValue(Config.Instance.IsPremium? "login":"freeaccountid", RSLogic.Ctx.upload_Login);
-                    upload.AddFormValue("password", RSLogic.Ctx.upload_Password);
+                    upload.AddFormValue(Config.Instance.IsPremium? Consts.UPLOAD_LOGIN:Consts.UPLOAD_LOGIN_COLLECTORS, RSLogic.Ctx.upload_Login);
+                    upload.AddFormValue(Consts.UPLOAD_PASSWORD, RSLogic.Ctx.upload_Password);
                     upload.Cookie = RSLogic.Ctx.UserLoggedInfo.SavedCookie;
                     upload.ProgressEvent += progressEvent;
                     // Subscribed after the caller's handler, so the caller sees each progress
@@ -79,7 +79,7 @@ namespace RS.Admin.Code
                     upload.ProgressEvent += new UploadFileProgressEvent(Upload_OnProgressEvent);
                     upload.BufferSize = sendBufferSize;
 
-                    upload.AttachFile(fileName, "filecontent", file, ownerFolders);
+                    upload.AttachFile(fileName, Consts.UPLOAD_FILECONTENT, file, ownerFolders);
                     upload.Upload();
                 }
                 else
@@ -207,7 +207,7 @@ namespace RS.Admin.Code
                         // The finished upload is reset and given the next file, keeping the number
                         // of concurrent uploads unchanged.
                         upload.Reuse();
-                        upload.AttachFile(fileName, "filecontent", file, ownerFolders);
+                        upload.AttachFile(fileName, Consts.UPLOAD_FILECONTENT, file, ownerFolders);
                     }
                
             }

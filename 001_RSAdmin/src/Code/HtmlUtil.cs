@@ -192,14 +192,14 @@ namespace RS.Admin.Code
 			// <input> even if another input has the requested name. Callers must pass a fragment
 			// holding just the wanted tag.
 			bool result =
-				Util.StringContains(html, "<input", true) && Util.StringContains(html, string.Format("name=\"{0}\"", inputName), true);
+				Util.StringContains(html, Consts.STARTTAG_INPUT, true) && Util.StringContains(html, string.Format(Consts.ATTR_NAME, inputName), true);
 			if (result)
 			{
-				int input_index = html.IndexOf("<input", StringComparison.CurrentCultureIgnoreCase);
+				int input_index = html.IndexOf(Consts.STARTTAG_INPUT, StringComparison.CurrentCultureIgnoreCase);
 				int start_index =
-					html.IndexOf("value=\"", input_index, StringComparison.CurrentCultureIgnoreCase) + "value=\"".Length;
+					html.IndexOf(Consts.ATTR_INPUT_VALUE, input_index, StringComparison.CurrentCultureIgnoreCase) + Consts.ATTR_INPUT_VALUE.Length;
 				// A tag without a value attribute has no value to read.
-				result = start_index >= "value=\"".Length;
+				result = start_index >= Consts.ATTR_INPUT_VALUE.Length;
 				if (result)
 				{
 					// Values holding an escaped quote are cut at the first quote.
@@ -239,10 +239,10 @@ namespace RS.Admin.Code
 			endIndex = 0;
 			resultString = null;
 			bool result =
-				Util.StringContains(html, "<input", true) && Util.StringContains(html, string.Format("name=\"{0}\"", inputName), true);
+				Util.StringContains(html, Consts.STARTTAG_INPUT, true) && Util.StringContains(html, string.Format(Consts.ATTR_NAME, inputName), true);
 			if (result)
 			{
-				int input_index = html.IndexOf("<input", StringComparison.CurrentCultureIgnoreCase);
+				int input_index = html.IndexOf(Consts.STARTTAG_INPUT, StringComparison.CurrentCultureIgnoreCase);
 				string sstr = string.Format("{0}=\"", attributeName);
 				int start_index =
 					html.IndexOf(sstr, input_index, StringComparison.CurrentCultureIgnoreCase) + sstr.Length;
@@ -264,12 +264,12 @@ namespace RS.Admin.Code
 		{
 			inputName = null;
 			bool result =
-				Util.StringContains(html, "<input", true) && Util.StringContains(html, string.Format("type=\"{0}\"", inputType), true);
+				Util.StringContains(html, Consts.STARTTAG_INPUT, true) && Util.StringContains(html, string.Format(Consts.ATTR_TYPE, inputType), true);
 			if (result)
 			{
-				int input_index = html.IndexOf("<input", StringComparison.CurrentCultureIgnoreCase);
+				int input_index = html.IndexOf(Consts.STARTTAG_INPUT, StringComparison.CurrentCultureIgnoreCase);
 				int start_index =
-					html.IndexOf("name=\"", input_index, StringComparison.CurrentCultureIgnoreCase) + "name=\"".Length;
+					html.IndexOf(Consts.ATTR_INPUT_NAME, input_index, StringComparison.CurrentCultureIgnoreCase) + Consts.ATTR_INPUT_NAME.Length;
 				int endIndex = html.IndexOf("\"", start_index);
 				inputName = html.Substring(start_index, endIndex - start_index);
 			}
@@ -287,12 +287,12 @@ namespace RS.Admin.Code
 		{
 			file_url = null;
 			file_name = null;
-			bool result = Util.StringContains(html, "<a href=", true);
+			bool result = Util.StringContains(html, Consts.STARTTAG_A_HREF, true);
 			if (result)
 			{
 				//get href
-				int a_tag_index = html.IndexOf("<a href=", StringComparison.CurrentCultureIgnoreCase);
-				int start_index = a_tag_index + "<a href=".Length;
+				int a_tag_index = html.IndexOf(Consts.STARTTAG_A_HREF, StringComparison.CurrentCultureIgnoreCase);
+				int start_index = a_tag_index + Consts.STARTTAG_A_HREF.Length;
 				// Begins one character after href= to skip the opening quote, so only double- or
 				// single-quoted hrefs followed by a double quote parse. Unquoted hrefs give wrong
 				// text.
@@ -315,7 +315,7 @@ namespace RS.Admin.Code
 		{
 			// Matches opening, closing and self-closing tags with optional attributes. Comments,
 			// doctype and text are not matched, so they arrive as ContentHtml.
-			Regex regex = new Regex("</?\\w+(((\\s|\\n|,)+\\w+((\\s|\\n|,)*=(\\s|\\n|,)*(?:\".*?\"|'.*?'|[^'\">\\s]+))?)+(\\s|\\n|,)*|(\\s|\\n|,)*)/?>",
+			Regex regex = new Regex(Consts.HTMLTAG_REGEX,
 				RegexOptions.Singleline);
 			MatchCollection matchs = regex.Matches(html);
 			int lastIndex = 0;

@@ -25,7 +25,7 @@ namespace RS.Admin.Code
 		/// Starts as an empty tree named "Rapidshare" until a saved tree is loaded or the pages are
 		/// parsed.
 		/// </summary>
-		internal RootFolder rootFolder = new RootFolder("Rapidshare");
+		internal RootFolder rootFolder = new RootFolder(Consts.RAPIDSHARE);
 		/// <summary>
 		/// The shown code never reads or writes entries here; the callers decide what keys and
 		/// values mean.

@@ -85,9 +85,9 @@ namespace RS.Admin.Code
         private static string GetLoginUrl(AccountType accountType)
         {
             if (accountType == AccountType.Premium)
-                return "https://ssl.rapidshare.com/cgi-bin/premiumzone.cgi";
+                return Consts.LOGIN_URL;
             else
-                return "https://ssl.rapidshare.com/cgi-bin/collectorszone.cgi";
+                return Consts.LOGIN_URL_CA;
         }
 
         /// <summary>
@@ -97,9 +97,9 @@ namespace RS.Admin.Code
         private static string GetLoginPost(AccountType accountType)
         {
             if (accountType == AccountType.Premium)
-                return "login={0}&password={1}";
+                return Consts.LOGIN_POST;
             else
-                return "username={0}&password={1}";
+                return Consts.LOGIN_POST_CA;
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace RS.Admin.Code
                         // "user=" prefix. The prefix itself is not checked. A cookie shorter than
                         // five characters makes Remove throw, and the finally block still closes
                         // the response.
-                        isOk = parts[0].Remove(0, ("user=").Length).Length > 0;
+                        isOk = parts[0].Remove(0, Consts.COOKIE_USER_TAG.Length).Length > 0;
                         if (isOk)
                         {
                             Ctx.lastAuthCookie = replyCookie;
@@ -251,7 +251,7 @@ namespace RS.Admin.Code
                         // Table starts are matched by prefix, because the tags carry attributes.
                         // Table ends are compared exactly. Only the latest start is kept, so
                         // nested tables would shift the captured slice.
-                        if (element.StartsWith("<table", StringComparison.CurrentCultureIgnoreCase))
+                        if (element.StartsWith(RS_STRING_HTML_TAG_TABLE, StringComparison.CurrentCultureIgnoreCase))
                         {
                             lastTableStartIndex = e.RegexMatch.Index;
                         }
@@ -280,13 +280,13 @@ namespace RS.Admin.Code
                                 complete++;
                             }
                         }
-                        else if (element == "<div id=\"files\">")
+                        else if (element == Consts.STARTTAG_DIVFILES)
                         {
                             uploadInfoStartIndex = e.RegexMatch.Index;
                             // The Multi-Upload link is searched in the HTML parsed so far. The
                             // mirror list is taken from that link up to the files div. A position
                             // of 0 also counts as not found.
-                            uploadPathsStartIndex = e.CurrentParsedHtml.IndexOf("<a href=\"#\" onclick=\"switchfiles()\">Multi-Upload</a>");
+                            uploadPathsStartIndex = e.CurrentParsedHtml.IndexOf(Consts.IDENT_UPLOAD_PATHS);
                             if (uploadPathsStartIndex > 0)
                             {
                                 string uploadPathsHtml = htmlContent.Substring(uploadPathsStartIndex, e.RegexMatch.Index - uploadPathsStartIndex + e.Element.Length);
@@ -294,7 +294,7 @@ namespace RS.Admin.Code
                                 uploadPathsStartIndex = 0;
                             }
                         }
-                        else if (element == "</div>" && uploadInfoStartIndex > 0)
+                        else if (element == Consts.ENDTAG_DIV && uploadInfoStartIndex > 0)
                         {
                             // Each closing div inside the upload section moves the start past it.
                             // The login and password inputs are then read from the last part
@@ -308,14 +308,14 @@ namespace RS.Admin.Code
                             int startIndex;
                             // Premium pages name the upload login input "login", while collector
                             // pages name it "freeaccountid".
-                            if (HtmlUtil.ParseInputValue(uploadInfoHtml, Config.Instance.IsPremium ? "login" : "freeaccountid", out temp, out startIndex))
+                            if (HtmlUtil.ParseInputValue(uploadInfoHtml, Config.Instance.IsPremium ? Consts.UPLOAD_LOGIN : Consts.UPLOAD_LOGIN_COLLECTORS, out temp, out startIndex))
                             {
                                 Ctx.upload_Login = temp;
                                 // The password is searched only after the login input, so an
                                 // earlier password field is not matched by mistake.
                                 uploadInfoHtml = uploadInfoHtml.Substring(startIndex, uploadInfoHtml.Length - startIndex);
                             }
-                            if (HtmlUtil.ParseInputValue(uploadInfoHtml, "password", out temp))
+                            if (HtmlUtil.ParseInputValue(uploadInfoHtml, Consts.UPLOAD_PASSWORD, out temp))
                             {
                                 Ctx.upload_Password = temp;
                             }
@@ -368,7 +368,7 @@ namespace RS.Admin.Code
             Ctx.uploadPaths.Clear();
             int startIndex;
             string element;
-            while (HtmlUtil.ParseInputAttributeValue(html, "mirror", "onclick", out element, out startIndex))
+            while (HtmlUtil.ParseInputAttributeValue(html, Consts.UPLOAD_MIRROR, Consts.UPLOAD_ONCLICK, out element, out startIndex))
             {
                 string startUrl = "document.ul.action='";
                 int index = element.IndexOf(startUrl);
@@ -428,7 +428,7 @@ namespace RS.Admin.Code
             HttpWebRequest request;
             // The parameter export2=1 asks for the extended list with size, MD5 and killcode. The
             // parameter export=1 asks for plain URLs.
-            HttpWebResponse response = HtmlUtil.HttpGetRequestData(GetLoginUrl(Ctx.UserLoggedInfo.AccountType) + (md5 ? "?export2=1" : "?export=1"), Ctx.UserLoggedInfo.SavedCookie, out request);
+            HttpWebResponse response = HtmlUtil.HttpGetRequestData(GetLoginUrl(Ctx.UserLoggedInfo.AccountType) + (md5 ? Consts.QS_LOGIN_URL_LIST_MD5 : Consts.QS_LOGIN_URL_LIST), Ctx.UserLoggedInfo.SavedCookie, out request);
             if (response.StatusCode == HttpStatusCode.OK)
             {
                 content = HtmlUtil.GetStringFromWebResponse(response, true);
@@ -534,7 +534,7 @@ namespace RS.Admin.Code
                 // The skip value is 500 times the page index, and the index starts at 1 here. The
                 // first page (skip 0) was already parsed from the login content, so this loop
                 // starts at skip=500, then 1000, and so on.
-                HttpWebResponse currResponse = HtmlUtil.HttpGetRequestData(string.Format(pageUrl, 500 * index), Ctx.UserLoggedInfo.SavedCookie, out request);
+                HttpWebResponse currResponse = HtmlUtil.HttpGetRequestData(string.Format(pageUrl, Consts.DEFAULT_SKIP_COUNT * index), Ctx.UserLoggedInfo.SavedCookie, out request);
 
                 ok = currResponse.StatusCode == HttpStatusCode.OK;
                 if (ok)
@@ -549,7 +549,7 @@ namespace RS.Admin.Code
                     // A page adds exactly 500 new entries only when it was full, so another page
                     // may follow. Any other count stops the loop. Entries already in the root
                     // folder are updated, not added, so repeated entries also end paging.
-                    ok = (filesNewCount - filesOldCount) == 500;
+                    ok = (filesNewCount - filesOldCount) == Consts.DEFAULT_SKIP_COUNT;
                 }
                 else
                 {
@@ -571,11 +571,11 @@ namespace RS.Admin.Code
         {
             bool ok = false;
 
-            UIContext.UpdateStatusText(string.Format(INFO_TEXT_COMPLETE, 1, 1, "Deleting whole folder"));
+            UIContext.UpdateStatusText(string.Format(INFO_TEXT_COMPLETE, 1, 1, Consts.DELETE_FOLDER_STEP1));
 
             //-create http request
             HttpWebRequest request;
-            string postData = string.Format("login={0}&adminpassword={1}&subfolder={2}&nick={3}&folderpassword={4}&foldername={5}&folderheadline={6}&createtype=folder&nameorurl=&description=&del1=on&delall=Delete+whole+folder+%2Fusers%2F{7}&del2=on",
+            string postData = string.Format(Consts.DELETE_FOLDER_POST,
                 folder.Id, folder.AdminPassword, 0, folder.Nick, folder.Password, folder.Name, folder.Description, folder.Id);
             HttpWebResponse htmlResponse = HtmlUtil.HttpPostRequestData(RS_FOLDER_CHANGES_URI, postData, out request);
             if (htmlResponse.StatusCode == HttpStatusCode.OK)
@@ -606,13 +606,13 @@ namespace RS.Admin.Code
         {
             bool ok = false;
 
-            UIContext.UpdateStatusText(string.Format(INFO_TEXT_COMPLETE, 1, 3, "Creating basic folder structure"));
+            UIContext.UpdateStatusText(string.Format(INFO_TEXT_COMPLETE, 1, Consts.CREATEFOLDER_STEPS, Consts.CREATE_FOLDER_STEP1));
 
             //-store current folders info
             var oldFolders = Ctx.rootFolder.FindFolder(newFolder.Name);
 
             HttpWebRequest request;
-            string postData = string.Format("newfoldername={0}&newfolder=Create+new+folder", newFolder.Name);
+            string postData = string.Format(Consts.NEW_FOLDER_POST, newFolder.Name);
 
             //-create http request
             HttpWebResponse htmlResponse = HtmlUtil.HttpPostRequestData(GetLoginUrl(Ctx.UserLoggedInfo.AccountType), postData, Ctx.UserLoggedInfo.SavedCookie, out request);
@@ -621,7 +621,7 @@ namespace RS.Admin.Code
                 //-just extract html-content from response
                 string responseHtml = HtmlUtil.GetStringFromWebResponse(htmlResponse, true);
 
-                UIContext.UpdateStatusText(string.Format(INFO_TEXT_COMPLETE, 2, 3, "Parsing folder informations"));
+                UIContext.UpdateStatusText(string.Format(INFO_TEXT_COMPLETE, 2, Consts.CREATEFOLDER_STEPS, Consts.CREATE_FOLDER_STEP2));
                 //-simulate window reload {try find new created folder for ident}
                 string folderTableHtml;
                 string filesTableHtml;
@@ -653,7 +653,7 @@ namespace RS.Admin.Code
                         }
                     }
 
-                    UIContext.UpdateStatusText(string.Format(INFO_TEXT_COMPLETE, 3, 3, "Updating advanced folder informations"));
+                    UIContext.UpdateStatusText(string.Format(INFO_TEXT_COMPLETE, 3, Consts.CREATEFOLDER_STEPS, Consts.CREATE_FOLDER_STEP3));
                     // Creation posts only the name. Nick, password and description are applied by
                     // a second update request. The overall result depends on that update.
                     ok = UpdateFolder(newFolder);
@@ -762,7 +762,7 @@ namespace RS.Admin.Code
 
             //-create http request
             HttpWebRequest request;
-            string postData = string.Format("login={0}&adminpassword={1}&subfolder={2}&nick={3}&folderpassword={4}&foldername={5}&folderheadline={6}&subfolderpassword={7}&{8}&reallydelete=on&delete=Delete+marked+entries",
+            string postData = string.Format(Consts.REMOVE_CHILDENTITY_POST,
                 rootFolderId, rootFolderAdminPassword, subfFolderId, rootFolderNick, rootFolderPassword, rootFolderName, rootFolderDescription, subfFolderPassword, sb.ToString());
             HttpWebResponse htmlResponse = HtmlUtil.HttpPostRequestData(RS_FOLDER_CHANGES_URI, postData, out request);
             if (htmlResponse.StatusCode == HttpStatusCode.OK)
@@ -775,7 +775,7 @@ namespace RS.Admin.Code
                     // The service refuses to delete subfolders that still hold files. In that case
                     // the files of each subfolder are removed first, and then the same POST is
                     // sent again.
-                    bool deleteNotOk = Util.StringContains(responseHtml, "You can only delete empty sub-folders.", true);
+                    bool deleteNotOk = Util.StringContains(responseHtml, Consts.WARNING_CANDELETE_NONEMPTYSUBFOLDER, true);
                     if (deleteNotOk)
                     {
                         //- List files of all subfolders first, then delete subfolder again
@@ -799,7 +799,7 @@ namespace RS.Admin.Code
                         if (ok)
                         {
                             responseHtml = HtmlUtil.GetStringFromWebResponse(htmlResponse, true);
-                            ok = !Util.StringContains(responseHtml, "You can only delete empty sub-folders.", true);
+                            ok = !Util.StringContains(responseHtml, Consts.WARNING_CANDELETE_NONEMPTYSUBFOLDER, true);
                         }
                         else
                         {
@@ -989,7 +989,7 @@ namespace RS.Admin.Code
 
                 //-create http request
                 HttpWebRequest request;
-                string postData = string.Format("login={0}&adminpassword={1}&subfolder={2}&nick={3}&folderpassword={4}&foldername={5}&folderheadline={6}&subfolderpassword={7}&createtype=file&nameorurl={8}&description={9}&newentry=Add+sub-folder+or+RapidShare-file",
+                string postData = string.Format(Consts.CREATE_FILE_LINK_TOFOLDER_POST,
                     rootFolderId, rootFolderAdminPassword, subfolderId, rootFolderNick, rootFolderPassword, rootFolderName, rootFolderDescription, subfolderPassword, file.Url, Uri.EscapeDataString(file.Description ?? string.Empty));
                 HttpWebResponse htmlResponse = HtmlUtil.HttpPostRequestData(RS_FOLDER_CHANGES_URI, postData, out request);
                 if (htmlResponse.StatusCode == HttpStatusCode.OK)
@@ -1039,7 +1039,7 @@ namespace RS.Admin.Code
         {
             //-create http request
             HttpWebRequest request;
-            string postData = string.Format("login={0}&adminpassword={1}&subfolder={2}&nick={3}&folderpassword={4}&foldername={5}&folderheadline={6}&createtype=folder&nameorurl={7}&description={8}&newentry=Add+sub-folder+or+RapidShare-file",
+            string postData = string.Format(Consts.CREATE_SUBFOLDER_POST,
                 parentFolder.Id, parentFolder.AdminPassword, 0, parentFolder.Nick, parentFolder.Password, parentFolder.Name, parentFolder.Description, subFolderInfo.Name, subFolderInfo.Description);
             UIContext.UpdateStatusText(string.Format(Resources.STATUS_TEXT_CREATING_SUBFOLDER, subFolderInfo.Name));
             HttpWebResponse htmlResponse = HtmlUtil.HttpPostRequestData(RS_FOLDER_CHANGES_URI, postData, out request);
@@ -1071,10 +1071,10 @@ namespace RS.Admin.Code
             //-store current subfolders info to search later by name for new folder
             var oldSubfolders = parentFolder.FindSubFolder(subFolderInfo.Name);
 
-            UIContext.UpdateStatusText(string.Format(INFO_TEXT_COMPLETE, 1, 3, "Creating sub folder structure"));
+            UIContext.UpdateStatusText(string.Format(INFO_TEXT_COMPLETE, 1, Consts.CREATESUBFOLDER_STEPS, Consts.CREATE_SUBFOLDER_STEP1));
 
             HttpWebRequest request;
-            string postData = string.Format("login={0}&adminpassword={1}&subfolder={2}&nick={3}&folderpassword={4}&foldername={5}&folderheadline={6}&createtype=folder&nameorurl={7}&description={8}&newentry=Add+sub-folder+or+RapidShare-file",
+            string postData = string.Format(Consts.CREATE_SUBFOLDER_POST,
                 parentFolder.Id, parentFolder.AdminPassword, 0, parentFolder.Nick, parentFolder.Password, parentFolder.Name, parentFolder.Description, subFolderInfo.Name, subFolderInfo.Description);
 
             //-create http request
@@ -1084,7 +1084,7 @@ namespace RS.Admin.Code
                 //-just extract html-content from response
                 string responseHtml = HtmlUtil.GetStringFromWebResponse(htmlResponse, true);
 
-                UIContext.UpdateStatusText(string.Format(INFO_TEXT_COMPLETE, 2, 3, "Parsing sub folder informations"));
+                UIContext.UpdateStatusText(string.Format(INFO_TEXT_COMPLETE, 2, Consts.CREATESUBFOLDER_STEPS, Consts.CREATE_SUBFOLDER_STEP2));
                 //-simulate window reload
                 parentFolder.Files.Clear();
                 parentFolder.Subfolders.Clear();
@@ -1110,7 +1110,7 @@ namespace RS.Admin.Code
                         }
                     }
 
-                    UIContext.UpdateStatusText(string.Format(INFO_TEXT_COMPLETE, 3, 3, "Updating advanced sub folder informations"));
+                    UIContext.UpdateStatusText(string.Format(INFO_TEXT_COMPLETE, 3, Consts.CREATESUBFOLDER_STEPS, Consts.CREATE_SUBFOLDER_STEP3));
                     ok = UpdateSubfolderPassword(parentFolder, subFolderInfo);
                     if (ok)
                     {
@@ -1140,7 +1140,7 @@ namespace RS.Admin.Code
             bool ok;
             //-create http request
             HttpWebRequest request;
-            string postData = string.Format("login={0}&adminpassword={1}&subfolder={2}&nick={3}&folderpassword={4}&foldername={5}&folderheadline={6}&subfolderpassword={7}&savesubfolderpassword=Save",
+            string postData = string.Format(Consts.UPDATE_SUBFOLDER_PASSNUMBER_POST,
                 parentFolder.Id, parentFolder.AdminPassword, subFolderInfo.Id, parentFolder.Nick, parentFolder.Password, parentFolder.Name, parentFolder.Description, subFolderInfo.Password);
             HttpWebResponse htmlResponse = HtmlUtil.HttpPostRequestData(RS_FOLDER_CHANGES_URI, postData, out request);
             ok = htmlResponse.StatusCode == HttpStatusCode.OK;
@@ -1221,7 +1221,7 @@ namespace RS.Admin.Code
 
             //-create http request
             HttpWebRequest request;
-            string postData = string.Format("login={0}&adminpassword={1}&subfolder={2}&nick={3}&folderpassword={4}&foldername={5}&folderheadline={6}&subfolderpassword={7}&edit_description_{8}={9}&saveedit=Save+changes",
+            string postData = string.Format(Consts.UPDATE_FILE_DESCRIPTION_POST,
                 rootFolderId, rootFolderAdminPassword, subfolderId, rootFolderNick, rootFolderPassword, rootFolderName, rootFolderDescription, subfolderPassword, file.GetFileID(), Uri.EscapeDataString(newDescription));
             HttpWebResponse htmlResponse = HtmlUtil.HttpPostRequestData(RS_FOLDER_CHANGES_URI, postData, out request);
             ok = htmlResponse.StatusCode == HttpStatusCode.OK;
@@ -1283,7 +1283,7 @@ namespace RS.Admin.Code
             HttpWebRequest request;
             // Placeholder {8} is the subfolder ID and is used in both edit field names. The
             // subfolder field is 0 because the edit is posted from the parent level.
-            string postData = string.Format("login={0}&adminpassword={1}&subfolder={2}&nick={3}&folderpassword={4}&foldername={5}&folderheadline={6}&subfolderpassword={7}&edit_filename_{8}={9}&edit_description_{8}={10}&saveedit=Save+changes",
+            string postData = string.Format(Consts.UPDATE_SUBFOLDER_DETAILS_POST,
                 parentFolder.Id, parentFolder.AdminPassword, 0, parentFolder.Nick, parentFolder.Password, parentFolder.Name, parentFolder.Description, subFolderInfo.Password, subFolderInfo.Id, subFolderInfo.Name, subFolderInfo.Description);
             HttpWebResponse htmlResponse = HtmlUtil.HttpPostRequestData(RS_FOLDER_CHANGES_URI, postData, out request);
             ok = htmlResponse.StatusCode == HttpStatusCode.OK;
@@ -1320,7 +1320,7 @@ namespace RS.Admin.Code
             bool ok;
 
             HttpWebRequest request;
-            string postData = string.Format("login={0}&adminpassword={1}&subfolder={2}&nick={3}&save=Save&folderpassword={4}&foldername={5}&folderheadline={6}",
+            string postData = string.Format(Consts.UPDATE_FOLDER_DETAILS_POST,
                 folderInfo.Id, folderInfo.AdminPassword, 0, folderInfo.Nick, folderInfo.Password, folderInfo.Name, folderInfo.Description);
             HttpWebResponse htmlResponse = HtmlUtil.HttpPostRequestData(RS_FOLDER_CHANGES_URI, postData, out request);
             ok = htmlResponse.StatusCode == HttpStatusCode.OK;
@@ -1435,7 +1435,7 @@ namespace RS.Admin.Code
 
                 //-create http request
                 HttpWebRequest request;
-                string postData = string.Format("killfiles=Delete&{0}", killcodes.ToString());
+                string postData = string.Format(Consts.DELETE_FILE_POST, killcodes.ToString());
                 HttpWebResponse htmlResponse = HtmlUtil.HttpPostRequestData(GetLoginUrl(Ctx.UserLoggedInfo.AccountType), postData, Ctx.UserLoggedInfo.SavedCookie, out request);
                 ok = htmlResponse.StatusCode == HttpStatusCode.OK;
                 if (ok)
@@ -1449,7 +1449,7 @@ namespace RS.Admin.Code
                         // The killcode response page is not used to confirm the deletion. A fresh
                         // export of all file URLs is taken instead, and a file counts as deleted
                         // only if its URL is missing from that export.
-                        List<string> fileList = ExportSimpleFileList(); // #1 - Export list with simple file informations to examine
+                        List<string> fileList = ExportSimpleFileList(); // Export list with simple file informations to examine
 
                         // Clear childs from parents
                         foreach (FileInfo file in killcodeFiles)
@@ -1640,7 +1640,7 @@ namespace RS.Admin.Code
             HttpWebRequest request;
             // Folders are opened with their ID as login and their admin password. The session
             // cookie is not needed here.
-            string postData = string.Format("login={0}&adminpassword={1}", folderInfo.Id, folderInfo.AdminPassword);
+            string postData = string.Format(Consts.FOLDER_ADMIN_POST, folderInfo.Id, folderInfo.AdminPassword);
             HttpWebResponse htmlResponse = HtmlUtil.HttpPostRequestData(RS_FOLDER_CHANGES_URI, postData, out request);
             if (htmlResponse.StatusCode == HttpStatusCode.OK)
             {
@@ -1989,7 +1989,7 @@ namespace RS.Admin.Code
             // The parent folder must already be loaded into the root folder, because the post uses
             // its admin login.
             FolderInfo parentFolder = Ctx.rootFolder.Folders[subFolderInfo.OwnerFolder];
-            string postData = string.Format("login={0}&adminpassword={1}&subfolder={2}&browse={3}", parentFolder.Id, parentFolder.AdminPassword, subFolderInfo.Id, subFolderInfo.FullIdent);
+            string postData = string.Format(Consts.SUBFOLDER_ADMIN_POST, parentFolder.Id, parentFolder.AdminPassword, subFolderInfo.Id, subFolderInfo.FullIdent);
             HttpWebResponse htmlResponse = HtmlUtil.HttpPostRequestData(RS_FOLDER_CHANGES_URI, postData, out request);
             if (htmlResponse.StatusCode == HttpStatusCode.OK)
             {
@@ -2305,7 +2305,7 @@ namespace RS.Admin.Code
                     // Here the index starts at 0, so the first request is skip=0. That request is
                     // skipped when the caller passed HTML, because that HTML is used as page 0.
                     // After that, index 1 gives skip=500.
-                    HttpWebResponse currResponse = HtmlUtil.HttpGetRequestData(string.Format(pageUrl, 500 * index), Ctx.UserLoggedInfo.SavedCookie, out request);
+                    HttpWebResponse currResponse = HtmlUtil.HttpGetRequestData(string.Format(pageUrl, Consts.DEFAULT_SKIP_COUNT * index), Ctx.UserLoggedInfo.SavedCookie, out request);
 
                     ok = currResponse.StatusCode == HttpStatusCode.OK;
                     if (ok)
@@ -2352,7 +2352,7 @@ namespace RS.Admin.Code
                     }
                     // Paging goes on only while a page adds exactly 500 new files. A page with
                     // fewer, or with URLs already known, ends the loop.
-                    ok = (filesNewCount - filesOldCount) == 500;
+                    ok = (filesNewCount - filesOldCount) == Consts.DEFAULT_SKIP_COUNT;
                 }
 
                 // This early exit is checked after the parse, so the page that satisfied the
@@ -2477,7 +2477,7 @@ namespace RS.Admin.Code
                             else if (col == fileSizeColumnIndex + 2)
                             {
                                 string data = TDcontent.Trim();
-                                if (data.ToUpper() == "N/A")
+                                if (data.ToUpper() == Consts.NA)
                                 {
                                     currentFile.LastDownloadTime = DateTime.MinValue;
                                 }
@@ -2533,7 +2533,7 @@ namespace RS.Admin.Code
                 if (offlineTree)
                 {
                     Ctx.rootFolder = data;
-                    Ctx.rootFolder.Name = "Rapidshare";
+                    Ctx.rootFolder.Name = Consts.RAPIDSHARE;
                     ParseOfflineTree();
                 }
             }

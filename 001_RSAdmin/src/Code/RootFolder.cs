@@ -222,7 +222,7 @@ namespace RS.Admin.Code
 					doc.LoadXml(xml);
 					// A file with no ProgramVersion node is treated as incompatible and deleted
 					// below.
-					XmlNode node_version = doc.SelectSingleNode("//RootFolder/ProgramVersion");
+					XmlNode node_version = doc.SelectSingleNode(Consts.TREEFILE_VERSION_XPATH);
 					bool compatibleVersion = node_version != null;
 					if (compatibleVersion)
 					{

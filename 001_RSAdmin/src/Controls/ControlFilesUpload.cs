@@ -90,7 +90,7 @@ namespace RS.Admin.Controls
             // The File name column absorbs all later resizes; this records the gap between the
             // list width and that column so lvFiles_SizeChanged can keep the gap constant. Must
             // run after layout, not in the constructor.
-            this.filenameSizeDelta = this.lvFiles.Width - this.lvFiles.Columns[5].Width;
+            this.filenameSizeDelta = this.lvFiles.Width - this.lvFiles.Columns[IDX_FILENAME].Width;
             FileUploadManager.Instance.OnDelayedStop += new EventHandler(FileUploads_OnOnDelayedStop);
             this.PopulateUploadPaths();
             this.foldersOwners.Clear();
@@ -125,7 +125,7 @@ namespace RS.Admin.Controls
         internal void RefreshControl()
         {
             this.panelDefaultFolders.Visible = Config.Instance.IsPremium;
-            this.lvFiles.Columns[4].Width = Config.Instance.IsPremium ? 60 : 0;
+            this.lvFiles.Columns[IDX_FOLDERSLINK].Width = Config.Instance.IsPremium ? 60 : 0;
             this.PopulateUploadPaths();
         }
 
@@ -194,7 +194,7 @@ namespace RS.Admin.Controls
             }
             System.IO.FileInfo info = new System.IO.FileInfo(file);
             size = Util.StringFormatByteSize(info.Length);
-            if (info.Length > 100000000L || info.Length == 0L)
+            if (info.Length > Consts.UPLOAD_FILEMAXSIZE || info.Length == 0L)
             {
                 return false;
             }
@@ -204,7 +204,7 @@ namespace RS.Admin.Controls
             // The new row is always appended, so its index is the last one; embedded controls are
             // placed by this row index.
             int rowID = this.lvFiles.Items.Count - 1;
-            item.SubItems[0].Text = file;
+            item.SubItems[IDX_FILE].Text = file;
             item.SubItems.Add(Util.StringFormatByteSize(info.Length));
             item.SubItems.Add(UploadFileState.Waiting.ToString());
 
@@ -216,9 +216,7 @@ namespace RS.Admin.Controls
             progress.ShowPercentText = true;
             progress.TextColor = System.Drawing.Color.FromKnownColor(System.Drawing.KnownColor.ControlText);
             progress.Font = new System.Drawing.Font(this.Font.Name, 8f, FontStyle.Bold);
-            // Column indexes here and in GetEmbeddedControl must match IDX_PROGRESSBAR,
-            // IDX_FOLDERSLINK and IDX_FILENAME.
-            lvFiles.AddEmbeddedControl(progress, 3, rowID);
+            lvFiles.AddEmbeddedControl(progress, IDX_PROGRESSBAR, rowID);
 
             Panel pFoldersOwner = new Panel();
             pFoldersOwner.BackColor = Color.Transparent;
@@ -243,11 +241,11 @@ namespace RS.Admin.Controls
             link.Enabled = false;
             // Tag holds the full path, which is the uploadQueue key used by the click handler.
             link.Tag = file;
-            lvFiles.AddEmbeddedControl(pFoldersOwner, 4, rowID);
+            lvFiles.AddEmbeddedControl(pFoldersOwner, IDX_FOLDERSLINK, rowID);
 
             Panel pFilename = new Panel();
             pFilename.BackColor = Color.Transparent;
-            lvFiles.AddEmbeddedControl(pFilename, 5, rowID);
+            lvFiles.AddEmbeddedControl(pFilename, IDX_FILENAME, rowID);
 
             LinkLabel lblCheck = new LinkLabel();
             // The check label must be Controls[0] and the text box Controls[1] of the panel;
@@ -299,7 +297,7 @@ namespace RS.Admin.Controls
 
         private void ShowFilenameCuttedDialog()
         {
-            UIContext.ShowInfoMessage("File name was stripped", string.Format("File name was stripped down due to limitation of file name length to {0} chars!", 100));
+            UIContext.ShowInfoMessage("File name was stripped", string.Format("File name was stripped down due to limitation of file name length to {0} chars!", Consts.DEFAULT_MAX_FILENAME_LENGTH));
         }
 
         private void ShowFilenamesCuttedDialog(List<string> cuttedFileNames)
@@ -307,7 +305,7 @@ namespace RS.Admin.Controls
             if (cuttedFileNames.Count > 0)
             {
                 string fsOut = Util.JoinCollection(cuttedFileNames.ToArray(), Environment.NewLine);
-                UIContext.ShowInfoMessage("File(s) names was stripped", string.Format("Due to limitation of file name length to {0} chars, these files names was stripped down:\n\r{1}", 100, fsOut));
+                UIContext.ShowInfoMessage("File(s) names was stripped", string.Format("Due to limitation of file name length to {0} chars, these files names was stripped down:\n\r{1}", Consts.DEFAULT_MAX_FILENAME_LENGTH, fsOut));
             }
         }
 
@@ -331,7 +329,7 @@ namespace RS.Admin.Controls
         private void FixFileName(ListViewItem item, List<string> cuttedFileNames)
         {
             string file = item.Text;
-            Panel pFn = this.lvFiles.GetEmbeddedControl(item, 5) as Panel;
+            Panel pFn = this.lvFiles.GetEmbeddedControl(item, IDX_FILENAME) as Panel;
             LinkLabel lbl = pFn.Controls[0] as LinkLabel;
             TextBox tb = pFn.Controls[1] as TextBox;
             string editValue = tb.Text;
@@ -355,7 +353,7 @@ namespace RS.Admin.Controls
         private void CheckItemFileName(ListViewItem item)
         {
             string file = item.Text;
-            Panel pFn = this.lvFiles.GetEmbeddedControl(item, 5) as Panel;
+            Panel pFn = this.lvFiles.GetEmbeddedControl(item, IDX_FILENAME) as Panel;
             LinkLabel lbl = pFn.Controls[0] as LinkLabel;
             TextBox tb = pFn.Controls[1] as TextBox;
             string editValue = tb.Text;
@@ -519,9 +517,9 @@ namespace RS.Admin.Controls
             this.panelDefaultFolders.Enabled = !this.uploadRunning;
             foreach (ListViewItem item in this.lvFiles.Items)
             {
-                Panel pFo = this.lvFiles.GetEmbeddedControl(item, 4) as Panel;
+                Panel pFo = this.lvFiles.GetEmbeddedControl(item, IDX_FOLDERSLINK) as Panel;
                 pFo.Enabled = !this.uploadRunning;
-                Panel pFn = this.lvFiles.GetEmbeddedControl(item, 5) as Panel;
+                Panel pFn = this.lvFiles.GetEmbeddedControl(item, IDX_FILENAME) as Panel;
                 pFn.Enabled = !this.uploadRunning;
             }
             this.lvFiles.AllowRowReorder = !this.uploadRunning;
@@ -552,7 +550,7 @@ namespace RS.Admin.Controls
             }
             ListViewItem item = this.FindListItem(file);
             ListViewItem.ListViewSubItemCollection si = item.SubItems;
-            GradientProgressBar progress = this.lvFiles.GetEmbeddedControl(item, 3) as GradientProgressBar;
+            GradientProgressBar progress = this.lvFiles.GetEmbeddedControl(item, IDX_PROGRESSBAR) as GradientProgressBar;
             UploadFileState state = this.uploadQueue[file].State;
             try
             {
@@ -617,7 +615,7 @@ namespace RS.Admin.Controls
             {
                 Util.DebugWrite(ex);
             }
-            si[2].Text = state.ToString();
+            si[IDX_STATE].Text = state.ToString();
             this.uploadQueue[file].State = state;
             this.UpdateUploadsStatus();
             progress.Invalidate();
@@ -1026,14 +1024,14 @@ namespace RS.Admin.Controls
         /// </summary>
         private void lvFiles_SizeChanged(object sender, EventArgs e)
         {
-            int delta = this.lvFiles.Width - this.lvFiles.Columns[5].Width;
+            int delta = this.lvFiles.Width - this.lvFiles.Columns[IDX_FILENAME].Width;
             if (delta > this.filenameSizeDelta)
             {
-                this.lvFiles.Columns[5].Width = this.lvFiles.Columns[5].Width + (delta - this.filenameSizeDelta);
+                this.lvFiles.Columns[IDX_FILENAME].Width = this.lvFiles.Columns[IDX_FILENAME].Width + (delta - this.filenameSizeDelta);
             }
             else if (delta < this.filenameSizeDelta)
             {
-                this.lvFiles.Columns[5].Width = this.lvFiles.Columns[5].Width - (this.filenameSizeDelta - delta);
+                this.lvFiles.Columns[IDX_FILENAME].Width = this.lvFiles.Columns[IDX_FILENAME].Width - (this.filenameSizeDelta - delta);
             }
         }
 

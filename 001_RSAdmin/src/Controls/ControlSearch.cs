@@ -28,7 +28,7 @@ namespace RS.Admin.Controls
             {
                 // A profile value of 0 falls back to 90 days; with a profile value of 30 the box
                 // allows up to 30 and starts at 20.
-                this.edLastDays.Maximum = RSLogic.Ctx.Profile.UnusedDeletedAfterDays == 0 ? 90 : RSLogic.Ctx.Profile.UnusedDeletedAfterDays;
+                this.edLastDays.Maximum = RSLogic.Ctx.Profile.UnusedDeletedAfterDays == 0 ? Consts.DEFAULT_UNUSEDDELETEDAFTERDAYS : RSLogic.Ctx.Profile.UnusedDeletedAfterDays;
                 // A maximum of 10 or less starts at the designer minimum of 1.
                 this.edLastDays.Value = Math.Max(edLastDays.Minimum, edLastDays.Maximum - 10);
                 // Column 2 (days) is the initial sort column, so marking it descending lists the
@@ -143,8 +143,8 @@ namespace RS.Admin.Controls
                     }
                     bool noUseInfo = days == int.MinValue;
                     string lastDate = file.LastDownloadTime == DateTime.MinValue ? "* "+file.UploadTime : file.LastDownloadTime.ToString();
-                    item.SubItems.Add(noUseInfo ? "N/A" : lastDate);
-                    item.SubItems.Add(noUseInfo ? "N/A" : days.ToString());
+                    item.SubItems.Add(noUseInfo ? Consts.NA : lastDate);
+                    item.SubItems.Add(noUseInfo ? Consts.NA : days.ToString());
                 }
             }
             finally
