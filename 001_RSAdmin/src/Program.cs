@@ -35,24 +35,24 @@ namespace RS.Admin
 
             // The two true arguments make GetType throw when the type cannot be found and ignore
             // case in the type name.
-            Type ii = Type.GetType("System.Data.Common.DataStorage, System.Data, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089", true, true);
+            Type dataStorageType = Type.GetType("System.Data.Common.DataStorage, System.Data, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089", true, true);
 
-            System.Reflection.MethodInfo[] mi = ii.GetMethods();
-            System.Reflection.MethodInfo cs = null;
-            foreach (System.Reflection.MethodInfo m in mi)
+            System.Reflection.MethodInfo[] methods = dataStorageType.GetMethods();
+            System.Reflection.MethodInfo createStorage = null;
+            foreach (System.Reflection.MethodInfo m in methods)
             {
                 if (m.Name == "CreateStorage")
                 {
-                    cs = m;
+                    createStorage = m;
                     break;
                 }
             }
 
-            object typeObj = cs.Invoke(null, new object[] { dt.Columns[1], dt.Columns[1].DataType });
+            object storage = createStorage.Invoke(null, new object[] { dt.Columns[1], dt.Columns[1].DataType });
 
-            mi = typeObj.GetType().GetMethods();
+            methods = storage.GetType().GetMethods();
 
-            foreach (System.Reflection.MethodInfo m in mi)
+            foreach (System.Reflection.MethodInfo m in methods)
             {
                 if (m.Name == "ConvertObjectToXml")
                 {

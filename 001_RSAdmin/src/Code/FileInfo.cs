@@ -76,9 +76,9 @@ namespace RS.Admin.Code
         }
 
         /// <summary>
-        /// An owner entry is either a folder name or "folder/index" naming a subfolder by position.
-        /// For "Music/2" the result is the folder's name, a slash, and the name of the subfolder at
-        /// index 2.
+        /// An owner entry is either a folder id or "folderId/subfolderId" naming a subfolder by its
+        /// id. For "7/3" the result is folder 7's name, a slash, and the name of its subfolder with
+        /// id 3.
         /// </summary>
         public string GetOwnerFolderPath(int ownerFolderIndex)
         {
@@ -89,17 +89,17 @@ namespace RS.Admin.Code
                 string[] ownerInfos = folderOwner.Split('/');
 
                 System.Diagnostics.Debug.Assert(ownerInfos.Length == 2);
-                string ownerFolderName = ownerInfos[0];
+                string ownerFolderId = ownerInfos[0];
 
-                FolderInfo ownerFolderInfo = RSLogic.Ctx.RootFolder.Folders[ownerFolderName];
+                FolderInfo ownerFolderInfo = RSLogic.Ctx.RootFolder.Folders[ownerFolderId];
 
                 // Convert.ToInt32 throws FormatException if the part after the slash is not a
                 // number.
-                int SubfolderIndex = Convert.ToInt32(ownerInfos[1]);
+                int subfolderId = Convert.ToInt32(ownerInfos[1]);
 
-                System.Diagnostics.Debug.Assert(ownerFolderInfo.Subfolders.Count >= SubfolderIndex);
+                System.Diagnostics.Debug.Assert(ownerFolderInfo.Subfolders.Count >= subfolderId);
 
-                SubFolderInfo ownerSubFolderInfo = ownerFolderInfo.Subfolders[SubfolderIndex];
+                SubFolderInfo ownerSubFolderInfo = ownerFolderInfo.Subfolders[subfolderId];
                 return string.Format("{0}/{1}", ownerFolderInfo.Name, ownerSubFolderInfo.Name);
             }
             else
@@ -153,13 +153,13 @@ namespace RS.Admin.Code
                 string[] ownerInfos = ownerFolder.Split('/');
 
                 System.Diagnostics.Debug.Assert(ownerInfos.Length == 2);
-                string ownerFolderName = ownerInfos[0];
-                FolderInfo ownerFolderInfo = RSLogic.Ctx.RootFolder.Folders[ownerFolderName];
-                int SubfolderIndex = Convert.ToInt32(ownerInfos[1]);
+                string ownerFolderId = ownerInfos[0];
+                FolderInfo ownerFolderInfo = RSLogic.Ctx.RootFolder.Folders[ownerFolderId];
+                int subfolderId = Convert.ToInt32(ownerInfos[1]);
 
-                System.Diagnostics.Debug.Assert(ownerFolderInfo.Subfolders.Count >= SubfolderIndex);
+                System.Diagnostics.Debug.Assert(ownerFolderInfo.Subfolders.Count >= subfolderId);
 
-                SubFolderInfo ownerSubFolderInfo = ownerFolderInfo.Subfolders[SubfolderIndex];
+                SubFolderInfo ownerSubFolderInfo = ownerFolderInfo.Subfolders[subfolderId];
 
                 return ownerSubFolderInfo;
             }

@@ -243,9 +243,9 @@ namespace RS.Admin.Code
 			if (result)
 			{
 				int input_index = html.IndexOf(Consts.STARTTAG_INPUT, StringComparison.CurrentCultureIgnoreCase);
-				string sstr = string.Format("{0}=\"", attributeName);
+				string attributeStart = string.Format("{0}=\"", attributeName);
 				int start_index =
-					html.IndexOf(sstr, input_index, StringComparison.CurrentCultureIgnoreCase) + sstr.Length;
+					html.IndexOf(attributeStart, input_index, StringComparison.CurrentCultureIgnoreCase) + attributeStart.Length;
 				endIndex = html.IndexOf("\"", start_index);
 				resultString = html.Substring(start_index, endIndex - start_index);
 			}
@@ -317,7 +317,7 @@ namespace RS.Admin.Code
 			// doctype and text are not matched, so they arrive as ContentHtml.
 			Regex regex = new Regex(Consts.HTMLTAG_REGEX,
 				RegexOptions.Singleline);
-			MatchCollection matchs = regex.Matches(html);
+			MatchCollection matches = regex.Matches(html);
 			int lastIndex = 0;
 			StringBuilder htmlBuilder = new StringBuilder();
 
@@ -326,7 +326,7 @@ namespace RS.Admin.Code
 			IterateElementArgs args = new IterateElementArgs();
 			args.Cancel = false;
 
-			foreach (Match match in matchs)
+			foreach (Match match in matches)
 			{
 				string strTemp = html.Substring(lastIndex, match.Index - lastIndex);
 				htmlBuilder.Append(strTemp);

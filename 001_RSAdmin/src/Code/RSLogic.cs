@@ -694,28 +694,28 @@ namespace RS.Admin.Code
 
             string rootFolderId;
             string rootFolderAdminPassword;
-            int subfFolderId;
+            int subfolderId;
 
             string rootFolderNick;
             string rootFolderPassword;
             string rootFolderName;
             string rootFolderDescription;
 
-            string subfFolderPassword;
+            string subfolderPassword;
 
             if (folderEntity != null)
             {
                 rootFolderId = folderEntity.Id;
                 rootFolderAdminPassword = folderEntity.AdminPassword;
                 // A subfolder ID of 0 addresses the top level of the folder itself.
-                subfFolderId = 0;
+                subfolderId = 0;
 
                 rootFolderNick = folderEntity.Nick;
                 rootFolderPassword = folderEntity.Password;
                 rootFolderName = folderEntity.Name;
                 rootFolderDescription = folderEntity.Description;
 
-                subfFolderPassword = string.Empty;
+                subfolderPassword = string.Empty;
             }
             else
             {
@@ -726,14 +726,14 @@ namespace RS.Admin.Code
 
                 rootFolderId = rootFolderInfo.Id;
                 rootFolderAdminPassword = rootFolderInfo.AdminPassword;
-                subfFolderId = subfolderEntity.Id;
+                subfolderId = subfolderEntity.Id;
 
                 rootFolderNick = rootFolderInfo.Nick;
                 rootFolderPassword = rootFolderInfo.Password;
                 rootFolderName = rootFolderInfo.Name;
                 rootFolderDescription = rootFolderInfo.Description;
 
-                subfFolderPassword = subfolderEntity.Password;
+                subfolderPassword = subfolderEntity.Password;
             }
 
             StringBuilder sb = new StringBuilder();
@@ -763,7 +763,7 @@ namespace RS.Admin.Code
             //-create http request
             HttpWebRequest request;
             string postData = string.Format(Consts.REMOVE_CHILDENTITY_POST,
-                rootFolderId, rootFolderAdminPassword, subfFolderId, rootFolderNick, rootFolderPassword, rootFolderName, rootFolderDescription, subfFolderPassword, sb.ToString());
+                rootFolderId, rootFolderAdminPassword, subfolderId, rootFolderNick, rootFolderPassword, rootFolderName, rootFolderDescription, subfolderPassword, sb.ToString());
             HttpWebResponse htmlResponse = HtmlUtil.HttpPostRequestData(RS_FOLDER_CHANGES_URI, postData, out request);
             if (htmlResponse.StatusCode == HttpStatusCode.OK)
             {
@@ -925,9 +925,9 @@ namespace RS.Admin.Code
         {
             bool ok = false;
 
-            // Despite its name, this list holds the targets that do not yet hold the file. Only
+            // This list holds the targets that do not yet hold the file. Only
             // those get a request, so duplicate links are not created.
-            var removeIndexes = new List<IEntityInfo>();
+            var foldersMissingFile = new List<IEntityInfo>();
             foreach (IEntityInfo entity in folderList)
             {
                 FolderInfo folderInfo = entity as FolderInfo;
@@ -945,11 +945,11 @@ namespace RS.Admin.Code
 
                 if (!alreadyAdded)
                 {
-                    removeIndexes.Add(entity);
+                    foldersMissingFile.Add(entity);
                 }
             }
 
-            foreach (IEntityInfo entity in removeIndexes)
+            foreach (IEntityInfo entity in foldersMissingFile)
             {
                 FolderInfo folderInfo = entity as FolderInfo;
                 SubFolderInfo subfolderInfo = entity as SubFolderInfo;
@@ -1832,21 +1832,21 @@ namespace RS.Admin.Code
                                     else if (col == 1)
                                     {
                                         string[] preNameSplitted = TDcontent.Split(new string[] { RS_STRING_HTML_TAG_BR }, StringSplitOptions.RemoveEmptyEntries);
-                                        // Index 1 of the <br>-split cell is taken as the name. A
+                                        // Index 1 of the <br>-split cell is taken as the description. A
                                         // cell with fewer than two parts throws.
-                                        string name = preNameSplitted[1];
+                                        string description = preNameSplitted[1];
 
                                         string url;
                                         if (HtmlUtil.ParseInputValue(TDcontent, RS_SUBFOLDER_BROWSE_TAG, out url))
                                         {
                                             int lastIndex = url.LastIndexOf(RS_SUBFOLDER_BROWSE_ID, StringComparison.CurrentCultureIgnoreCase);
-                                            string owner = url.Substring(0, lastIndex).Trim();
+                                            string subFolderName = url.Substring(0, lastIndex).Trim();
                                             int startIndex = RS_SUBFOLDER_BROWSE_ID.Length;
                                             // The subfolder ID is the text after the last "ID=" in
                                             // the browse value. The text before it is kept as the
-                                            // owner string.
+                                            // subfolder name.
                                             string id = url.Substring(lastIndex + startIndex, url.Length - lastIndex - startIndex);
-                                            currentEntity = new SubFolderInfo(owner, name, Convert.ToInt32(id), url);
+                                            currentEntity = new SubFolderInfo(subFolderName, description, Convert.ToInt32(id), url);
                                             (currentEntity as SubFolderInfo).OwnerFolder = folderInfo.Id;
 
                                             if (parseSubfolderDetails)
@@ -1860,10 +1860,10 @@ namespace RS.Admin.Code
                                             int endIndex = TDcontent.IndexOf(RS_STRING_QUOTE, startIndex + 1, StringComparison.CurrentCultureIgnoreCase);
                                             url = TDcontent.Substring(startIndex + 1, endIndex - startIndex - 1);
                                             int lastParamIndex = url.LastIndexOf("/", StringComparison.CurrentCultureIgnoreCase);
-                                            // The file ID is the last segment of the URL after the
+                                            // The file name is the last segment of the URL after the
                                             // final '/'.
-                                            string fileId = url.Substring(lastParamIndex + 1, url.Length - lastParamIndex - 1);
-                                            currentEntity = new FileInfo(fileId, name, url);
+                                            string fileName = url.Substring(lastParamIndex + 1, url.Length - lastParamIndex - 1);
+                                            currentEntity = new FileInfo(fileName, description, url);
                                         }
                                     }
                                     else if (col == 2)
@@ -2148,7 +2148,7 @@ namespace RS.Admin.Code
                                     else if (col == 1)
                                     {
                                         string[] preNameSplitted = TDcontent.Split(new string[] { RS_STRING_HTML_TAG_BR }, StringSplitOptions.RemoveEmptyEntries);
-                                        string name = preNameSplitted[1];
+                                        string description = preNameSplitted[1];
 
                                         if (TDcontent.StartsWith(RS_STRING_HTML_TAG_A_HREF, StringComparison.CurrentCultureIgnoreCase))
                                         {
@@ -2156,8 +2156,8 @@ namespace RS.Admin.Code
                                             int endIndex = TDcontent.IndexOf(RS_STRING_QUOTE, startIndex + 1);
                                             string url = TDcontent.Substring(startIndex + 1, endIndex - startIndex - 1);
                                             int lastParamIndex = url.LastIndexOf("/");
-                                            string fileId = url.Substring(lastParamIndex + 1, url.Length - lastParamIndex - 1);
-                                            currentFile = new FileInfo(fileId, name, url);
+                                            string fileName = url.Substring(lastParamIndex + 1, url.Length - lastParamIndex - 1);
+                                            currentFile = new FileInfo(fileName, description, url);
                                         }
                                     } 
                                     else if (col == 2)
@@ -2417,13 +2417,13 @@ namespace RS.Admin.Code
                                 }
                                 else if (topRootFolder.ContainFile(currentFile.Url))
                                 {
-                                    FileInfo tmpFile = topRootFolder.Files[currentFile.Url];
-                                    tmpFile.Size = currentFile.Size;
-                                    tmpFile.DownloadCount = currentFile.DownloadCount;
-                                    tmpFile.LastDownloadTime = currentFile.LastDownloadTime;
+                                    FileInfo existingFile = topRootFolder.Files[currentFile.Url];
+                                    existingFile.Size = currentFile.Size;
+                                    existingFile.DownloadCount = currentFile.DownloadCount;
+                                    existingFile.LastDownloadTime = currentFile.LastDownloadTime;
                                     // Only the per-file download data is refreshed for known
                                     // files. Name, description and owners stay as they are.
-                                    tmpFile.KillCode = currentFile.KillCode;
+                                    existingFile.KillCode = currentFile.KillCode;
                                 }
                                 else
                                 {

@@ -101,12 +101,12 @@ namespace RS.Admin.Controls
         {
             // A sub-folder is matched by its full path and a profile folder by its Id. Any other
             // parent, such as the root, leaves the first entry selected.
-            SubFolderInfo rsFolderInfo = parentEntity as SubFolderInfo;
+            SubFolderInfo subFolderInfo = parentEntity as SubFolderInfo;
             FolderInfo profileFolderInfo = parentEntity as FolderInfo;
             int folderIdx = 0;
-            if (rsFolderInfo != null)
+            if (subFolderInfo != null)
             {
-                folderIdx = currentFile.FindOwnerFolderIndex(rsFolderInfo.FullPath);
+                folderIdx = currentFile.FindOwnerFolderIndex(subFolderInfo.FullPath);
             }
             else if (profileFolderInfo != null)
             {
@@ -137,8 +137,8 @@ namespace RS.Admin.Controls
 
         private void linkFolderPath_Click(object sender, EventArgs e)
         {
-            XPLinkLabel sd = sender as XPLinkLabel;
-            int ownerFolderIndex = (int)sd.Tag;
+            XPLinkLabel link = sender as XPLinkLabel;
+            int ownerFolderIndex = (int)link.Tag;
             if (ownerFolderIndex == -1)
             {
                 mainForm.SelectRootNode(false);

@@ -37,7 +37,7 @@ namespace RS.Admin.Controls
         private Button btnShowDownloadLinks;
         private Button btnAddFiles;
         private Button btnRemoveFiles;
-        private Timer shudownTimer;
+        private Timer shutdownTimer;
         private ToolStripMenuItem mniShutdownPC;
         private ToolStripSeparator toolStripMenuItem1;
         private ToolStripMenuItem mniStopUpload;
@@ -594,7 +594,7 @@ namespace RS.Admin.Controls
                            // down the PC.
                            if (state != UploadFileState.Stopped || stopDelayed)
                             {
-                              this.shudownTimer.Enabled = true;
+                              this.shutdownTimer.Enabled = true;
                            }
                         }
                     }
@@ -763,9 +763,9 @@ namespace RS.Admin.Controls
             FileUploadManager.Instance.DelayedStop = this.mniStopUploadDelay.Checked;
         }
 
-        private void shudownTimer_Tick(object sender, EventArgs e)
+        private void shutdownTimer_Tick(object sender, EventArgs e)
         {
-            this.shudownTimer.Enabled = false;
+            this.shutdownTimer.Enabled = false;
             DialogShutdown.ShowForm();
         }
 
@@ -1130,7 +1130,7 @@ namespace RS.Admin.Controls
             this.linkClear = new XPLinkLabel();
             this.label7 = new Label();
             this.opf = new OpenFileDialog();
-            this.shudownTimer = new Timer(this.components);
+            this.shutdownTimer = new Timer(this.components);
             this.mniShutdownPC = new ToolStripMenuItem();
             this.toolStripMenuItem1 = new ToolStripSeparator();
             this.mniStopUpload = new ToolStripMenuItem();
@@ -1547,10 +1547,10 @@ namespace RS.Admin.Controls
             this.opf.SupportMultiDottedExtensions = true;
             this.opf.Title = "Add file to upload list...";
             // 
-            // shudownTimer
+            // shutdownTimer
             // 
-            this.shudownTimer.Interval = 500;
-            this.shudownTimer.Tick += new EventHandler(this.shudownTimer_Tick);
+            this.shutdownTimer.Interval = 500;
+            this.shutdownTimer.Tick += new EventHandler(this.shutdownTimer_Tick);
             // 
             // mniShutdownPC
             // 

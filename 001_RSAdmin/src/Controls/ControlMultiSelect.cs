@@ -143,8 +143,8 @@ namespace RS.Admin.Controls {
             // longer holds the folder.
             if(success && (!rootFolder.ContainFolder(folder))) {
               // Deletion successful: remove from TreeView
-              TreeNode subFolderNode = mainForm.FindAndSelectEntityInfo(foldersNodeParent, folder, false, false);
-              subFolderNode.Remove();
+              TreeNode folderNode = mainForm.FindAndSelectEntityInfo(foldersNodeParent, folder, false, false);
+              folderNode.Remove();
             }
           }
         }
@@ -177,8 +177,8 @@ namespace RS.Admin.Controls {
           // Nodes are removed only for files that are no longer listed, so any file the server
           // kept stays in the tree.
           if (!folderFiles.Contains(fileInfo.Url)) {
-            TreeNode selectedNode = mainForm.FindAndSelectEntityInfo(parentNode.Nodes, fileInfo, false, false);
-            selectedNode.Remove();
+            TreeNode fileNode = mainForm.FindAndSelectEntityInfo(parentNode.Nodes, fileInfo, false, false);
+            fileNode.Remove();
           }
         }
       }

@@ -179,7 +179,7 @@ namespace RS.Admin.Controls
         {
             // Selection and focus are saved by URL because RebindList clears and recreates every
             // item.
-            string nameInFocus = lvFoundItems.FocusedItem != null ? (lvFoundItems.FocusedItem.Tag as FileInfo).Url : null;
+            string urlInFocus = lvFoundItems.FocusedItem != null ? (lvFoundItems.FocusedItem.Tag as FileInfo).Url : null;
             List<string> fileSelections = new List<string>();
             foreach (ListViewItem item in lvFoundItems.SelectedItems)
                 fileSelections.Add((item.Tag as FileInfo).Url);
@@ -207,15 +207,15 @@ namespace RS.Admin.Controls
             sortedColumn.ImageIndex = (int)sortOrder;
             filesInList.Sort(filesCompare);
             RebindList();
-            foreach (string name in fileSelections)
+            foreach (string url in fileSelections)
             {
                 // Lookup is by the whole text, so a URL that starts another URL finds only itself.
-                ListViewItem item = lvFoundItems.FindItemWithText(name, false, 0, false);
+                ListViewItem item = lvFoundItems.FindItemWithText(url, false, 0, false);
                 item.Selected = true;
             }
-            if (!Util.IsNullOrEmpty(nameInFocus))
+            if (!Util.IsNullOrEmpty(urlInFocus))
             {
-                ListViewItem item = lvFoundItems.FindItemWithText(nameInFocus, false, 0, false);
+                ListViewItem item = lvFoundItems.FindItemWithText(urlInFocus, false, 0, false);
                 if (item != null)
                 {
                     lvFoundItems.FocusedItem = item;

@@ -473,9 +473,9 @@ namespace RS.Admin.Controls
             }
 
             IEntityInfo destinationEntityInfo = GetEntityInfo(destinationNode);
-            EntityInfoType destinnationType = destinationEntityInfo.EntityType;
+            EntityInfoType destinationType = destinationEntityInfo.EntityType;
 
-            if (destinnationType == EntityInfoType.File)
+            if (destinationType == EntityInfoType.File)
             {
                 e.Effect = DragDropEffects.None;
             }
@@ -497,7 +497,7 @@ namespace RS.Admin.Controls
                         if (!DialogDragConfirm.ShowDialog(dragCopy))
                         {
                             e.Effect = DragDropEffects.None;
-                            ClearDragHighligh();
+                            ClearDragHighlight();
                             return;
                         }
                         dragCopy = Config.Instance.DragDefaultCopy;
@@ -649,7 +649,7 @@ namespace RS.Admin.Controls
                 // rectangle is invalidated first so only one node looks highlighted.
                 if (highLightedRect != destinationNode.Bounds)
                 {
-                    ClearDragHighligh();
+                    ClearDragHighlight();
                     highLightedRect = destinationNode.Bounds;
                     g = Graphics.FromHwnd(Tree.Handle);
                     using (SolidBrush highlightBrush = new SolidBrush(Color.FromArgb(64, Color.FromKnownColor(KnownColor.Highlight))))
@@ -682,7 +682,7 @@ namespace RS.Admin.Controls
             else
             {
                 e.Effect = DragDropEffects.None;
-                ClearDragHighligh();
+                ClearDragHighlight();
             }
         }
 
@@ -690,7 +690,7 @@ namespace RS.Admin.Controls
         /// Invalidating makes the tree repaint over the translucent fill drawn straight onto its
         /// window handle.
         /// </summary>
-        private void ClearDragHighligh()
+        private void ClearDragHighlight()
         {
             if (highLightedRect != Rectangle.Empty)
             {
@@ -700,7 +700,7 @@ namespace RS.Admin.Controls
 
         private void Tree_DragLeave(object sender, EventArgs e)
         {
-            ClearDragHighligh();
+            ClearDragHighlight();
         }
 
         #endregion
