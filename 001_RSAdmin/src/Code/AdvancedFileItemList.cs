@@ -42,9 +42,7 @@ namespace RS.Admin.Code
         /// </summary>
         public bool ContainsFile(string fileNameUrl)
         {
-            var result = Find(obj => Util.StrEqual(obj.Url, fileNameUrl, true));
-
-            return result != null;
+            return Find(obj => Util.StrEqual(obj.Url, fileNameUrl, true)) != null;
         }
 
         /// <summary>

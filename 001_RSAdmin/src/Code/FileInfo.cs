@@ -33,8 +33,7 @@ namespace RS.Admin.Code
             ownerFolders = new List<string>();
 
             int pos = fileItem.Url.LastIndexOf("/");
-            string name = fileItem.Url.Substring(pos + 1, fileItem.Url.Length - pos - 1);
-            this.Name = name;
+            this.Name = fileItem.Url.Substring(pos + 1, fileItem.Url.Length - pos - 1);
 
             this.Url = fileItem.Url;
             this.Size = fileItem.Size;
@@ -104,9 +103,7 @@ namespace RS.Admin.Code
             }
             else
             {
-                FolderInfo ownerFolderInfo = RSLogic.Ctx.RootFolder.Folders[folderOwner];
-
-                return ownerFolderInfo.Name;
+                return RSLogic.Ctx.RootFolder.Folders[folderOwner].Name;
             }
         }
 
@@ -127,8 +124,7 @@ namespace RS.Admin.Code
 
         public IEntityInfo GetOwnerFolderEntityInfo(int ownerFolderIndex)
         {
-            string folderOwner = ownerFolders[ownerFolderIndex];
-            return InternalGetOwnerFolderEntityInfo(folderOwner);
+            return InternalGetOwnerFolderEntityInfo(ownerFolders[ownerFolderIndex]);
         }
 
         /// <summary>
@@ -159,15 +155,11 @@ namespace RS.Admin.Code
 
                 System.Diagnostics.Debug.Assert(ownerFolderInfo.Subfolders.Count >= subfolderId);
 
-                SubFolderInfo ownerSubFolderInfo = ownerFolderInfo.Subfolders[subfolderId];
-
-                return ownerSubFolderInfo;
+                return ownerFolderInfo.Subfolders[subfolderId];
             }
             else
             { // folder
-                FolderInfo ownerFolderInfo = RSLogic.Ctx.RootFolder.Folders[ownerFolder];
-
-                return ownerFolderInfo;
+                return RSLogic.Ctx.RootFolder.Folders[ownerFolder];
             }
         }
 

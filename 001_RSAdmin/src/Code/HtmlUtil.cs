@@ -90,8 +90,7 @@ namespace RS.Admin.Code
 			{
 				// Read returns -1 at end of stream, so an empty body gives false. A leading NUL
 				// character also gives false.
-				int x = reader.Read();
-				result = x > 0;
+				result = reader.Read() > 0;
 			}
 			// Not reached if GetResponse or Read throws.
 			CloseResponse(response);

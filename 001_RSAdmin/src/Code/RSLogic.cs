@@ -1116,8 +1116,7 @@ namespace RS.Admin.Code
                     {
                         // The parsed subfolder in the parent's dictionary is a separate object, so
                         // the saved password is copied into it as well.
-                        var tmpSubfolder = parentFolder.Subfolders[subFolderInfo.Id];
-                        tmpSubfolder.Password = subFolderInfo.Password;
+                        parentFolder.Subfolders[subFolderInfo.Id].Password = subFolderInfo.Password;
                     }
                 }
             }
@@ -1242,10 +1241,9 @@ namespace RS.Admin.Code
                     ok = folderInfo.Files.Contains(file.Url) && Ctx.RootFolder.Files.ContainsKey(file.Url);
                     if (ok)
                     {
-                        FileInfo bufferInfoFile = Ctx.RootFolder.Files[file.Url];
                         // The description lives on the shared root folder FileInfo. The folder
                         // parse copies the server value into it, so equality confirms the change.
-                        ok = bufferInfoFile.Description == newDescription;
+                        ok = Ctx.RootFolder.Files[file.Url].Description == newDescription;
                     }
                 }
                 else
@@ -1256,8 +1254,7 @@ namespace RS.Admin.Code
                     ok = subfolderEntity.Files.Contains(file.Url) && Ctx.RootFolder.Files.ContainsKey(file.Url);
                     if (ok)
                     {
-                        FileInfo bufferInfoFile = Ctx.RootFolder.Files[file.Url];
-                        ok = bufferInfoFile.Description == newDescription;
+                        ok = Ctx.RootFolder.Files[file.Url].Description == newDescription;
                     }
                 }
             }
@@ -1583,8 +1580,7 @@ namespace RS.Admin.Code
                                 else if (string.Compare(element, RS_STRING_HTML_CLOSE_TAG_UNDERLINE, StringComparison.CurrentCultureIgnoreCase) == 0)
                                 {
                                     // The ID is the text between <u> and </u>, trimmed.
-                                    string ident = tableHtmlFolders.Substring(identStartIndex, e.RegexMatch.Index - identStartIndex).Trim();
-                                    folderInfo.Id = ident;
+                                    folderInfo.Id = tableHtmlFolders.Substring(identStartIndex, e.RegexMatch.Index - identStartIndex).Trim();
                                 }
                             }
                             else if (col == 1)
@@ -1595,8 +1591,7 @@ namespace RS.Admin.Code
                                 }
                                 else if (string.Compare(element, RS_STRING_HTML_CLOSE_TAG_A_HREF, StringComparison.CurrentCultureIgnoreCase) == 0)
                                 {
-                                    string url = tableHtmlFolders.Substring(identStartIndex, e.RegexMatch.Index - identStartIndex).Trim();
-                                    folderInfo.Url = url;
+                                    folderInfo.Url = tableHtmlFolders.Substring(identStartIndex, e.RegexMatch.Index - identStartIndex).Trim();
                                 }
                             }
                             else if (col == 2)

@@ -50,8 +50,7 @@ namespace RS.Admin.Controls {
       // Anything that is not a FileInfo counts as a folder; SubFolderInfo entries go to subFolders
       // and all others are cast to FolderInfo.
       foreach (IEntityInfo entity in selection) {
-        bool entityIsFile = (entity is FileInfo);
-        if (entityIsFile) {
+        if (entity is FileInfo) {
           fileCount++;
           files.Add((entity as FileInfo));
         } else {

@@ -291,9 +291,8 @@ namespace RS.Admin.Controls
             {
                 int i = (startIndex + n) % lvFoundItems.Items.Count;
                 FileInfo file = lvFoundItems.Items[i].Tag as FileInfo;
-                string filename = file.Name;
                 // The match is against the file name, not the URL shown in the list.
-                if (Util.StringContains(filename, edNavigateFile.Text, true))
+                if (Util.StringContains(file.Name, edNavigateFile.Text, true))
                 {
                     foundItem = lvFoundItems.Items[i];
                     break;

@@ -263,7 +263,7 @@ namespace RS.Admin.Controls
         internal IEntityInfo GetEntityInfo(TreeNode TreeNode)
         {
             if (TreeNode == null) return null;
-            return (IEntityInfo)(TreeNode.Tag as IEntityInfo);
+            return TreeNode.Tag as IEntityInfo;
         }
 
         internal EntityInfoTreeNodes FindEntities(List<IEntityInfo> entities, bool expandParents)
