@@ -27,8 +27,8 @@ namespace RS.Admin.Code
 		/// </summary>
 		internal RootFolder rootFolder = new RootFolder(Consts.RAPIDSHARE);
 		/// <summary>
-		/// The shown code never reads or writes entries here; the callers decide what keys and
-		/// values mean.
+		/// Upload mirrors read from the account page by RSLogic.ParseUploadPaths: mirror name to
+		/// upload URL.
 		/// </summary>
 		internal readonly Dictionary<string, string> uploadPaths = new Dictionary<string, string>();
 

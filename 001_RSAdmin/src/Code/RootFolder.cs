@@ -189,7 +189,7 @@ namespace RS.Admin.Code
 
 		#endregion
 		/// <summary>
-		/// Save this class instance to config file.
+		/// Save this class instance to the tree file.
 		/// </summary>
 		public void SaveToFile()
 		{
@@ -207,7 +207,7 @@ namespace RS.Admin.Code
 		}
 
 		/// <summary>
-		/// Loads RootFolder from config file.
+		/// Loads RootFolder from the tree file.
 		/// </summary>
 		/// <returns></returns>
 		public static RootFolder LoadFromFile()

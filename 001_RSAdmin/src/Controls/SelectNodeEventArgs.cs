@@ -7,7 +7,7 @@ using RS.Admin.Code;
 namespace RS.Admin.Controls
 {
 	/// <summary>
-	/// Represents event args received by event TreeView.SelectNode.
+	/// Represents event args received by event ControlTree.AfterSelectNode.
 	/// </summary>
 	public class SelectNodeEventArgs : EventArgs
 	{
