@@ -1,5 +1,5 @@
 // Stand-in for CodersLab.Windows.Controls (multi-select TreeView), written from the callers in
-// 001_RSAdmin (ControlTree, DialogSelectTreeNodes).
+// RSAdmin (ControlTree, DialogSelectTreeNodes).
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for Steepvalley.Windows.Forms.ThemedControls (XP-style theme colours), written from the
-// callers in 002_SELDANORAdminControls (GradientPanel, GradientProgressBar).
+// callers in SELDANOR.Admin.Controls (GradientPanel, GradientProgressBar).
 using System.Drawing;
 
 namespace Steepvalley.Windows.Forms.ThemedControls
